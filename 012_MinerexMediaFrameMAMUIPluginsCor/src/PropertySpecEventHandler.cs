@@ -1,0 +1,4 @@
+namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
+{
+    public delegate void PropertySpecEventHandler(object sender, PropertySpecEventArgs e);
+}

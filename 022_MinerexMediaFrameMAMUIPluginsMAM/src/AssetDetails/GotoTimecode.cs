@@ -1,0 +1,7 @@
+namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails
+{
+	/// <summary>
+	/// Event handler event for Go To timecode.
+	/// </summary>
+	public delegate void GotoTimecode(string timecode);
+}

@@ -1,0 +1,9 @@
+namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared
+{
+    public class IFrameGrabber
+    {
+        public IFrameGrabber()
+        {
+        }
+    }
+}

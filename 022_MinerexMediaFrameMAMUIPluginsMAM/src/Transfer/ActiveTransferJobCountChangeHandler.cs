@@ -1,0 +1,7 @@
+namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer
+{
+    /// <summary>
+    /// Event handler event for Active Transfer Job Count Change.
+    /// </summary>
+    public delegate void ActiveTransferJobCountChangeHandler();
+}

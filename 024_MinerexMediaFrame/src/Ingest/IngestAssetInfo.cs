@@ -1,0 +1,70 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Minerex.MediaFrame.Ingest
+{
+	/// <summary>
+	/// Equality compares URI text, status and status info, but GetHashCode stays reference-based,
+	/// so equal instances can hash differently in a dictionary or set.
+	/// </summary>
+	[Serializable]
+	[XmlInclude( typeof( URI ) )]
+	[XmlType( "IngestAssetInfo" )]
+    [Obsolete]
+	public class IngestAssetInfo
+	{
+		private URI uri;
+		private IngestAssetStatusEnum status;
+		private string statusInfo;
+
+		public IngestAssetInfo ()
+		{
+		}
+
+		public IngestAssetInfo ( URI uri, IngestAssetStatusEnum status, string statusInfo )
+		{
+			this.uri		= uri;
+			this.status		= status;
+			this.statusInfo = statusInfo;
+		}
+
+		[XmlElement( "Uri" )]
+		public URI URI
+		{
+			get { return this.uri; }
+			set { this.uri = value; }
+		}
+
+		[XmlElement( "Status" )]
+		public IngestAssetStatusEnum Status
+		{
+			get { return this.status; }
+			set { this.status = value; }
+		}
+
+		[XmlElement( "StatusInfo" )]
+		public string StatusInfo
+		{
+			get { return this.statusInfo; }
+			set { this.statusInfo = value; }
+		}
+
+		public override bool Equals( object obj )
+		{
+			IngestAssetInfo ai = obj as IngestAssetInfo;
+			if ( ai == null ) return false;
+
+			// Throws when either side's URI is null, because ToString is called on both.
+			if ( this.uri.ToString() != ai.uri.ToString() ) return false;
+			if ( this.status != ai.status ) return false;
+			if ( this.statusInfo != ai.statusInfo ) return false;
+
+			return true;
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode ();
+		}
+	}
+}
