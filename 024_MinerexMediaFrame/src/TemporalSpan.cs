@@ -110,13 +110,13 @@ namespace Minerex.MediaFrame
             // of producing a span with no usable rate.
             switch (tc.FPS)
             {
-                case TimecodeFPS.FPS_25:
+                case Timecode.FPS_50:
                     this.sampleRate = TemporalSampleRate.SR_25Hz;
                     break;
-                case TimecodeFPS.FPS_29_9700:
+                case Timecode.FPS_5994:
                     this.sampleRate = TemporalSampleRate.SR_29_97Hz;
                     break;
-                case TimecodeFPS.FPS_30:
+                case Timecode.FPS_60:
                     this.sampleRate = TemporalSampleRate.SR_30Hz;
                     break;
                 default:
@@ -444,20 +444,20 @@ namespace Minerex.MediaFrame
             {
                 // The sample count is cast to int before it is doubled. Spans with more samples
                 // than an int holds do not convert correctly.
-                tc.SetFields((int)this.Samples * 2, TimecodeFPS.FPS_25);
+                tc.SetFields((int)this.Samples * 2, Timecode.FPS_50);
             }
             else if (this.sampleRate == TemporalSampleRate.SR_29_97Hz)
             {
-                tc.SetFields((int)this.Samples * 2, TimecodeFPS.FPS_29_9700);
+                tc.SetFields((int)this.Samples * 2, Timecode.FPS_5994);
             }
             else if (this.sampleRate == TemporalSampleRate.SR_30Hz)
             {
-                tc.SetFields((int)this.Samples * 2, TimecodeFPS.FPS_30);
+                tc.SetFields((int)this.Samples * 2, Timecode.FPS_60);
             }
             else if (this.sampleRate == TemporalSampleRate.SR_59_94Hz)
             {
                 tc.FieldsPerFrame = FieldsPerFrameEnum.FPF_1;
-                tc.SetFields((int)this.Samples, TimecodeFPS.FPS_29_9700);
+                tc.SetFields((int)this.Samples, Timecode.FPS_5994);
             }
             else
             {

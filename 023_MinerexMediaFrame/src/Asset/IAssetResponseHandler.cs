@@ -1,5 +1,7 @@
 namespace Minerex.MediaFrame.Asset
 {
+	using Minerex.MediaFrame.Subscriptions;
+
 	/// <summary> 
     /// Interface which defines how notification messages will be sent by the AssetService.
     /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using Minerex.MediaFrame.Metadata;
+using Minerex.MediaFrame.Subscriptions;
 
 namespace Minerex.MediaFrame.Asset
 {

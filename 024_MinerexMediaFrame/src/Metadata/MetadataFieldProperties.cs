@@ -36,10 +36,12 @@ namespace Minerex.MediaFrame.Metadata
         /// No summary is given, but Custom takes a separate bit and is part of All.
         /// </summary>
         Custom        = (1 << 5),
+        /// <summary>Field must be given a value.</summary>
+        Required      = (1 << 6),
 
         /// <summary>
         /// All must be widened when a new bit is added.
         /// </summary>
-        All = Searchable | Filterable | Internal | ReadOnly | Derived | Custom,
+        All = Searchable | Filterable | Internal | ReadOnly | Derived | Custom | Required,
     }
 }

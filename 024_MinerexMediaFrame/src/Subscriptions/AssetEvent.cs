@@ -42,6 +42,37 @@ namespace Minerex.MediaFrame.Subscriptions
          Uri   = u;
       }
 
+      /// <summary>
+      /// Takes the asset service's own event type, as SchedulingAssetEvent gives it.
+      /// </summary>
+      public AssetEvent(Asset.ASSET_EVENT_TYPE t, URI u)
+         : this(ToAssetEventType(t), u)
+      {
+      }
+
+      private static AssetEventType ToAssetEventType(Asset.ASSET_EVENT_TYPE t)
+      {
+         switch (t)
+         {
+            case Asset.ASSET_EVENT_TYPE.CREATE: return AssetEventType.Create;
+            case Asset.ASSET_EVENT_TYPE.CREATE_MODIFY: return AssetEventType.CreateModified;
+            case Asset.ASSET_EVENT_TYPE.CREATE_CLOSE: return AssetEventType.CreateClosed;
+            case Asset.ASSET_EVENT_TYPE.DELETE: return AssetEventType.Deleted;
+            case Asset.ASSET_EVENT_TYPE.RENAME: return AssetEventType.Renamed;
+            case Asset.ASSET_EVENT_TYPE.PROPERITES_MODIFY: return AssetEventType.PropertyChanged;
+            default: return AssetEventType.ContentChanged;
+         }
+      }
+
+      /// <summary>
+      /// True for events that the scheduling service acts on (SchedulingAssetEvent).
+      /// </summary>
+      [XmlIgnore]
+      public virtual bool IsSchedulingEvent
+      {
+         get { return false; }
+      }
+
       public AssetEvent(AssetEventType t, URI u, int serialNumber)
          : base(EventType.Asset.ToString(), serialNumber)
       {

@@ -1,6 +1,5 @@
 namespace Minerex.MediaFrame.Subscriptions
 {
-    using Minerex.NetMessageBus.Packets;
     using System;
     using System.Collections.Generic;
     using System.Xml.Serialization;

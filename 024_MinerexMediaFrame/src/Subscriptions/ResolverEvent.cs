@@ -100,7 +100,7 @@ namespace Minerex.MediaFrame.Subscriptions
 
             rvt.Add(URN.ToString());
             // Lets a filter name the bare GUID of the URN as well as the full URN.
-            rvt.Add(URN.GUID.ToString());
+            rvt.Add(URN.ID.ToString());
             rvt.Add(ResolverEventType.Any.ToString());
 
             return rvt;

@@ -112,8 +112,8 @@ namespace Minerex.MediaFrame.Subscriptions
                 new System.Collections.Generic.List<string>(3);
 
             rvt.Add(Token.ToString());
-            // Token and its Source must be set here, though Key allows a null Token.
-            rvt.Add(Token.Source.QualifiedLocation);
+            // Token and its MDI URI must be set here, though Key allows a null Token.
+            rvt.Add(Token.MdiUri.URL.QualifiedLocation);
             rvt.Add(TransferEventType.Any.ToString());
 
             return rvt;

@@ -2,7 +2,6 @@ using System;
 using System.Security.Permissions;
 using System.Xml.Serialization;
 using Minerex.MediaFrame.Asset;
-using Minerex.MediaFrame.Events;
 using Minerex.MediaFrame.Metadata;
 
 
