@@ -4,7 +4,14 @@ namespace SelriRen
 {
     public partial class ExtendedDataObject : System.Windows.Forms.DataObject, IDisposable
     {
-        private unsafe CDataObject* m_pDataObject;
+        // The data object that the drag-image helper is given: this object itself, since the
+        // stand-in helper works on a Windows Forms data object and needs no native wrapper.
+        private System.Windows.Forms.IDataObject m_pDataObject;
+
+        public ExtendedDataObject()
+        {
+            m_pDataObject = this;
+        }
 
         // Class derives from the DataObject class
         // DataObject class implements IDataObject
@@ -43,9 +50,15 @@ namespace SelriRen
             CacheData(data.GetType().ToString());
         }
 
-        public unsafe IDataObject* GetDataObject()
+        public System.Windows.Forms.IDataObject GetDataObject()
         {
-            return (IDataObject*) m_pDataObject;
+            return m_pDataObject;
+        }
+
+        private void CacheData(string format)
+        {
+            // The native wrapper copied each format for the shell; the helper reads the data
+            // object itself, which already holds every format, so there is nothing to copy.
         }
 
         protected virtual void Dispose(bool disposing)
@@ -59,7 +72,6 @@ namespace SelriRen
                     // once and then cleared.
                     if (null != m_pDataObject)
                     {
-                        m_pDataObject->Release();
                         m_pDataObject = null;
                     }
                 }
