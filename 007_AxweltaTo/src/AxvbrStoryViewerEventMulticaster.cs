@@ -61,5 +61,11 @@ namespace AxweltaTo
 			_IvbrStoryViewerEvents_OnClickMosObjectEvent e = new _IvbrStoryViewerEvents_OnClickMosObjectEvent(mosID);
 			parent.RaiseOnOnClickMosObject(parent, e);
 		}
+		public virtual tagMosObjectStatus OnMosObjectFound(string mosID, out string bstrClipName)
+		{
+			// The wrapper has no event for this callback: the object is reported unknown, unnamed.
+			bstrClipName = null;
+			return tagMosObjectStatus.MosStatus_Unknown;
+		}
 	}
 }

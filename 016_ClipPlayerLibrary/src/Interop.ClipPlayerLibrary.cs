@@ -189,5 +189,14 @@ public class CClipPlayerClass : global::ClipPlayerLibrary.IClipPlayer, global::C
 	[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 	[global::System.Runtime.InteropServices.DispIdAttribute(36)]
 	public virtual extern void CalcPreferredPositionAndSize([global::System.Runtime.InteropServices.InAttribute()][global::System.Runtime.InteropServices.OutAttribute()] ref int pLeft, [global::System.Runtime.InteropServices.InAttribute()][global::System.Runtime.InteropServices.OutAttribute()] ref int pTop, [global::System.Runtime.InteropServices.InAttribute()][global::System.Runtime.InteropServices.OutAttribute()] ref int pWidth, [global::System.Runtime.InteropServices.InAttribute()][global::System.Runtime.InteropServices.OutAttribute()] ref int pHeight);
+	public virtual extern event _IClipPlayerEvents_PlaystateChangedEventHandler PlaystateChanged;
+	public virtual extern event _IClipPlayerEvents_MediaCompleteEventHandler MediaComplete;
+	public virtual extern event _IClipPlayerEvents_MouseButtonDownEventHandler MouseButtonDown;
+	public virtual extern event _IClipPlayerEvents_MouseButtonUpEventHandler MouseButtonUp;
+	public virtual extern event _IClipPlayerEvents_MouseMoveEventHandler MouseMove;
+	public virtual extern event _IClipPlayerEvents_ErrorEventHandler Error;
+	public virtual extern event _IClipPlayerEvents_ReachedForwardBoundEventHandler ReachedForwardBound;
+	public virtual extern event _IClipPlayerEvents_ReachedReverseBoundEventHandler ReachedReverseBound;
+	public virtual extern event _IClipPlayerEvents_MediaDurationChangedEventHandler MediaDurationChanged;
 }
 }

@@ -53,7 +53,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_PlaystateChanged (_IClipPlayerEvents_PlaystateChangedEventHandler eventHandler) {
+        public event _IClipPlayerEvents_PlaystateChangedEventHandler PlaystateChanged { add {
             // Every add and remove method locks this same object. Sinks and the shared connection
             // point therefore change one caller at a time, across all event types.
             Monitor.Enter(this);
@@ -71,7 +71,7 @@ namespace ClipPlayerLibrary {
                 // The cookie is kept on the sink because Unadvise needs this exact value to detach
                 // it.
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_PlaystateChangedDelegate = eventHandler;
+                eventSinkHelper.m_PlaystateChangedDelegate = value;
                 // The sink is listed only after Advise returns. If Init or Advise throws, nothing
                 // is added and the list keeps its earlier contents.
                 m_aEventSinkHelpers.Add(eventSinkHelper);
@@ -88,7 +88,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_PlaystateChanged (_IClipPlayerEvents_PlaystateChangedEventHandler eventHandler) {
+        remove {
             Monitor.Enter(this);
             try {
                 // This is null when no handler was ever added or the last one was removed.
@@ -104,7 +104,7 @@ namespace ClipPlayerLibrary {
                         // fills one delegate field on a fresh sink. Equals matches any delegate
                         // with the same target and method, not only the same instance.
                         if (((eventSink.m_PlaystateChangedDelegate != null) 
-                                    && eventSink.m_PlaystateChangedDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_PlaystateChangedDelegate.Equals(value))) {
                             // The sink leaves the list before Unadvise runs. If Unadvise throws,
                             // the sink is already gone from the list and the release below is
                             // skipped.
@@ -130,7 +130,7 @@ namespace ClipPlayerLibrary {
                 // the lock held.
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for MediaComplete
@@ -138,7 +138,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_MediaComplete (_IClipPlayerEvents_MediaCompleteEventHandler eventHandler) {
+        public event _IClipPlayerEvents_MediaCompleteEventHandler MediaComplete { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -150,7 +150,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_MediaCompleteDelegate = eventHandler;
+                eventSinkHelper.m_MediaCompleteDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -163,7 +163,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_MediaComplete (_IClipPlayerEvents_MediaCompleteEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the MediaComplete delegate.
             // Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -173,7 +173,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_MediaCompleteDelegate != null) 
-                                    && eventSink.m_MediaCompleteDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_MediaCompleteDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -188,7 +188,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for MouseButtonDown
@@ -196,7 +196,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_MouseButtonDown (_IClipPlayerEvents_MouseButtonDownEventHandler eventHandler) {
+        public event _IClipPlayerEvents_MouseButtonDownEventHandler MouseButtonDown { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -208,7 +208,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_MouseButtonDownDelegate = eventHandler;
+                eventSinkHelper.m_MouseButtonDownDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -221,7 +221,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_MouseButtonDown (_IClipPlayerEvents_MouseButtonDownEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the MouseButtonDown delegate.
             // Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -231,7 +231,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_MouseButtonDownDelegate != null) 
-                                    && eventSink.m_MouseButtonDownDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_MouseButtonDownDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -246,7 +246,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for MouseButtonUp
@@ -254,7 +254,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_MouseButtonUp (_IClipPlayerEvents_MouseButtonUpEventHandler eventHandler) {
+        public event _IClipPlayerEvents_MouseButtonUpEventHandler MouseButtonUp { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -266,7 +266,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_MouseButtonUpDelegate = eventHandler;
+                eventSinkHelper.m_MouseButtonUpDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -279,7 +279,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_MouseButtonUp (_IClipPlayerEvents_MouseButtonUpEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the MouseButtonUp delegate.
             // Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -289,7 +289,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_MouseButtonUpDelegate != null) 
-                                    && eventSink.m_MouseButtonUpDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_MouseButtonUpDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -304,7 +304,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for MouseMove
@@ -312,7 +312,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_MouseMove (_IClipPlayerEvents_MouseMoveEventHandler eventHandler) {
+        public event _IClipPlayerEvents_MouseMoveEventHandler MouseMove { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -324,7 +324,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_MouseMoveDelegate = eventHandler;
+                eventSinkHelper.m_MouseMoveDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -337,7 +337,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_MouseMove (_IClipPlayerEvents_MouseMoveEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the MouseMove delegate. Removing
             // the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -347,7 +347,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_MouseMoveDelegate != null) 
-                                    && eventSink.m_MouseMoveDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_MouseMoveDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -362,7 +362,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for Error
@@ -370,7 +370,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_Error (_IClipPlayerEvents_ErrorEventHandler eventHandler) {
+        public event _IClipPlayerEvents_ErrorEventHandler Error { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -382,7 +382,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_ErrorDelegate = eventHandler;
+                eventSinkHelper.m_ErrorDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -395,7 +395,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_Error (_IClipPlayerEvents_ErrorEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the Error delegate. Removing the
             // last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -405,7 +405,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_ErrorDelegate != null) 
-                                    && eventSink.m_ErrorDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_ErrorDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -420,7 +420,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for ReachedForwardBound
@@ -428,7 +428,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_ReachedForwardBound (_IClipPlayerEvents_ReachedForwardBoundEventHandler eventHandler) {
+        public event _IClipPlayerEvents_ReachedForwardBoundEventHandler ReachedForwardBound { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -440,7 +440,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_ReachedForwardBoundDelegate = eventHandler;
+                eventSinkHelper.m_ReachedForwardBoundDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -453,7 +453,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_ReachedForwardBound (_IClipPlayerEvents_ReachedForwardBoundEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the ReachedForwardBound delegate.
             // Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -463,7 +463,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_ReachedForwardBoundDelegate != null) 
-                                    && eventSink.m_ReachedForwardBoundDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_ReachedForwardBoundDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -478,7 +478,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for ReachedReverseBound
@@ -486,7 +486,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_ReachedReverseBound (_IClipPlayerEvents_ReachedReverseBoundEventHandler eventHandler) {
+        public event _IClipPlayerEvents_ReachedReverseBoundEventHandler ReachedReverseBound { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -498,7 +498,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_ReachedReverseBoundDelegate = eventHandler;
+                eventSinkHelper.m_ReachedReverseBoundDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -511,7 +511,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_ReachedReverseBound (_IClipPlayerEvents_ReachedReverseBoundEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the ReachedReverseBound delegate.
             // Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -521,7 +521,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_ReachedReverseBoundDelegate != null) 
-                                    && eventSink.m_ReachedReverseBoundDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_ReachedReverseBoundDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -536,7 +536,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///Add Handler for MediaDurationChanged
@@ -544,7 +544,7 @@ namespace ClipPlayerLibrary {
         ///Adds an Event Handler Delegate to the delegate list.
         ///Advises the Connection Point on Event Change
         ///</summary>
-        public void add_MediaDurationChanged (_IClipPlayerEvents_MediaDurationChangedEventHandler eventHandler) {
+        public event _IClipPlayerEvents_MediaDurationChangedEventHandler MediaDurationChanged { add {
             // Same steps as add_PlaystateChanged; only the delegate field set on the new sink
             // differs.
             Monitor.Enter(this);
@@ -556,7 +556,7 @@ namespace ClipPlayerLibrary {
                 int tempVal;
                 m_ConnectionPoint.Advise(eventSinkHelper, out tempVal);
                 eventSinkHelper.m_dwCookie = tempVal;
-                eventSinkHelper.m_MediaDurationChangedDelegate = eventHandler;
+                eventSinkHelper.m_MediaDurationChangedDelegate = value;
                 m_aEventSinkHelpers.Add(eventSinkHelper);
             } finally {
                 Monitor.Exit(this);
@@ -569,7 +569,7 @@ namespace ClipPlayerLibrary {
         ///Removes an Event Handler Delegate from the delegate list.
         ///Unadvises the Connection Point on Event Change
         ///</summary>
-        public void remove_MediaDurationChanged (_IClipPlayerEvents_MediaDurationChangedEventHandler eventHandler) {
+        remove {
             // Same steps as remove_PlaystateChanged, matching on the MediaDurationChanged
             // delegate. Removing the last sink of any event type releases the shared connection.
             Monitor.Enter(this);
@@ -579,7 +579,7 @@ namespace ClipPlayerLibrary {
                     for (int x = 0; (x < tempSinkCount); x = (x + 1)) {
                         _IClipPlayerEvents_SinkHelper eventSink = ((_IClipPlayerEvents_SinkHelper)(m_aEventSinkHelpers[x]));
                         if (((eventSink.m_MediaDurationChangedDelegate != null) 
-                                    && eventSink.m_MediaDurationChangedDelegate.Equals(eventHandler))) {
+                                    && eventSink.m_MediaDurationChangedDelegate.Equals(value))) {
                             m_aEventSinkHelpers.RemoveAt(x);
                             m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
                             if ((tempSinkCount <= 1)) {
@@ -594,7 +594,7 @@ namespace ClipPlayerLibrary {
             } finally {
                 Monitor.Exit(this);
             }
-        }
+        } }
         
         /// <summary>
         ///_IClipPlayerEvents_EventProvider Constructor
@@ -614,7 +614,7 @@ namespace ClipPlayerLibrary {
         public void Dispose() {
             // SuppressFinalize is reached only if the cleanup returns. If the cleanup throws,
             // finalization stays scheduled.
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -76,7 +76,7 @@ namespace weltaTo
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             System.GC.SuppressFinalize(this);
         }
 
@@ -84,7 +84,7 @@ namespace weltaTo
         /// Adding the same handler twice makes two helpers and two connections, so it must be
         /// removed twice before it stops firing.
         /// </summary>
-        public void add_OnClickMosObject(_IvbrStoryViewerEvents_OnClickMosObjectEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnClickMosObjectEventHandler OnClickMosObject { add
         {
             // Locking on this serializes every add and remove for all events, keeping the helper
             // list and the connection point in step.
@@ -104,7 +104,7 @@ namespace weltaTo
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 // Unadvise needs this cookie later to drop just this one connection.
                 helper.m_dwCookie = cookie;
-                helper.m_OnClickMosObjectDelegate = handler;
+                helper.m_OnClickMosObjectDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -117,7 +117,7 @@ namespace weltaTo
         /// Removes only the first helper whose delegate for this event equals the handler. A
         /// handler that was never added, or a call when nothing is attached, changes nothing.
         /// </summary>
-        public void remove_OnClickMosObject(_IvbrStoryViewerEvents_OnClickMosObjectEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -135,7 +135,7 @@ namespace weltaTo
                         // Each helper carries only one event's delegate and leaves the others
                         // null, so helpers for other events are skipped here.
                         if (((sinkHelper.m_OnClickMosObjectDelegate != null) 
-                                    && sinkHelper.m_OnClickMosObjectDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnClickMosObjectDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -161,13 +161,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the story-body delegate
         /// of a new helper.
         /// </summary>
-        public void add_OnClickStoryBody(_IvbrStoryViewerEvents_OnClickStoryBodyEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnClickStoryBodyEventHandler OnClickStoryBody { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -180,7 +180,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnClickStoryBodyDelegate = handler;
+                helper.m_OnClickStoryBodyDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -193,7 +193,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose story-body delegate is set can
         /// match.
         /// </summary>
-        public void remove_OnClickStoryBody(_IvbrStoryViewerEvents_OnClickStoryBodyEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -206,7 +206,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnClickStoryBodyDelegate != null) 
-                                    && sinkHelper.m_OnClickStoryBodyDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnClickStoryBodyDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -226,13 +226,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the timeline delegate of
         /// a new helper.
         /// </summary>
-        public void add_OnClickTimeline(_IvbrStoryViewerEvents_OnClickTimelineEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnClickTimelineEventHandler OnClickTimeline { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -245,7 +245,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnClickTimelineDelegate = handler;
+                helper.m_OnClickTimelineDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -258,7 +258,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose timeline delegate is set can
         /// match.
         /// </summary>
-        public void remove_OnClickTimeline(_IvbrStoryViewerEvents_OnClickTimelineEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -271,7 +271,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnClickTimelineDelegate != null) 
-                                    && sinkHelper.m_OnClickTimelineDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnClickTimelineDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -291,13 +291,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the production-command
         /// delegate of a new helper.
         /// </summary>
-        public void add_OnClickProductionCommand(_IvbrStoryViewerEvents_OnClickProductionCommandEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnClickProductionCommandEventHandler OnClickProductionCommand { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -310,7 +310,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnClickProductionCommandDelegate = handler;
+                helper.m_OnClickProductionCommandDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -323,7 +323,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose production-command delegate is
         /// set can match.
         /// </summary>
-        public void remove_OnClickProductionCommand(_IvbrStoryViewerEvents_OnClickProductionCommandEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -336,7 +336,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnClickProductionCommandDelegate != null) 
-                                    && sinkHelper.m_OnClickProductionCommandDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnClickProductionCommandDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -356,13 +356,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the XSLT delegate of a
         /// new helper.
         /// </summary>
-        public void add_OnApplyXSLT(_IvbrStoryViewerEvents_OnApplyXSLTEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnApplyXSLTEventHandler OnApplyXSLT { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -375,7 +375,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnApplyXSLTDelegate = handler;
+                helper.m_OnApplyXSLTDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -388,7 +388,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose XSLT delegate is set can
         /// match.
         /// </summary>
-        public void remove_OnApplyXSLT(_IvbrStoryViewerEvents_OnApplyXSLTEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -401,7 +401,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnApplyXSLTDelegate != null) 
-                                    && sinkHelper.m_OnApplyXSLTDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnApplyXSLTDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -421,13 +421,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the read-rate delegate of
         /// a new helper.
         /// </summary>
-        public void add_OnReadRateChange(_IvbrStoryViewerEvents_OnReadRateChangeEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnReadRateChangeEventHandler OnReadRateChange { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -440,7 +440,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnReadRateChangeDelegate = handler;
+                helper.m_OnReadRateChangeDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -453,7 +453,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose read-rate delegate is set can
         /// match.
         /// </summary>
-        public void remove_OnReadRateChange(_IvbrStoryViewerEvents_OnReadRateChangeEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -466,7 +466,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnReadRateChangeDelegate != null) 
-                                    && sinkHelper.m_OnReadRateChangeDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnReadRateChangeDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -486,13 +486,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the sequence-editor-time
         /// delegate of a new helper.
         /// </summary>
-        public void add_GetSequenceEditorCurrentTime(_IvbrStoryViewerEvents_GetSequenceEditorCurrentTimeEventHandler handler)
+        public event _IvbrStoryViewerEvents_GetSequenceEditorCurrentTimeEventHandler GetSequenceEditorCurrentTime { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -505,7 +505,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_GetSequenceEditorCurrentTimeDelegate = handler;
+                helper.m_GetSequenceEditorCurrentTimeDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -518,7 +518,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose sequence-editor-time delegate
         /// is set can match.
         /// </summary>
-        public void remove_GetSequenceEditorCurrentTime(_IvbrStoryViewerEvents_GetSequenceEditorCurrentTimeEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -531,7 +531,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_GetSequenceEditorCurrentTimeDelegate != null) 
-                                    && sinkHelper.m_GetSequenceEditorCurrentTimeDelegate.Equals(handler)))
+                                    && sinkHelper.m_GetSequenceEditorCurrentTimeDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -551,13 +551,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the tab-switch delegate
         /// of a new helper.
         /// </summary>
-        public void add_OnTabSwitch(_IvbrStoryViewerEvents_OnTabSwitchEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnTabSwitchEventHandler OnTabSwitch { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -570,7 +570,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnTabSwitchDelegate = handler;
+                helper.m_OnTabSwitchDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -583,7 +583,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose tab-switch delegate is set can
         /// match.
         /// </summary>
-        public void remove_OnTabSwitch(_IvbrStoryViewerEvents_OnTabSwitchEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -596,7 +596,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnTabSwitchDelegate != null) 
-                                    && sinkHelper.m_OnTabSwitchDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnTabSwitchDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -616,13 +616,13 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
 
         /// <summary>
         /// Same steps as add_OnClickMosObject, with the handler stored in the object-found delegate
         /// of a new helper.
         /// </summary>
-        public void add_OnMosObjectFound(_IvbrStoryViewerEvents_OnMosObjectFoundEventHandler handler)
+        public event _IvbrStoryViewerEvents_OnMosObjectFoundEventHandler OnMosObjectFound { add
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -635,7 +635,7 @@ namespace weltaTo
                 int cookie = 0;
                 this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
-                helper.m_OnMosObjectFoundDelegate = handler;
+                helper.m_OnMosObjectFoundDelegate = value;
                 this.m_aEventSinkHelpers.Add(helper);
             }
             finally
@@ -648,7 +648,7 @@ namespace weltaTo
         /// Same steps as remove_OnClickMosObject. Only helpers whose object-found delegate is set
         /// can match.
         /// </summary>
-        public void remove_OnMosObjectFound(_IvbrStoryViewerEvents_OnMosObjectFoundEventHandler handler)
+        remove
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -661,7 +661,7 @@ namespace weltaTo
                     {
                         _IvbrStoryViewerEvents_SinkHelper sinkHelper = ((_IvbrStoryViewerEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
                         if (((sinkHelper.m_OnMosObjectFoundDelegate != null) 
-                                    && sinkHelper.m_OnMosObjectFoundDelegate.Equals(handler)))
+                                    && sinkHelper.m_OnMosObjectFoundDelegate.Equals(value)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(index);
                             this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -681,6 +681,6 @@ namespace weltaTo
             {
                 System.Threading.Monitor.Exit(this);
             }
-        }
+        } }
     }
 }

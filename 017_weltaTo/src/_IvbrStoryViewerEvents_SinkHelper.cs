@@ -34,30 +34,32 @@ namespace weltaTo
         public void OnClickProductionCommand(int LineNo, string Line)
         { if (m_OnClickProductionCommandDelegate != null) {m_OnClickProductionCommandDelegate(LineNo, Line); return;}}
         /// <summary>
-        /// With no handler, TargetXML is returned unchanged; with one, the handler's out parameter
-        /// replaces whatever value came in.
+        /// With no handler, TargetXML comes back null; with one, the handler's out parameter
+        /// sets it.
         /// </summary>
-        public void OnApplyXSLT(string SourceXML, ref string TargetXML)
+        public void OnApplyXSLT(string SourceXML, out string TargetXML)
         { if (m_OnApplyXSLTDelegate != null) {m_OnApplyXSLTDelegate(SourceXML, out TargetXML); return;}
+        TargetXML = null;
         }
         public void OnReadRateChange(int ReadRate, bool bTracking)
         { if (m_OnReadRateChangeDelegate != null) {m_OnReadRateChangeDelegate(ReadRate, bTracking); return;}}
         /// <summary>
-        /// As with OnApplyXSLT, currentTime keeps the caller's value unless a handler is attached
-        /// to assign it.
+        /// As with OnApplyXSLT, currentTime comes back 0 unless a handler is attached to assign
+        /// it.
         /// </summary>
-        public void GetSequenceEditorCurrentTime(ref int currentTime)
+        public void GetSequenceEditorCurrentTime(out int currentTime)
         { if (m_GetSequenceEditorCurrentTimeDelegate != null) {m_GetSequenceEditorCurrentTimeDelegate(out currentTime); return;}
+        currentTime = 0;
         }
         public void OnTabSwitch(tagScriptTab NewTab)
         { if (m_OnTabSwitchDelegate != null) {m_OnTabSwitchDelegate(NewTab); return;}}
         /// <summary>
-        /// With no handler attached, bstrResponse keeps its incoming value and the result is
+        /// With no handler attached, bstrResponse comes back null and the result is
         /// default(tagMosObjectStatus), the enum's zero value.
         /// </summary>
-        public tagMosObjectStatus OnMosObjectFound(string bstrItem, ref string bstrResponse)
+        public tagMosObjectStatus OnMosObjectFound(string bstrItem, out string bstrResponse)
         { if (m_OnMosObjectFoundDelegate != null) {return m_OnMosObjectFoundDelegate(bstrItem, out bstrResponse);}
-        return default(tagMosObjectStatus);
+        bstrResponse = null; return default(tagMosObjectStatus);
         }
 
         /// <summary>

@@ -225,5 +225,15 @@ namespace weltaTo
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.TypeLibFuncAttribute((global::System.Runtime.InteropServices.TypeLibFuncFlags)((short)12))]
         public virtual extern void let_MouseIcon([global::System.Runtime.InteropServices.In, global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Interface), global::System.Runtime.InteropServices.ComAliasName("stdole.IPictureDisp")] global::stdole.IPictureDisp ppMouseIcon);
+
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnClickMosObjectEventHandler OnClickMosObject;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnClickStoryBodyEventHandler OnClickStoryBody;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnClickTimelineEventHandler OnClickTimeline;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnClickProductionCommandEventHandler OnClickProductionCommand;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnApplyXSLTEventHandler OnApplyXSLT;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnReadRateChangeEventHandler OnReadRateChange;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_GetSequenceEditorCurrentTimeEventHandler GetSequenceEditorCurrentTime;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnTabSwitchEventHandler OnTabSwitch;
+        public virtual extern event global::weltaTo._IvbrStoryViewerEvents_OnMosObjectFoundEventHandler OnMosObjectFound;
     }
 }
