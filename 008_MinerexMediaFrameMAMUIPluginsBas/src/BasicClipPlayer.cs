@@ -50,6 +50,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             m_tcReader = new TimeCodeFileReader();
             m_tcReader.OnStateChange +=
                 new TimeCodeReaderStateChangeHandler(m_tcReader_OnStateChange);
+            m_tcReader.OnError += new TimeCodeReaderErrorHandler(m_tcReader_OnError);
 
             m_updateTimer = new Timer();
             m_updateTimer.Tick += new EventHandler(m_updateTimer_Tick);
@@ -1064,6 +1065,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             this.Invoke(m_threadSafeTimeCodeReaderStateChangedHandler, state);
         }
 
+        private void m_tcReader_OnError(object sender, string error)
+        {
+            this.Invoke(m_threadSafeTimeCodeReaderErrorHandler, error);
+        }
+
         private void ThreadSafeTimeCodeReaderStateChanged(TimeCodeReaderState state)
         {
             if(state == TimeCodeReaderState.Ready)
@@ -1072,10 +1078,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
 
         /// <summary>
         /// A reader error still ends the wait for the reader, so Ready is raised without timecodes.
-        /// The error text is not forwarded.
+        /// The error text is forwarded to OnPlayerError.
         /// </summary>
         private void ThreadSafeTimeCodeReaderError(string error)
         {
+            if(OnPlayerError != null)
+                OnPlayerError(this, error);
             if(m_bWaitingOnReader)
                 DoReady(WaitComponent.Reader);
         }
