@@ -78,9 +78,12 @@ namespace Minerex.MediaFrame
             return table.TryGetValue(key, out value);
         }
 
+        /// <summary>
+        /// Gives Key and Value, and KeyValuePair&lt;string, object&gt; items to foreach.
+        /// </summary>
         public IDictionaryEnumerator GetEnumerator()
         {
-            return new Hashtable(table).GetEnumerator();
+            return table.GetEnumerator();
         }
 
         IEnumerator<KeyValuePair<string, object>> IEnumerable<KeyValuePair<string, object>>.GetEnumerator()
