@@ -1,18 +1,10 @@
 using System;
-using MediaFrameWebProxy;
 using Minerex.MediaFrame.Definition;
 using Minerex.MediaFrame;
-using Minerex.Logic;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Debug;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Registry;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AuthenticationServices;
 using System.Windows.Forms;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ErrorReporting;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Config;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Controls;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared
 {
@@ -46,8 +38,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared
                     case EventSeverity.Error:
                         reportedState = CommunicationState.Error;
                         break;
-                    case EventSeverity.Information:
-                    case EventSeverity.Unknown:
+                    case EventSeverity.Info:
+                    case EventSeverity.None:
                     default:
                         break;
                 }

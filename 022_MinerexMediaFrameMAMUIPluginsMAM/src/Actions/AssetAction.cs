@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Minerex.MediaFrame.Asset;
-using Minerex.MediaFrame.Asset.Extended;
 using Minerex.MediaFrame.Classification;
-using Minerex.MediaFrame.Definition.Asset;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
@@ -411,7 +409,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
             {
                 // Runs when the file rename succeeded, was skipped, or the user chose to continue
                 // after it failed.
-                MetadataService.GetInstance().UpdateFieldValue(logical.urn, logical.uri, CoreMetadata.GetName(PredefinedMetadata.Name), dlg.Name);
+                MetadataService.GetInstance().UpdateFieldValue(logical.urn, logical.uri, CoreMetadata.GetName(PredefinedMetadata.MetadataName), dlg.Name);
             }
             catch (Exception ex) 
             {

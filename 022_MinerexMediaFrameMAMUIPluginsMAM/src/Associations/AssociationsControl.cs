@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Minerex.MediaFrame.Proxy;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.Work;
 using System.Drawing;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
@@ -12,7 +11,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
-using Minerex.MediaFrame.Config;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Associations
 {

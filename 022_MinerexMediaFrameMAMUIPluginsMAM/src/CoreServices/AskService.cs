@@ -5,24 +5,16 @@ using System.Threading;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Microsoft.Web.Services3;
 
 using Minerex.MediaFrame.Asset;
-using Minerex.MediaFrame.BrowserUIWebProxy;
 using Minerex.MediaFrame.Configuration;
 using Minerex.MediaFrame.Definition;
-using Minerex.MediaFrame.Graphics;
-using Minerex.MediaFrame.Localization;
-using Minerex.MediaFrame.Logging;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.UI;
 using Minerex.MediaFrame.WebApi.Proxy;
-using Minerex.MediaFrame.Message;
-using Minerex.MediaFrame.MessageEvent.V1.ResourceChange;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
 {
@@ -110,7 +102,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             m_serverAddress = ServerAddressService.GetInstance().GetServerAddress();
             // This sets a default local domain before any server reply arrives;
             // GetDomainDescriptions replaces it with the server's value later on.
-            URI.LocalDomain = new URI (MAMUISharedResourceManager.DEFAULTDOMAIN, "", "", "", RegisteredTypeReflector.GetRegisteredType(MediaFrameRegisteredType.MediaFrameDevice));
+            URI.LocalDomain = new URI ("DEFAULTDOMAIN", "", "", "", RegisteredTypeReflector.GetRegisteredType(MediaFrameRegisteredType.Domain));
 
             if (m_serverAddress.Length > 0)
             {

@@ -7,6 +7,7 @@ using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
+using EventType = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.WebApi.Proxy;
@@ -115,7 +116,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 {
                     m_deleteProgress = new DeleteProgress();
                     m_deleteProgress.TotalItemCount = assets.Length;
-                    m_deleteProgress.AbortButton.Click += new EventHandler(this.OnAbort);
+                    m_deleteProgress.AbortButton.Click += new System.EventHandler(this.OnAbort);
                 }
             }
 
@@ -130,7 +131,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 {
                     m_deleteProgress = new DeleteProgress();
                     m_deleteProgress.TotalItemCount = assets.Length;
-                    m_deleteProgress.AbortButton.Click += new EventHandler(this.OnAbort);
+                    m_deleteProgress.AbortButton.Click += new System.EventHandler(this.OnAbort);
                 }
             }
             private void DeleteWorker()
@@ -234,7 +235,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                         asm.m_AssetManagerSvc.Delete(ai.URI);
 
                         //Notify that Delete happend
-                        m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new AssetEvent(AssetEvent.AssetEventType.DELETE, ai.URI) });
+                        m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new AssetEvent(AssetEvent.AssetEventType.Deleted, ai.URI) });
 
                     }
                     catch (Exception ex)
@@ -280,7 +281,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                                 asm.m_AssetManagerSvc.DeleteAsset(la.urn);
 
                                 //Notify that Delete happend
-                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.METADATA_DELETE, la.uri, la.urn) });
+                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.MetadataDeleted, la.uri, la.urn) });
                             }
                             else if (this.m_deleteType == DeleteType.Online)
                             {
@@ -295,7 +296,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                                 asm.m_AssetManagerSvc.DeleteOnlineMaterial(la.urn);
 
                                 //Notify that Delete happend
-                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.METADATA_DELETE_ONLINE, la.uri, la.urn) });
+                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.MetadataUpdated, la.uri, la.urn) });
                             }
                             else if (this.m_deleteType == DeleteType.Proxy)
                             {
@@ -310,7 +311,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                                 asm.m_AssetManagerSvc.DeleteProxy(la.urn);
 
                                 //Notify that Delete happend
-                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.METADATA_DELETE_ONLINE, la.uri, la.urn) });
+                                m_invokableControl.Invoke(m_invokableControl.OnNotify, new Object[] { new MetadataEvent(MetadataEventType.MetadataUpdated, la.uri, la.urn) });
                             }
 
                         }
@@ -342,7 +343,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
 
                 if (m_deleteProgress != null)
                 {
-                    m_deleteProgress.Shown += new EventHandler(this.DeleteProgress_Shown);
+                    m_deleteProgress.Shown += new System.EventHandler(this.DeleteProgress_Shown);
                     m_deleteProgress.ShowDialog(Globals.GetTopLevelWindow());
                 }
                 else
@@ -556,7 +557,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     m_AssetManagerSvc.Delete(uri);
 
                     //Notify that Delete happend
-                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.DELETE, uri));
+                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.Deleted, uri));
 
                     LogSuccessfulCommunication();
                 }
@@ -761,7 +762,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 {
                     newURI = m_AssetManagerSvc.CreateContainer(parentURI, containerName);
                     //Notify that CreateContainer happend
-                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.CREATE, newURI));
+                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.Create, newURI));
                     LogSuccessfulCommunication();
                 }
                 catch (Exception ex)
@@ -788,7 +789,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 try
                 {
                     m_AssetManagerSvc.Rename(oldURI, newURI);
-                    AssetEvent ae = new AssetEvent(AssetEvent.AssetEventType.RENAME, newURI);
+                    AssetEvent ae = new AssetEvent(AssetEvent.AssetEventType.Renamed, newURI);
                     ae.OldUri = oldURI;
                     SubscriptionService.GetInstance().InvokeLocalNotify(ae);
                     LogSuccessfulCommunication();
@@ -967,7 +968,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             {
                 if (p.Name == assetURI.Device)
                 {
-                    return (ServiceState.ONLINE == p.State);
+                    return (ServiceState.Online == p.State);
                 }
             }
 
@@ -1021,7 +1022,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
         /// <returns>The capabilities of the device -- may be none</returns>
         public EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG GetDeviceCapabilities(URI deviceUri)
         {
-            EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_NONE;
+            EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.NO_FLAGS;
             if (m_deviceCapCache.ContainsKey(deviceUri.URL))
             {
                 capability = m_deviceCapCache[deviceUri.URL];
@@ -1034,7 +1035,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 }
                 catch
                 {
-                    capability = EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_NONE;
+                    capability = EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.NO_FLAGS;
                 }
                 m_deviceCapCache.Add(deviceUri.URL, capability);
             }
@@ -1058,8 +1059,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             try
             {
                 EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = GetDeviceCapabilities(deviceUri);
-                if ((EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CONSOLIDATE_APPEND == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CONSOLIDATE_APPEND)) ||
-                    (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CONSOLIDATE_CUT == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CONSOLIDATE_CUT)))
+                if ((EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CONSOLIDATION_MAINTAIN_IDENTITY == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CONSOLIDATION_MAINTAIN_IDENTITY)) ||
+                    (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CONSOLIDATION_NEW_IDENTITY == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CONSOLIDATION_NEW_IDENTITY)))
                     return true;
             }
             catch
@@ -1091,7 +1092,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     m_AssetManagerSvc.Consolidate(assetURI, true);
 
                     //Notify that Consolidate happened
-                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.CONSOLIDATE, assetURI));
+                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.ContentChanged, assetURI));
 
 
                     LogSuccessfulCommunication();
@@ -1121,7 +1122,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             try
             {
                 EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = GetDeviceCapabilities(deviceUri);
-                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CREATE_REF == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_CREATE_REF))
+                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.REFERENCE_OBJECT_CREATION == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.REFERENCE_OBJECT_CREATION))
                 {
                     return true;
                 }
@@ -1160,7 +1161,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     newURI = m_AssetManagerSvc.CreateReferencingObject(assetURI, location, newName, fromRange, bRename);
 
                     //Notify that Create Subclip happend
-                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.SUBCLIP, newURI));
+                    SubscriptionService.GetInstance().InvokeLocalNotify(new AssetEvent(AssetEvent.AssetEventType.Create, newURI));
 
                     LogSuccessfulCommunication();
 
@@ -1198,7 +1199,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             try
             {
                 EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = GetDeviceCapabilities(deviceUri);
-                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_RESET_MARKS == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_RESET_MARKS))
+                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CAN_GET_FILE_MARKS == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.CAN_GET_FILE_MARKS))
                 {
                     return true;
                 }
@@ -1227,7 +1228,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     List<PropertyDescription> desired = new List<PropertyDescription>();
                     desired.Add(new PropertyDescription("minMarkIn", typeof(long)));
                     desired.Add(new PropertyDescription("maxMarkOut", typeof(long)));
-                    ExploreToken et = m_AssetManagerSvc.InitPropertyFilterByProvider(deviceUri);
+                    Token et = m_AssetManagerSvc.InitPropertyFilterByProvider(deviceUri);
                     m_AssetManagerSvc.SetDesiredPropertiesByProvider(deviceUri, et, desired.ToArray());
                     PropertyList pl = m_AssetManagerSvc.GetProperties(et, assetURI);
 
@@ -1269,7 +1270,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             try
             {
                 EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG capability = GetDeviceCapabilities(deviceUri);
-                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_SET_MARKS == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG_SET_MARKS))
+                if (EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.MARK_EDITING == (capability & EDITABLE_MEDIA_SERVICE_CAPABILITY_FLAG.MARK_EDITING))
                 {
                     return true;
                 }

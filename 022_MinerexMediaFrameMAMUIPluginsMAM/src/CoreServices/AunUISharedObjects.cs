@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using MAMUIShared = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using System.Drawing;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Config;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame;
 
@@ -152,7 +151,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
         {
             // System domains get a local or remote domain icon instead of the icon for their
             // registered type.
-            if (uri.RegisteredType.Equals(RegisteredTypeReflector.GetRegisteredType(MediaFrameRegisteredType.SystemDomain)))
+            if (uri.RegisteredType.Equals(RegisteredTypeReflector.GetRegisteredType(MediaFrameRegisteredType.Domain)))
             {
                 if (uri.IsLocal)
                     return m_stringKeys.IndexOf(MAMUISharedResourceManager.SharedIcons.LocalDomain.ToString());

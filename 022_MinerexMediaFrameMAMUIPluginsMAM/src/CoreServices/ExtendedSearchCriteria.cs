@@ -1,7 +1,6 @@
 using System;
 using Minerex.MediaFrame.Metadata;
 using System.Collections.Generic;
-using Minerex.MediaFrame.UtilityServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
@@ -118,7 +117,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 {
                     filter = new SearchFilter(
                         "MetadataTbl",
-                        CoreMetadata.GetName(PredefinedMetadata.AssetName),
+                        CoreMetadata.GetName(PredefinedMetadata.MetadataName),
                         SearchFilter.ComparisonOperator.Like,
                         this.AssetName,
                         SearchFilter.SearchFilterType.Metadata);
@@ -150,7 +149,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     {
                         // if the date time is of type date or specific date, the resolution will be from specific date to specific date+1 (time will be 12:00:00 AM)
                         // if the time is of type relative range then the resolution will be from past relative(or future realtive) to now in past(or future)
-                        if (dtSpec.Type == DateTimeSpecificationType.Date || dtSpec.Type == DateTimeSpecificationType.SpecificDate)
+                        if (dtSpec.Type == DateTimeSpecificationType.Today || dtSpec.Type == DateTimeSpecificationType.SpecificDate)
                         {
                             // An Equal on a whole day becomes a half-open range. Example: a
                             // resolved value of 5 March 00:00 gives >= 5 March 00:00 and < 6 March
@@ -209,8 +208,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                     }
                 }
                 // special case for UrnLifetime and ContentDate metadata, we are adding 7 zeros because they are recorded as Ticks/Second
-                else if ((filter.FieldIdentifier.Table == "KeywordTbl" && filter.FieldIdentifier.Name == KeywordField.ContentDate.ToString()) ||
-                        (filter.FieldIdentifier.Table == "URN2URI" && filter.FieldIdentifier.Name == Urn2UriField.URNLifeTime.ToString()))
+                else if ((filter.FieldIdentifier.Table == "KeywordTbl" && filter.FieldIdentifier.Name == "ContentDate") ||
+                        (filter.FieldIdentifier.Table == "URN2URI" && filter.FieldIdentifier.Name == "URNLifeTime"))
                 {
                     // Multiply the filter value by ticks per second(10-000-000)
                     long multipliedSecondsValue = ((long)filter.ComparisonValue) * TICKS_PER_SECOND;

@@ -11,6 +11,7 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
+using EventType = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
 {
@@ -717,7 +718,7 @@ public class MetadataService : SharedObjectsBase
 					// returned.
 					ThreadPool.QueueUserWorkItem(delegate
 					{
-						MetadataEvent me = new MetadataEvent(MetadataEventType.FieldChanged, uriMetadata, urnAsset);
+						MetadataEvent me = new MetadataEvent(MetadataEventType.MetadataUpdated, uriMetadata, urnAsset);
 						SubscriptionService.GetInstance().InvokeLocalNotify(me);
 					});
 					LogSuccessfulCommunication();

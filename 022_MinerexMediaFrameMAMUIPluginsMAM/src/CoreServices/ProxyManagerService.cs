@@ -4,14 +4,12 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Web.Services;
 
-using Minerex.MediaFrame.MAMUI.Interfaces;
 using Minerex.MediaFrame.WebApi.Proxy;
 using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.Definition;
-using Minerex.MediaFrame.Utilities;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
-using Minerex.MediaFrame.UI;
+using EventType = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
 {
@@ -164,7 +162,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 // Local subscribers are notified only after the server accepted the change. An
                 // exception from the notification is also wrapped as ServiceConnectionException,
                 // even though the server edit already happened.
-                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.AddImageToStoryboard, uriStoryboard);
+                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.StoryboardChanged, uriStoryboard);
                 SubscriptionService.GetInstance().InvokeLocalNotify(pe);
 
                 LogSuccessfulCommunication();
@@ -187,7 +185,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 m_proxyMgrSvc.RevertStoryboard(uriStoryboard);
                 // Announced with the AddImageToStoryboard type, like every storyboard edit in this
                 // class. Subscribers cannot tell the kinds of edit apart by type.
-                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.AddImageToStoryboard, uriStoryboard);
+                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.StoryboardChanged, uriStoryboard);
                 SubscriptionService.GetInstance().InvokeLocalNotify(pe);
 
 
@@ -215,7 +213,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             {
                 // intervalInSeconds is passed through unchecked; the server applies it.
                 m_proxyMgrSvc.ConsolidateStoryboard(uriStoryboard, intervalInSeconds);
-                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.AddImageToStoryboard, uriStoryboard);
+                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.StoryboardChanged, uriStoryboard);
                 SubscriptionService.GetInstance().InvokeLocalNotify(pe);
 
 
@@ -241,7 +239,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             try
             {
                 m_proxyMgrSvc.RemoveImageFromStoryboard(uriStoryboard, iFrameNumberToRemove);
-                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.AddImageToStoryboard, uriStoryboard);
+                ProxyEvent pe = new ProxyEvent(ProxyEvent.ProxyEventType.StoryboardChanged, uriStoryboard);
                 SubscriptionService.GetInstance().InvokeLocalNotify(pe);
 
                 LogSuccessfulCommunication();

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 
 

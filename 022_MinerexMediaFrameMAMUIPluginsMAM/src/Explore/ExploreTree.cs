@@ -607,7 +607,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 }
             }
             // asset created
-            else if (e.Event == AssetEvent.AssetEventType.Created)
+            else if (e.Event == AssetEvent.AssetEventType.Create)
             {
                 string parentsLocation = String.Empty;
                 // The parent location is everything before the last backslash, or before the last
@@ -690,21 +690,21 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 {
                     // Registration events concern whole domains, so the lookup is by domain. Up
                     // and down events concern a single device inside a domain.
-                    case AskEventType.ServiceRegistered:
+                    case AskEventType.DomainUp:
                         tn = FindDomainNode(e.Uri.URL);
                         if (tn != null)
                         {
                             Invoke(m_updateNodeState, new NodeStateInfo(tn, NodeState.Up));
                         }
                         break;
-                    case AskEventType.ServiceUnRegistered:
+                    case AskEventType.DomainDown:
                         tn = FindDomainNode(e.Uri.URL);
                         if (tn != null)
                         {
                             Invoke(m_updateNodeState, new NodeStateInfo(tn, NodeState.Down));
                         }
                         break;
-                    case AskEventType.ServiceUp:
+                    case AskEventType.DeviceUp:
                         tn = FindDeviceNode(e.Uri.URL);
                         if (tn != null)
                         {
@@ -713,18 +713,18 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                             // "Error" correctly.
                             if (tn.Tag is Identity)
                             {
-                                (tn.Tag as Identity).State = ServiceState.Enabled;
+                                (tn.Tag as Identity).State = ServiceState.Online;
                             }
                             Invoke(m_updateNodeState, new NodeStateInfo(tn, NodeState.Up));
                         }
                         break;
-                    case AskEventType.ServiceDown:
+                    case AskEventType.DeviceDown:
                         tn = FindDeviceNode(e.Uri.URL);
                         if (tn != null)
                         {
                             if (tn.Tag is Identity)
                             {
-                                (tn.Tag as Identity).State = ServiceState.Disabled;
+                                (tn.Tag as Identity).State = ServiceState.Offline;
                             }
                             Invoke(m_updateNodeState, new NodeStateInfo(tn, NodeState.Down));
                         }
@@ -1077,7 +1077,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 // gives null, and the caller then treats the input as unknown.
                 string s = obj as string;
                 URI uri = null;
-                if (URI.TryParse(s, ref uri))
+                if (URI.TryParse(s, out uri))
                 {
                     url = uri.URL;
                 }
@@ -1556,7 +1556,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 if (tn != null)
                 {
                     tn.Tag = dd;
-                    tn.StateImageIndex = ((dd.State == ServiceState.Enabled) ? 1 : 0);
+                    tn.StateImageIndex = ((dd.State == ServiceState.Online) ? 1 : 0);
                     SetExplored(tn, false);
                 }
             }
@@ -1725,7 +1725,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             if (tn != null)
             {
                 tn.Tag = device as Identity;
-                tn.StateImageIndex = ((device.State == ServiceState.Enabled) ? 1 : 0);
+                tn.StateImageIndex = ((device.State == ServiceState.Online) ? 1 : 0);
                 SetExplored(tn, false);
             }
             return tn;
@@ -2954,7 +2954,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                     {
                         if (node.Tag is Identity)
                         {
-                            if ((node.Tag as Identity).State == ServiceState.Disabled)
+                            if ((node.Tag as Identity).State == ServiceState.Offline)
                             {
                                 node.ToolTipText = "Offline";
                                 node.StateImageIndex = 0;  

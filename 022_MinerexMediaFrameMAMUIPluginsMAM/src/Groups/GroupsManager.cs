@@ -580,7 +580,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
             URI uri;
             // After a move the groups still hold the old URI, so membership is looked up by
             // OldUri.
-            if (e.Event == AssetEvent.AssetEventType.Moved)
+            if (e.Event == AssetEvent.AssetEventType.Renamed)
             {
                 uri = e.OldUri;
             }
@@ -602,7 +602,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
 
             // Changes made by this handler are kept in memory only. The next sync pass makes the
             // contents match storage again.
-            if (e.Event == AssetEvent.AssetEventType.Removed)
+            if (e.Event == AssetEvent.AssetEventType.Deleted)
             {
                 foreach (Group g in groups)
                 {
@@ -612,7 +612,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                         OnGroupContentsChanged(this, args);
                 }
             }
-            else if (e.Event == AssetEvent.AssetEventType.Moved)
+            else if (e.Event == AssetEvent.AssetEventType.Renamed)
             {
                 foreach (Group g in groups)
                 {
@@ -665,7 +665,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
 
             // A deleted entry is removed from every group holding it. The event is raised for each
             // of those groups without checking whether the removal changed anything.
-            if (e.Event == MetadataEventType.Deleted)
+            if (e.Event == MetadataEventType.MetadataDeleted)
             {
                 foreach (Group g in groups)
                 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Web.Services;
 using System.Diagnostics;
 
-using Minerex.NewsBrowse.Config;
 using Minerex.NewsBrowse.LicenseManager.Proxy;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;

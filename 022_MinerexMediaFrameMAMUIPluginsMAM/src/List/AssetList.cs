@@ -18,7 +18,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Thumbnail;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 
-using SelriRen=Minerex.MediaFrame.MAMUIPlugins.DragDropUtilities;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 
@@ -1230,9 +1229,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 {
                     assets.Add(new AssetInfo(item.Tag as URI));
                 }
-                else if (item.Tag is Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.Identity)
+                else if (item.Tag is Minerex.MediaFrame.Identity)
                 {
-                    assets.Add(new AssetInfo((item.Tag as Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.Identity).Uri));
+                    assets.Add(new AssetInfo((item.Tag as Minerex.MediaFrame.Identity).Uri));
                 }
             }
 
@@ -2193,7 +2192,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 
 			foreach (ColumnHeader col in Columns)
 			{
-				if( col.Name == CoreMetadata.GetName(PredefinedMetadata.Name) )
+				if( col.Name == CoreMetadata.GetName(PredefinedMetadata.MetadataName) )
 				{
 					// The name column widens by the thumbnail width when entering Thumbnail mode
 					// and narrows by it when leaving. With a 64 px thumbnail, a 150 px name column
@@ -2232,7 +2231,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 
             foreach(ColumnHeader col in Columns)
             {
-            	if( col.Name == CoreMetadata.GetName(PredefinedMetadata.Name) )
+            	if( col.Name == CoreMetadata.GetName(PredefinedMetadata.MetadataName) )
             	{
             	    col.Width += SmallImageList.ImageSize.Width;
 		            break;
@@ -2255,7 +2254,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
             
             // This removes the thumbnail width again before saving. In the example above, 214 − 64
             // saves 150, so reloading in either mode gives the same layout.
-            if (name == CoreMetadata.GetName(PredefinedMetadata.Name))
+            if (name == CoreMetadata.GetName(PredefinedMetadata.MetadataName))
             {
                 return ( Columns[name].Width - SmallImageList.ImageSize.Width );
             }
@@ -2327,7 +2326,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 return iRetVal;
             }
 
-		    iRetVal=Columns.IndexOfKey( CoreMetadata.GetName( PredefinedMetadata.Name ) );
+		    iRetVal=Columns.IndexOfKey( CoreMetadata.GetName( PredefinedMetadata.MetadataName ) );
 		    if( iRetVal >= 0 )
 		    {
 		    	return iRetVal;
@@ -3101,7 +3100,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 itemKey = ((object)e.Uri).ToString();
             }
 
-            if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Removed)
+            if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Deleted)
             {
                 if (Items.ContainsKey(itemKey))
                 {
@@ -3160,7 +3159,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                     }
                 }
             }
-            else if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Added)
+            else if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Create)
             {
                 // Grab the container information from the URI, check for null
                 if (m_containerURI != null)
@@ -3264,9 +3263,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                     }
                 }
             }
-            else if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Trashed
-                    || e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Copied
-                    || e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Moved)
+            else if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.PropertyChanged
+                    || e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.ContentChanged
+                    || e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.CreateClosed)
             {
                 // Trashed, Copied and Moved events look the row up by e.Uri.ToString() directly,
                 // without the temporal reduction used above.
@@ -3295,8 +3294,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                     LogicalAsset logicalAsset = null;
 
                     // Check for Added/Modified
-                    if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Added
-                        || e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Modified)
+                    if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataAdded
+                        || e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataUpdated)
                     {
                         // The logical asset is fetched on the event thread before marshalling, so
                         // the UI thread does not wait on the service. It is fetched only for Added
@@ -3316,7 +3315,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
         private void OnMetadataEvent(Minerex.MediaFrame.Subscriptions.MetadataEvent e, LogicalAsset la)
         {
             // Removed
-            if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Removed)
+            if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataDeleted)
             {
                 if (Items.ContainsKey(e.Uri.ToString()))
                 {
@@ -3324,7 +3323,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 }
             }
             // Modified LogicalAsset will be refreshed in the list
-            else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Modified)
+            else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataUpdated)
             {
                 if (Items.ContainsKey(e.Uri.ToString()))
                 {

@@ -5,8 +5,6 @@ using System.Drawing;
 
 using Minerex.MediaFrame.Definition;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.SharedServices.TemporalTimecode;
-using Minerex.MediaFrame.SharedServices.ReferentialAssetProperties;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.Classification;
 

@@ -75,19 +75,19 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
             // built later has no items.
             switch (type)
             {
-                case AssetListType.PhysicalAsset:
+                case AssetListType.Physical:
                     LoadPhysicalAssetColumnChooserColumns();
                     break;
 
-                case AssetListType.LogicalAsset:
+                case AssetListType.Logical:
                     LoadLogicalAssetColumnChooserColumns();
                     break;
 
-                case AssetListType.UriAsset:
+                case AssetListType.URI:
                     LoadURIAssetColumnChooserColumns();
                     break;
 
-                case AssetListType.TemporalUriAsset:
+                case AssetListType.TemporalURI:
                     LoadTemporalURIAssetColumnChooserColumns();
                     break;
             } //switch (type)
@@ -206,9 +206,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                     {
                         // Discard the field if it is a CMS internal field
                         bool fieldDiscarded =
-                            ((localizedProperty.Field.Properties &
-                            (UInt32)Minerex.MediaFrame.Metadata.FieldProperties.IsCMSInternalField) ==
-                            (UInt32)Minerex.MediaFrame.Metadata.FieldProperties.IsCMSInternalField);
+                            (((UInt32)localizedProperty.Field.Properties &
+                            (UInt32)Minerex.MediaFrame.Metadata.MetadataFieldProperties.Internal) ==
+                            (UInt32)Minerex.MediaFrame.Metadata.MetadataFieldProperties.Internal);
 
                         if (!fieldDiscarded)
                         {
@@ -218,9 +218,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                                 "MetadataTbl" ||
                                 localizedProperty.Field.TableName == "MetadataTbl")
                             {
-                                if ((localizedProperty.Field.Properties &
-                                    (UInt32)Minerex.MediaFrame.Metadata.FieldProperties.IsCustomField) ==
-                                    (UInt32)Minerex.MediaFrame.Metadata.FieldProperties.IsCustomField)
+                                if (((UInt32)localizedProperty.Field.Properties &
+                                    (UInt32)Minerex.MediaFrame.Metadata.MetadataFieldProperties.Custom) ==
+                                    (UInt32)Minerex.MediaFrame.Metadata.MetadataFieldProperties.Custom)
                                 {
                                     AddCustomColumn(
                                         new ColumnInfo(
@@ -644,7 +644,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 // the menu.
                 if (info.Key == "Name" ||
                     info.Key == Minerex.MediaFrame.Metadata.CoreMetadata.GetName(
-                        Minerex.MediaFrame.Metadata.PredefinedMetadata.Name))
+                        Minerex.MediaFrame.Metadata.PredefinedMetadata.MetadataName))
                 {
                     menuItem.Enabled = false;
                 }
@@ -682,7 +682,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 
                 if (info.Key == "Name" ||
                     info.Key == Minerex.MediaFrame.Metadata.CoreMetadata.GetName(
-                        Minerex.MediaFrame.Metadata.PredefinedMetadata.Name))
+                        Minerex.MediaFrame.Metadata.PredefinedMetadata.MetadataName))
                 {
                     menuItem.Enabled = false;
                 }

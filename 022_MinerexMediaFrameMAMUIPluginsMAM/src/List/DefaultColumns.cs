@@ -69,9 +69,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 			}
 			// These three names come from the core metadata lookup rather than literals, so they
 			// follow whatever name that lookup gives each predefined field.
-			m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.TITLE), 200));
-			m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.DURATION), 100));
-			m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.ESTABLISHING_DATE), 150));
+			m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.MetadataName), 200));
+			// No predefined duration field exists; the duration column is PrimaryPhysicalAsset_Duration below.
+			// m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.DURATION), 100));
+			m_dLAC.Add(new ColumnDescriptor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(Minerex.MediaFrame.Metadata.PredefinedMetadata.MetadataCreated), 150));
 			m_dLAC.Add(new ColumnDescriptor("PrimaryPhysicalAsset_Duration", 100));
 			m_dLAC.Add(new ColumnDescriptor("Location_Online_Offline", 100));
 			m_dLAC.Add(new ColumnDescriptor("Proxy_Status", 100));

@@ -7,7 +7,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls
 	using System.Text;
 	using System.Xml;
     using System.Web.Services.Protocols;
-	using SharedObjectsBase;
+	using static SharedObjectsBase;
 	using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 	using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 

@@ -4,7 +4,7 @@ using System.Drawing;
 
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager;
+using static Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager;
 
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties
@@ -159,7 +159,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties
             m_statusText.Text = device.State == ServiceState.Online? Resources.Device_Status_Online : Resources.Device_Status_Offline;
             m_deviceTypeText.Text = device.Uri.RegisteredType.Format;
             m_localColor = device.IsLocal? Color.Green : Color.Red;
-            m_onlineColor = device.State == ServiceState.Online ? LEDRenderer.LEDColors.Green : LEDRenderer.LEDColors.Off;
+            m_onlineColor = device.State == ServiceState.Online ? LEDRenderer.LEDColors.Green : LEDRenderer.LEDColors.Red;
 
             this.Text = device.Name + " " + Resources.Device_Properties;
 

@@ -3,7 +3,6 @@ using System.Drawing;
 
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties
 {

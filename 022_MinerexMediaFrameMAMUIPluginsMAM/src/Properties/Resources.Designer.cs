@@ -3206,7 +3206,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties {
         
         internal static string State_RestrictionPermissionOverlay {
             get {
-                return ResourceManager.GetString("State_RestrictionPermissionOverlay", resourceCulture);
+                return ResourceManager.GetString("State_RestrictedPermissionOverlay", resourceCulture);
             }
         }
         
@@ -3464,7 +3464,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties {
         
         internal static string Toolbar_Item_Globe {
             get {
-                return ResourceManager.GetString("Toolbar_Item_Globe", resourceCulture);
+                return ResourceManager.GetString("Toolbar_Item_Description_Globe", resourceCulture);
             }
         }
         

@@ -4,9 +4,8 @@ using System.Text;
 using System.Drawing;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties;
 using System.Windows.Forms;
-using Minerex.MediaFrame.Metadata.SearchFilter;
+using static Minerex.MediaFrame.Metadata.SearchFilter;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Controls;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager
 {
@@ -461,7 +460,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager
         /// </summary>
         private string GetSearchOperandString(ComparisonOperator op, bool bInvert, bool bSet, bool bDateTime)
         {
-            string strOp = RESOURCE_NAME_PREFIX_STRING_SEARCH_OPERAND + "_" + op.ToString();
+            string strOp = RESOURCE_NAME_PREFIX_STRING_SEARCH_OPERAND + "_" + GetSearchOperandKey(op);
             string strResource = strOp;
 
             if (bSet)
@@ -490,6 +489,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager
             }
 
             return strResource;
+        }
+
+        /// <summary>
+        /// The operand strings are named in upper case (EQUAL_TO, CONTAINS, ...), not by the
+        /// operator names.
+        /// </summary>
+        private static string GetSearchOperandKey(ComparisonOperator op)
+        {
+            switch (op)
+            {
+                case ComparisonOperator.Equal: return "EQUAL_TO";
+                case ComparisonOperator.Like: return "CONTAINS";
+                case ComparisonOperator.LessThan: return "LESS_THAN";
+                case ComparisonOperator.GreaterThanOrEqual: return "GREATER_THAN_EQUAL_TO";
+                default: return op.ToString();
+            }
         }
 
         public string GetOperandDescription(ComparisonOperator op, Type objType, bool bInvert, bool bCoalesced)

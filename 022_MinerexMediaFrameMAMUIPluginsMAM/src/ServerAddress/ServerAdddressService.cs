@@ -12,7 +12,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress
     [ComSourceInterfaces(typeof(IServerAdressServiceEvents))]
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
-    public class ServerAddressService : IServerAddressService
+    public partial class ServerAddressService : IServerAddressService
     {
         #region Private Members
         private const string ISOLATED_FILE_NAME = "MediaFrameServerAddress.txt";
@@ -435,8 +435,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress
             int timeout = 500;
             try
             {
-                // Send the ping request 
-                System.Net.NetworkInformation.PingReply reply = pingSender.Send(serverAddress, timeout);
+                // Send the ping request (to the host of a "host:port" address)
+                System.Net.NetworkInformation.PingReply reply = pingSender.Send(serverAddress.Split(':')[0], timeout);
                 return (reply.Status == System.Net.NetworkInformation.IPStatus.Success) ;
             }
             catch { }

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Collections.Generic;
 using Minerex.MediaFrame;
 using Minerex.MediaFrame.WebApi.Proxy;
-using Minerex.MediaFrame.Identifiers;
 using Minerex.MediaFrame.Transfer;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;

@@ -21,8 +21,9 @@ namespace Minerex.MediaFrame.Subscriptions
          Any = (Created | Updated | Deleted)
       }
 
-      private MetadataEventType metadataEvent;
+      private Metadata.MetadataEventType metadataEvent;
       private URN urn;
+      private URI uri;
 
       public MetadataEvent()
           : base(EventType.Metadata)
@@ -32,26 +33,37 @@ namespace Minerex.MediaFrame.Subscriptions
       public MetadataEvent(MetadataEventType t, URN u)
          : base(EventType.Metadata)
       {
-         Event = t;
+         Event = (Metadata.MetadataEventType)t;
          URN = u;
       }
 
       public MetadataEvent(MetadataEventType t, URN u, int serialNumber)
          : base(EventType.Metadata.ToString(), serialNumber)
       {
-         Event = t;
+         Event = (Metadata.MetadataEventType)t;
          URN = u;
       }
 
       public MetadataEvent(MetadataEventType t, int serialNumber, URN u)
          : base(EventType.Metadata.ToString(), serialNumber)
       {
-         Event = t;
+         Event = (Metadata.MetadataEventType)t;
          URN = u;
       }
 
+      /// <summary>
+      /// The event as callers raise it (asset URI and URN); the nested type's values are the same.
+      /// </summary>
+      public MetadataEvent(Metadata.MetadataEventType t, URI uri, URN urn)
+         : base(EventType.Metadata)
+      {
+         Event = t;
+         Uri = uri;
+         URN = urn;
+      }
+
       [XmlAttribute("Event")]
-      public MetadataEventType Event
+      public Metadata.MetadataEventType Event
       {
          get
          {
@@ -83,6 +95,20 @@ namespace Minerex.MediaFrame.Subscriptions
          {
             urn = value;
          }
+      }
+
+      [XmlElement("Uri")]
+      public URI Uri
+      {
+         get { return uri; }
+         set { uri = value; }
+      }
+
+      [XmlIgnore]
+      public URN Urn
+      {
+         get { return URN; }
+         set { URN = value; }
       }
 
       [XmlIgnore]
@@ -119,13 +145,13 @@ namespace Minerex.MediaFrame.Subscriptions
          if (e == null)
             return false;
 
-         switch (e.Event)
+         switch ((MetadataEventType)e.Event)
          {
             // An update replaces a pending create or update for the same URN, never a delete.
             case MetadataEventType.Updated:
                {
-                  if (Event == MetadataEventType.Created ||
-                     Event == MetadataEventType.Updated)
+                  if ((MetadataEventType)Event == MetadataEventType.Created ||
+                     (MetadataEventType)Event == MetadataEventType.Updated)
                   {
                      return true;
                   }

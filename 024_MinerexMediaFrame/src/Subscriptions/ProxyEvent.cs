@@ -28,6 +28,7 @@ namespace Minerex.MediaFrame.Subscriptions
 
       private ProxyEventType proxyEvent;
       private URN urn;
+      private URI uri;
       private Guid id;
 
       public ProxyEvent()
@@ -40,6 +41,16 @@ namespace Minerex.MediaFrame.Subscriptions
       {
          Event = t;
          URN = u;
+      }
+
+      /// <summary>
+      /// A storyboard change as the client raises it, by the storyboard's URI.
+      /// </summary>
+      public ProxyEvent(ProxyEventType t, URI u)
+         : base(EventType.Proxy)
+      {
+         Event = t;
+         Uri = u;
       }
 
       /// <summary>
@@ -114,6 +125,13 @@ namespace Minerex.MediaFrame.Subscriptions
          {
             urn = value; 
          }
+      }
+
+      [XmlElement("Uri")]
+      public URI Uri
+      {
+         get { return uri; }
+         set { uri = value; }
       }
 
       [XmlIgnore]

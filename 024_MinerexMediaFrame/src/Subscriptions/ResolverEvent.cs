@@ -91,6 +91,13 @@ namespace Minerex.MediaFrame.Subscriptions
       }
 
       [XmlIgnore]
+      public URN Urn
+      {
+         get { return URN; }
+         set { URN = value; }
+      }
+
+      [XmlIgnore]
       public override System.Collections.Generic.List<string> Matches
       {
          get

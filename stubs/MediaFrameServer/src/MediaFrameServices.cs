@@ -386,7 +386,7 @@ namespace MediaFrameServer
             }
             if (f == null)
             {
-                foreach (DictionaryEntry kv in la.Fields)
+                foreach (KeyValuePair<string, object> kv in la.Fields)
                 {
                     values.Add(kv.Value);
                 }
@@ -423,7 +423,7 @@ namespace MediaFrameServer
         static object[] Texts(PropertyList props)
         {
             List<object> values = new List<object>();
-            foreach (DictionaryEntry kv in props)
+            foreach (KeyValuePair<string, object> kv in props)
             {
                 values.Add(kv.Value);
             }

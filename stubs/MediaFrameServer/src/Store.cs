@@ -284,7 +284,7 @@ namespace MediaFrameServer
         public static PropertyList Copy(PropertyList props, Predicate<string> keep)
         {
             PropertyList copy = new PropertyList();
-            foreach (DictionaryEntry kv in props)
+            foreach (KeyValuePair<string, object> kv in props)
             {
                 if (keep == null || keep((string)kv.Key))
                 {
