@@ -33,12 +33,19 @@ namespace MAMUIPlugins.Tests
 
             public DragDropEffects Drop(object data)
             {
-                DataObject obj = new DataObject();
+                // The data travels as the plug-ins send it: in SelriRen's data object, through
+                // SelriRen's drop target on this window.
+                SelriRen.ExtendedDataObject obj = new SelriRen.ExtendedDataObject();
                 obj.SetData(data);
-                DragEventArgs e = new DragEventArgs(obj, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
-                OnDragEnter(e);
-                OnDragDrop(e);
-                return e.Effect;
+                using (SelriRen.DropTarget target = new SelriRen.DropTarget(Handle))
+                {
+                    DragEventArgs e = new DragEventArgs(obj, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                    target.DragEnter(System.Drawing.Point.Empty, e.AllowedEffect, obj);
+                    OnDragEnter(e);
+                    target.Drop(System.Drawing.Point.Empty, e.Effect, obj);
+                    OnDragDrop(e);
+                    return e.Effect;
+                }
             }
         }
 
@@ -128,7 +135,7 @@ namespace MAMUIPlugins.Tests
         }
 
         [Fact]
-        public void DropOfOneAssetRaisesOnGotAssetDrop()
+        public void DropOfOneAssetThroughSelriRenRaisesOnGotAssetDrop()
         {
             List<object> dropped = new List<object>();
             MAMUIAssetDetailsControl.GotAssetDrop handler = a => dropped.Add(a);
