@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 
 using Minerex.MediaFrame.MAMUI;
-using Minerex.MediaFrame.MAMUICommon;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
 {   

@@ -18,7 +18,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Licensing;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetInfo;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
@@ -78,7 +77,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
         ResolverEventDelegate m_resolverEventHandler;
         MetadataEventDelegate m_metadataEventHandler;
         object m_subscriptionLock = new object();
-        List<Minerex.MediaFrame.Metadata.URN> m_subscribedUrns = new List<Minerex.MediaFrame.Metadata.URN>();
+        List<Minerex.MediaFrame.URN> m_subscribedUrns = new List<Minerex.MediaFrame.URN>();
         SynchronizationContext m_syncContext;
         #endregion
 
@@ -255,11 +254,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
             {
                 switch (error)
                 {
-                    case CheckAddressError.BadAddress_EmptyAddress:
+                    case CheckAddressError.EmptyAddress:
                         return CheckAddress_Result.BadAddress_EmptyAddress;
-                    case CheckAddressError.BadAddress_NoAsk:
+                    case CheckAddressError.NoAsk:
                         return CheckAddress_Result.BadAddress_GoodPing_NoAsk;
-                    case CheckAddressError.BadAddress_NoPing:
+                    case CheckAddressError.NoPing:
                         return CheckAddress_Result.BadAddress_NoPing;
                 }
             }
@@ -654,7 +653,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
             catch (Exception e)
             {
                 //If there's an error, add it to the error list
-                service.LogEvent(service, Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.Error, EventSeverity.Critical, "Exception during initialization: " + e.Message);
+                service.LogEvent(service, Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.User, EventSeverity.Error, "Exception during initialization: " + e.Message);
 
                 if (svc is AskService)
                 {
@@ -889,7 +888,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
                         SubscriptionFilter[] subscriptionFilter = new Minerex.MediaFrame.Subscriptions.SubscriptionFilter[1];
                         // Insert, Update and Deleted are exactly the three types OnMetadataEvent
                         // maps; anything else would be dropped there.
-                        subscriptionFilter[0] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.Insert | Minerex.MediaFrame.Metadata.MetadataEventType.Update | Minerex.MediaFrame.Metadata.MetadataEventType.Deleted);
+                        subscriptionFilter[0] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.MetadataAdded | Minerex.MediaFrame.Metadata.MetadataEventType.MetadataUpdated | Minerex.MediaFrame.Metadata.MetadataEventType.MetadataDeleted);
                         m_metadataEventSubscription = service.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Metadata, subscriptionFilter);
                         m_metadataSuccessfullySubscribed = true;
                     }
@@ -905,7 +904,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
                     try
                     {
                         SubscriptionFilter[] subscriptionFilter = new Minerex.MediaFrame.Subscriptions.SubscriptionFilter[1];
-                        subscriptionFilter[0] = new ResolverSubscriptionFilter(Minerex.MediaFrame.Subscriptions.ResolverEvent.ResolverEventType.All);
+                        subscriptionFilter[0] = new ResolverSubscriptionFilter(Minerex.MediaFrame.Subscriptions.ResolverEvent.ResolverEventType.Any);
                         m_resolverEventSubscription = service.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Resolver, subscriptionFilter);
                         m_resolverSuccessfullySubscribed = true;
                     }
@@ -966,11 +965,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
                 return Subscribe_Result.Error_FailedToSubscribe;
             }
             
-            Minerex.MediaFrame.Metadata.URN urn = null;
+            Minerex.MediaFrame.URN urn = null;
             
             try
             {
-                urn = Minerex.MediaFrame.Metadata.URN.Parse(strUrn);
+                urn = Minerex.MediaFrame.URN.Parse(strUrn);
             }
             catch 
             {
@@ -1004,11 +1003,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
         {
             Unsubscribe_Result result = Unsubscribe_Result.Success;
 
-            Minerex.MediaFrame.Metadata.URN urn;
+            Minerex.MediaFrame.URN urn;
 
             try
             {
-                urn = Minerex.MediaFrame.Metadata.URN.Parse(strUrn);
+                urn = Minerex.MediaFrame.URN.Parse(strUrn);
             }
             catch
             {
@@ -1042,7 +1041,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
         {
             //Convert the List<URN> to an array of strings
             List<string> strList = new List<string>();
-            foreach (Minerex.MediaFrame.Metadata.URN urn in m_subscribedUrns)
+            foreach (Minerex.MediaFrame.URN urn in m_subscribedUrns)
             {
                 strList.Add(urn.ToString());
             }
@@ -1151,11 +1150,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
                     if(!m_subscribedUrns.Contains(e.Urn))
                         return;
                 }
-                if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Deleted)
+                if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataDeleted)
                     urnEventType = UrnEvent_Type.MetadataEvent_MetadataDeleted;
-                else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Update)
+                else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataUpdated)
                     urnEventType = UrnEvent_Type.MetadataEvent_MetadataUpdated;
-                else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.Insert)
+                else if (e.Event == Minerex.MediaFrame.Metadata.MetadataEventType.MetadataAdded)
                     urnEventType = UrnEvent_Type.MetadataEvent_MetadataAdded;
 
                 if (urnEventType != UrnEvent_Type.Unknown)
@@ -1191,7 +1190,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
 
                 // Only resolver Delete events are forwarded; every other resolver event type stays
                 // Unknown and is dropped.
-                if (e.Event == Minerex.MediaFrame.Subscriptions.ResolverEvent.ResolverEventType.Delete)
+                if (e.Event == Minerex.MediaFrame.Subscriptions.ResolverEvent.ResolverEventType.Deleted)
                     urnEventType = UrnEvent_Type.ResolverEvent_UrnDeleted;
 
                 if (urnEventType != UrnEvent_Type.Unknown)

@@ -424,12 +424,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             // Draw a red ball
             DrawCircle(ref bm, Color.Red);
             il.Images.Add(bm);
-            bm.Dispose();
 
             // Draw a green ball
             DrawCircle(ref bm2, Color.LimeGreen);
             il.Images.Add(bm2);
-            bm2.Dispose();
 
             // Draw a red X
             DrawX(ref bm3, Color.Red);

@@ -658,5 +658,8 @@ namespace MediaFrameServer
     public class TransferService
     {
         public TransferCompatibleType[] GetCompatibleTypesByProvider(URI transferProvider) { return new TransferCompatibleType[0]; }
+        // No transfer is ever started, so no job is active.
+        public TransferStatus[] GetTransferStatus() { return new TransferStatus[0]; }
+        public TransferStatus[] GetTransferStatusByInitiator(string transferInitiator) { return new TransferStatus[0]; }
     }
 }
