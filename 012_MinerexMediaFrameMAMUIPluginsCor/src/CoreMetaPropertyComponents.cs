@@ -11,6 +11,7 @@ using Minerex.MediaFrame.Metadata;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 {
+#if false // MetadataObject stands twice; MetadataObject.cs is the one built
     /// <summary>
     /// Base for anything the undo controller tracks; Identity must be unique within a controller
     /// because undo and redo mementos are matched to objects by it.
@@ -63,6 +64,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         #endregion
     }
 
+#endif
     /// <summary>
     /// Binds one metadata field, keyed by the field name, between the cached entry and the metadata
     /// service.

@@ -1,26 +1,18 @@
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssociatedUris;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Selection;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Utilities;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ImageManager;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.SettingsManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using SelriRen;
 using Minerex.MediaFrame.Classification;
 using Minerex.MediaFrame.Definition;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.Settings;
-using Minerex.MediaFrame.Utilities;
-using Minerex.MediaFrame.Locations;
 using Minerex.MediaFrame.Subscriptions;
-using Minerex.MediaFrame.Editorial;using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CustomMetadata;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CustomMetadata;
 
 using System;
 using System.Collections.Generic;
@@ -104,6 +96,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
             // Initialize Tab Drag&Drop support
 			m_tabPageDropHelpers = new Dictionary<string, DropTarget>();
+            // Under Mono a tab page whose window is made before its tab control's never shows its
+            // children, so the windows are made top down first.
+            CreateControl();
             foreach (TabPage tp in ultraTabControl.TabPages)
             {
                 // Tab names key the drop helpers, so two tab pages with the same Name would throw
@@ -114,6 +109,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 tp.DragEnter += new DragEventHandler(ultraTabPageControl_DragEnter);
                 tp.DragLeave += new EventHandler(ultraTabPageControl_DragLeave);
             }
+
+            m_dropHelper = new DropTarget(ultraPictureBoxMetadataThumbnail.Handle);
 
             // Initialize Drag&Drop support for parent and children
 			ultraPictureBoxMetadataThumbnail.AllowDrop = true;
@@ -132,29 +129,29 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                 var imageList = imageResourceManager.SharedToolbarItemImageList;
 
-                btnUndoGeneralMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.UndoTask);
-                btnRedoGeneralMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RedoTask);
+                btnUndoGeneralMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Undo);
+                btnRedoGeneralMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Redo);
                 btnPrintGeneralMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Print);
 
-                btnUndoCustomMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.UndoTask);
-                btnRedoCustomMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RedoTask);
+                btnUndoCustomMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Undo);
+                btnRedoCustomMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Redo);
                 btnPrintCustomMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Print);
 
-                btnUndoKeywordMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.UndoTask);
-                btnRedoKeywordMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RedoTask);
+                btnUndoKeywordMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Undo);
+                btnRedoKeywordMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Redo);
                 btnPrintKeywordMetadata.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Print);
 
-                ultraButtonKeywordDelete.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.DeleteTask);
-                btnKeywordAdd.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.File);
-                ultraButtonKeywordCreateSubclips.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.CreateCilps);
-                ultraButtonKeywordReassign.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.UpdateKeyword);
+                ultraButtonKeywordDelete.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Delete);
+                btnKeywordAdd.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Keyword);
+                ultraButtonKeywordCreateSubclips.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.CreateSubclip);
+                ultraButtonKeywordReassign.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.ResetMarks);
                 ultraButtonKeywordOptions.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Options);
                 
-                btnRefreshCustom.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RefreshButton);
-                btnRefreshGeneral.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RefreshButton);
-                btnRefreshKeyword.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RefreshButton);
+                btnRefreshCustom.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Refresh);
+                btnRefreshGeneral.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Refresh);
+                btnRefreshKeyword.Image = imageResourceManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Refresh);
 
-                ultraPictureBoxMetadataThumbnail.Image = imageResourceManager.GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.NoAssetThumbnail);
+                ultraPictureBoxMetadataThumbnail.Image = imageResourceManager.GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.None);
             }
 
             // Custom metadon Fields properties grid handlers
@@ -194,7 +191,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 {
                     MetadataSubscriptionFilter[] filters = new MetadataSubscriptionFilter[1]{
                         // Listen for when Keyword has been added/updated/removed
-                        new MetadataSubscriptionFilter(MetadataEventType.LogicalAssetKeyword)
+                        new MetadataSubscriptionFilter(MetadataEventType.MetadataUpdated)
                     };
                     // A failed subscribe leaves the id at Guid.Empty, which makes a later
                     // unsubscribe a no-op.
@@ -420,13 +417,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         {
             get
             {
-                if (GetTimeReferenceInPreferredTemporalSampleRate != null)
+                if (m_CurrentPositionRequest != null)
                 {
                     // The managed callback wins over the COM callback when both are set; with
                     // neither set the position is null.
-                    return GetTimeReferenceInPreferredTemporalSampleRate();
+                    return m_CurrentPositionRequest();
                 }
-                else if (GetTimeReferenceInPreferredTemporalSampleRate_COM != null)
+                else if (m_CurrentPositionRequestCom != null)
                 {
                     // -- Call COM Callback ---
                     string assetUri = string.Empty;
@@ -434,7 +431,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     Int64 frameMarkInSamples = 0;
                     string reserved1 = string.Empty;
                     int iMediaFrame_SampleRate = 0;
-                    GetTimeReferenceInPreferredTemporalSampleRate_COM(ref assetUri,
+                    m_CurrentPositionRequestCom(ref assetUri,
                                                                       ref timeMarkInSamples,
                                                                       ref frameMarkInSamples,
                                                                       ref reserved1,
@@ -450,7 +447,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                         string.IsNullOrEmpty(reserved1) &&
                         timeMarkInSamples == 0 &&
                         frameMarkInSamples == 0 &&
-                        mediaFrame_SampleRate == MediaFrame_SampleRate.INVALID_SAMPLERATE)
+                        mediaFrame_SampleRate == MediaFrame_SampleRate.Undefined)
                     {
                         return null;
                     }
@@ -492,7 +489,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
             m_GeneralMetadataUIController.ClearAllControls();
 
-			ultraPictureBoxMetadataThumbnail.Image = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.NoAssetThumbnail);
+			ultraPictureBoxMetadataThumbnail.Image = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.None);
 
             //clear the Keyword section
             listViewKeywords.Items.Clear();
@@ -644,7 +641,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 m_KeywordsMetadataUIController.UpdateAllControlsFromCache(true);
 
                 // Keyword Details Update.
-                if (KeywordEvent != null)
+                if (m_KeywordsLoaded != null)
                 {
                     List<KeywordInfo> keywordInfoList = new List<KeywordInfo>();
                     foreach (Keyword kwd in keywordList)
@@ -655,12 +652,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     // keyword list raises no event.
                     if (keywordInfoList.Count > 0)
                     {
-                        KeywordEvent(keywordInfoList.ToArray());
+                        m_KeywordsLoaded(keywordInfoList.ToArray());
                     }
                 }
 
                 // Keyword Details Update.
-                if (KeywordEvent_COM != null)
+                if (m_KeywordsLoadedCom != null)
                 {
                     List<string> keywordIDs = new List<string>();
                     List<string> keywordPhrases = new List<string>();
@@ -677,7 +674,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     }
                     if (keywordIDs.Count > 0)
                     {
-                        KeywordEvent_COM(keywordIDs.ToArray(), keywordPhrases.ToArray(), keywordMarkInTimes.ToArray(), keywordMarkOutTimes.ToArray(), keywordIDs.Count);
+                        m_KeywordsLoadedCom(keywordIDs.ToArray(), keywordPhrases.ToArray(), keywordMarkInTimes.ToArray(), keywordMarkOutTimes.ToArray(), keywordIDs.Count);
                     }
                 }
 

@@ -1,31 +1,23 @@
 using System;
 using System.Collections.Generic;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Cache;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
-using Minerex.MediaFrame.Messaging;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MediaTransport;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Messaging;
-using Infragistics.Shared;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MediaPlayer;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Collections;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Debug;
 using Minerex.MediaFrame.Licensing;
 using System.Resources;
 using System.Threading;
 using Minerex.MediaFrame.Subscriptions;
-using Minerex.MediaFrame.Subscriptions.Publisher;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 {
@@ -64,12 +56,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     LoadThumbnail(metadata);
                 }
 
-                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.AssetTitle), ultraMaskedEditAssetName);
-                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.AssetOnHold), ultraCheckEditorHold);
-                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.ExpirationDate), ultraDateTimeEditorExpirationDate);
-                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.SourceID), ultraMaskedEditSourceID);
+                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.MetadataName), ultraMaskedEditAssetName);
+                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.MetadataIsProtected), ultraCheckEditorHold);
+                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.MetadataExpireDate), ultraDateTimeEditorExpirationDate);
+                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.SourceId), ultraMaskedEditSourceID);
                 AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.Description), richTextBoxDescription);
-                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.SearchTerms), richTextBoxSearchTerms);
+                AddGeneralMetadataEditor(Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.ExtendedComments), richTextBoxSearchTerms);
 
                 // Runs after all six general editors are registered so each control gets its value
                 // in one pass.
@@ -113,7 +105,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                             // Both listeners are only called when at least one keyword exists, so
                             // an empty keyword array raises neither. Start points and durations
                             // are passed in samples.
-                            if (onKeywordImageManagerLoaded != null)
+                            if (m_KeywordsLoaded != null)
                             {
                                 List<KeywordInfo> keywords = new List<KeywordInfo>();
                                 foreach (Keyword k in keywordList)
@@ -122,11 +114,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                                 }
                                 if (keywords.Count > 0)
                                 {
-                                    onKeywordImageManagerLoaded(keywords.ToArray());
+                                    m_KeywordsLoaded(keywords.ToArray());
                                 }
                             }
 
-                            if (onKeywordImageManagerLoadedExtended != null)
+                            if (m_KeywordsLoadedCom != null)
                             {
                                 List<string> ids = new List<string>();
                                 List<string> labels = new List<string>();
@@ -144,7 +136,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                                 {
                                     // Same data as above but as parallel arrays plus a count, for
                                     // callers that cannot take KeywordInfo objects.
-                                    onKeywordImageManagerLoadedExtended(ids.ToArray(), labels.ToArray(), starttimes.ToArray(), durations.ToArray(), ids.Count);
+                                    m_KeywordsLoadedCom(ids.ToArray(), labels.ToArray(), starttimes.ToArray(), durations.ToArray(), ids.Count);
                                 }
                             }
                         }
@@ -455,7 +447,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             // arrives through LoadCompleted. An empty URL shows the no-thumbnail image.
             if (metadata.ThumbnailURL.Length > 0)
             {
-                errorImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.THUMBNAIL_LOADING_ID);
+                errorImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.Loading);
                 ultraPictureBoxMetadataThumbnail.Image = errorImage;
 
                 UpdateThumbnailSize();
@@ -466,7 +458,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             }
             else
             {
-                errorImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.NO_THUMBNAIL_ID);
+                errorImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.None);
                 ultraPictureBoxMetadataThumbnail.Image = errorImage;
                 UpdateThumbnailSize();
             }
@@ -484,7 +476,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             if (desc != null)
             {
                 // Special case the expiration date because we want null to be empty, not default
-                if (m_CurrLogicalAsset.Fields[strName] == null && strName != Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.ExpirationDate))
+                if (m_CurrLogicalAsset.Fields[strName] == null && strName != Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.MetadataExpireDate))
                     m_CurrLogicalAsset.Fields[strName] = desc.GetDefaultValue();
 
                 MetadataFieldControlUpdater updater = new MetadataFieldControlUpdater(m_CurrLogicalAsset, desc, control);
@@ -519,8 +511,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     if (options.Length > 0)
                     {
                         propspec = new PropertySpec(strName, typeof(string));
-                        propspec.Attributes = new Attribute[]{new MFTypeAttribute(MetadataFieldType.TYPE), 
-                        new ReadOnlyAttribute(!(this.UserHasBrowseLoggingRole || this.UserHasMediaManagerRole))};
+                        propspec.Attributes = new Attribute[]{new MFTypeAttribute(MetadataFieldType.String), 
+                        new ReadOnlyAttribute(!(UserHasBrowseLoggingRole || UserHasMediaManagerRole))};
 
                         propspec.ConverterTypeName = (typeof(OptionCoverter)).ToString();
                         propspec.DefaultValue = objValue;
@@ -530,16 +522,16 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                         propspec = new PropertySpec(strName, type);
 
                         propspec.Attributes = new Attribute[]{new MFTypeAttribute(desc.Field.FieldType), 
-                        new ReadOnlyAttribute(!(this.UserHasBrowseLoggingRole || this.UserHasMediaManagerRole))};
+                        new ReadOnlyAttribute(!(UserHasBrowseLoggingRole || UserHasMediaManagerRole))};
 
                         propspec.DefaultValue = objValue;
 
                         // Supply an editor for a long string
                         if
                         (
-                            desc.Field.FieldType == MetadataFieldType.XMLTYPE ||
-                            desc.Field.FieldType == MetadataFieldType.LONGREADONLYTYPE ||
-                            desc.Field.FieldType == MetadataFieldType.STRINGTYPE ||
+                            desc.Field.FieldType == MetadataFieldType.Xml ||
+                            desc.Field.FieldType == MetadataFieldType.LongString ||
+                            desc.Field.FieldType == MetadataFieldType.LongString ||
                             desc.Field.FieldType == MetadataFieldType.READONLYTYPE
                         )
                             propspec.EditorTypeName = (typeof(LongStringEditor)).ToString();
@@ -563,8 +555,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             {
                 // Fields unknown to the schema are shown read-only as text.
                 AddCustomMetadataWithoutEditor(strName);
-                EventLoggingService.GetInstance().LogEvent(this, EventType.DEBUG,
-                    EventSeverity.NORMAL, "CoreMetadataView.AddCustomMetadataEditor() - unable to retrieve LocalizedFieldDescription for custom field:  " + strName);
+                EventLoggingService.GetInstance().LogEvent(this, MAMUIShared.EventLog.EventType.Debug,
+                    EventSeverity.Info, "CoreMetadataView.AddCustomMetadataEditor() - unable to retrieve LocalizedFieldDescription for custom field:  " + strName);
             }
 
         }
@@ -585,7 +577,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                         PropertySpec propspec = new PropertySpec(strName, typeof(string));
                         // A null value is shown as an empty string.
                         propspec.DefaultValue = objValue == null ? "" : objValue.ToString();
-                        propspec.Attributes = new Attribute[]{new MFTypeAttribute(MetadataFieldType.TYPE), 
+                        propspec.Attributes = new Attribute[]{new MFTypeAttribute(MetadataFieldType.String), 
                         new ReadOnlyAttribute(true)};
 
                         m_customDataPropertyBag.Properties.Add(propspec);
@@ -605,7 +597,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 {
                     // A field found in the schema is included only when its Include flag is set; a
                     // field not found counts as included with no options.
-                    bInclude = (desc.Field.Properties & MetadataFieldProperties.Include) == MetadataFieldProperties.Include;
+                    bInclude = (desc.Field.Properties & MetadataFieldProperties.Custom) == MetadataFieldProperties.Custom;
                     if (desc.Field.Options != null && desc.Field.Options.Length > 0)
                     {
                         options = desc.Field.Options;
@@ -698,10 +690,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             MAMUISharedResourceManager imgManager = MAMUISharedResourceManager.GetInstance();
 
             // Add.
-            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_Add_Keyword, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.KEY_NEW), "AddKeyword", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.CoreMetadata_ToolBar_Add_Keyword));
-            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_Add_Keyframe, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.KEY_ADDKEYFRAMES), "AddKeyframe", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.CoreMetadata_ToolBar_Add_Keyframe));
+            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_Add_Keyword, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Keyword), "AddKeyword", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.CreateKeyword));
+            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_Add_Keyframe, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Keyframe), "AddKeyframe", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.Media_AddKeyFrame));
 
-            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_AutoMarkKeyword, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.KEY_AUTOMARKKEYWORDS), "AutoMarkKeyword", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.CoreMetadata_ToolBar_AutoMark_Keyword));
+            btnKeywordAdd.AddOption(Properties.Resources.Menu_Text_AutoMarkKeyword, imgManager.SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.AutoMarkKeyword), "AutoMarkKeyword", KeyboardShortcutManager.GetInstance().GetKeys(KeyboardShortcutManager.Command.Media_AutoMark));
 
             // retrieve persistent settings
             CoreMetadataViewPersistentSettings persistentSettings = SettingsService.GetInstance().Deserialize(SAVED_SETTINGS, typeof(CoreMetadataViewPersistentSettings), false) as CoreMetadataViewPersistentSettings;

@@ -4,31 +4,19 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using Infragistics.Win;
-using Infragistics.Win.UltraWinTabControl;
 
 using Minerex.MediaFrame.Definition;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Blurb;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Data;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transcript;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
-using Minerex.MediaFrame.MetadataServiceProvider.MetadataService;
-using Minerex.MediaFrame.MetadataServiceProvider.MetadataService.Clients;
-using Minerex.MediaFrame.MetadataServiceProvider.MetadataService.Requests;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
 using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
-using Minerex.MediaFrame.PlayerProxy;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Utility;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.JobContext;
-using Minerex.MediaFrame.ExtenderPlugIns;
 
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
@@ -164,8 +152,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 MAMUISharedResourceManager resMgr = MAMUISharedResourceManager.GetInstance();
                 MAMUISharedResourceManager.ToolbarItemImageList imageList = resMgr.SharedToolbarItemImageList;
 
-                ToolStripMenuItem undo = new ToolStripMenuItem(Properties.Resources.Button_Text_Undo, imageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Undo), undoSelectedHandler, Keys.Z | Keys.Control);
-                ToolStripMenuItem redo = new ToolStripMenuItem(Properties.Resources.Button_Text_Redo, imageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Redo), redoSelectedHandler, Keys.Y | Keys.Control);
+                ToolStripMenuItem undo = new ToolStripMenuItem(Properties.Resources.Button_Text_Undo, imageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Undo), undoSelectedHandler, Keys.Z | Keys.Control);
+                ToolStripMenuItem redo = new ToolStripMenuItem(Properties.Resources.Button_Text_Redo, imageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Edit_Redo), redoSelectedHandler, Keys.Y | Keys.Control);
 
                 if (controller != null)
                 {
@@ -217,13 +205,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             }
             ToolStripMenuItem selectAll = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_SelectAll);
             selectAll.Tag = MenuGroups.Editing;
-            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.SelectAllThumbnails, selectAll);
+            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.SelectAll, selectAll);
             selectAll.Click += selectAll_Click;
             items.Add(selectAll);
 
             ToolStripMenuItem deselect = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_Deselect);
             deselect.Tag = MenuGroups.Editing;
-            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.ClearSelectedThumbnails, deselect);
+            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Deselect, deselect);
             deselect.Click += deselect_Click;
             items.Add(deselect);
 
@@ -252,8 +240,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     ToolStripMenuItem renameMenuItem = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_Rename);
                     renameMenuItem.Tag = MenuGroups.Editing;
                     renameMenuItem.Click += renameToolStripMenuItem_Click;
-                    renameMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Rename);
-                    KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.RenameKeyword, renameMenuItem);
+                    renameMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RenameFolder);
+                    KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Rename, renameMenuItem);
 
                     // Editing entries need the browse-logging role and a local asset URI;
                     // m_CurrLogicalAsset is dereferenced here before the null check further down,
@@ -263,7 +251,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                     ToolStripMenuItem reassignMarksMenuItem = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_Reassign_Marks);
                     reassignMarksMenuItem.Tag = MenuGroups.Editing;
-                    reassignMarksMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Reassign);
+                    reassignMarksMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.ResetMarks);
 
                     reassignMarksMenuItem.Click += reassignMarksMenuItem_Click;
                     reassignMarksMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
@@ -284,9 +272,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                 ToolStripMenuItem subClipToolStripMenuItem = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_Subclip);
                 subClipToolStripMenuItem.Tag = MenuGroups.Editing;
-                subClipToolStripMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Subclip);
+                subClipToolStripMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.CreateSubclip);
                 subClipToolStripMenuItem.Click += subClipToolStripMenuItem_Click;
-                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.CreateSubclips, subClipToolStripMenuItem);
+                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Subclip, subClipToolStripMenuItem);
 
                 subClipToolStripMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
                 items.Add(subClipToolStripMenuItem);

@@ -12,8 +12,6 @@ using System.Threading;
 using System.Drawing.Printing;
 
 
-using KeywordImageUriTagPair = System.Collections.Generic.KeyValuePair<Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.KeywordImage, Minerex.MediaFrame.Metadata.URI>;
-using TimecodeKeywordImageUriTriplet = System.Collections.Generic.KeyValuePair<System.Collections.Generic.KeyValuePair<Minerex.MediaFrame.Metadata.Timecode, Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.KeywordImage>, Minerex.MediaFrame.Metadata.URI>;
 using SMpte = Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
 using Minerex.MediaFrame.Metadata;
@@ -23,14 +21,11 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keyword;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Layering;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Rectangle = System.Drawing.Rectangle;
 using EnumBitmap = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager.SharedToolbarItem;
 using EnumThumbnail = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager.SharedThumbnailImage;
 using RichTextBox = System.Windows.Forms.RichTextBox;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MessageQueueing;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
@@ -44,97 +39,97 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         public event KeywordsLoadedEventHandler OnKeywordsLoaded
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { w += value; }
+            add { m_KeywordsLoaded += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { w -= value; }
+            remove { m_KeywordsLoaded -= value; }
         }
 
         public event Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordAddedEventHandler OnKeywordAdded2
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { aa += value; }
+            add { m_KeywordAddedHandler += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { aa -= value; }
+            remove { m_KeywordAddedHandler -= value; }
         }
 
         public event KeywordAdded OnKeywordAdded
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { z += value; }
+            add { m_KeywordAdded += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { z -= value; }
+            remove { m_KeywordAdded -= value; }
         }
 
         public event KeywordRemovedEventHandler OnKeywordRemoved
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ab += value; }
+            add { m_KeywordRemoved += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ab -= value; }
+            remove { m_KeywordRemoved -= value; }
         }
 
         public event KeywordUpdatedEventHandler OnKeywordUpdated
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ac += value; }
+            add { m_KeywordUpdated += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ac -= value; }
+            remove { m_KeywordUpdated -= value; }
         }
 
         public event KeywordSelectedInCoreMetadataViewEventHandler OnKeywordSelected
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ad += value; }
+            add { m_KeywordSelected += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ad -= value; }
+            remove { m_KeywordSelected -= value; }
         }
 
         public event SetToCurrentFrame OnSetToCurrentFrame
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ae += value; }
+            add { m_SetToCurrentFrame += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ae -= value; }
+            remove { m_SetToCurrentFrame -= value; }
         }
 
         public event KeywordChangeMarksRequestHandler OnKeywordChangeMarksRequest
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { af += value; }
+            add { m_KeywordChangeMarksRequest += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { af -= value; }
+            remove { m_KeywordChangeMarksRequest -= value; }
         }
 
         public event AddToStoryboardHandler OnAddToStoryboard
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ah += value; }
+            add { m_AddToStoryboard += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ah -= value; }
+            remove { m_AddToStoryboard -= value; }
         }
 
         public event TemporalPointToTimecode OnTemporalPointToTimecode
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { aj += value; }
+            add { m_TemporalPointToTimecode += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { aj -= value; }
+            remove { m_TemporalPointToTimecode -= value; }
         }
 
         public event CurrentPositionRequest OnCurrentPositionRequest
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ag += value; }
+            add { m_CurrentPositionRequest += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ag -= value; }
+            remove { m_CurrentPositionRequest -= value; }
         }
 
         public event GotoTimecode OnGotoTimecode
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ai += value; }
+            add { m_GotoTimecode += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ai -= value; }
+            remove { m_GotoTimecode -= value; }
         }
 
         /// <summary>
@@ -157,10 +152,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     // below then rolls back.
                     m_KeywordImageManager.RemoveKeyword(item.Tag as KeywordImage);
 
-                    if (ab != null)
-                        ab(((item.Tag as KeywordImage).Keyword).ID);
-                    if (k != null)
-                        k(((item.Tag as KeywordImage).Keyword).ID.ToString());
+                    if (m_KeywordRemoved != null)
+                        m_KeywordRemoved(((item.Tag as KeywordImage).Keyword).ID);
+                    if (m_KeywordRemovedCom != null)
+                        m_KeywordRemovedCom(((item.Tag as KeywordImage).Keyword).ID.ToString());
                 }
 
                 // Changes are persisted once after the loop, not per keyword. The undo entry is
@@ -247,7 +242,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             if (null == m_CurrLogicalAsset || m_CurrLogicalAsset.urn != e.Urn)
                 return;
 
-            if (e.Event == MetadataEventType.Updated)
+            if (e.Event == MetadataEventType.MetadataUpdated)
             {
                 // A new thread is started for each Updated event, so several quick updates can run
                 // fetches side by side and apply in any order. UpdateLogicalAsset checks the urn
@@ -312,7 +307,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         {
             if (e.Cancelled || e.Error != null)
             {
-                Image image = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(EnumThumbnail.NoPreviewThumbnail);
+                Image image = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(EnumThumbnail.None);
                 ultraPictureBoxMetadataThumbnail.Image = image;
             }
 
@@ -436,7 +431,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             tempItem.Name = "moveUpToolStripMenuItem";
             tempItem.Enabled = forceValid ? true : moveUp;
             tempItem.Tag = MenuGroups.MoveUpDown;
-            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.CustomMetadataControlMoveUp, tempItem as ToolStripMenuItem);
+            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.MoveUp, tempItem as ToolStripMenuItem);
             items.Add(tempItem);
 
             tempItem = new ToolStripMenuItem();
@@ -446,7 +441,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             tempItem.Name = "moveDownToolStripMenuItem";
             tempItem.Enabled = forceValid ? true : moveDown;
             tempItem.Tag = MenuGroups.MoveUpDown;
-            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.CustomMetadataControlMoveDown, tempItem as ToolStripMenuItem);
+            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.MoveDown, tempItem as ToolStripMenuItem);
             items.Add(tempItem);
 
             items.Add(new ToolStripSeparator());
@@ -632,7 +627,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     // when the control or its text is null.
                     if (muic != null && (retVal = muic.UpdateMetadata(metadataObject)))
                     {
-                        if (null != u)
+                        if (null != m_MetadataChangedCom)
                         {
                             string logicalAssetName;
                             if (ultraMaskedEditAssetName != null && ultraMaskedEditAssetName.Text != null)
@@ -646,7 +641,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                             else
                                 logicalAssetDescription = "unknown";
 
-                            u(m_CurrLogicalAsset.urn.ToString(), logicalAssetName, logicalAssetDescription);
+                            m_MetadataChangedCom(m_CurrLogicalAsset.urn.ToString(), logicalAssetName, logicalAssetDescription);
 
                         }
                     }
@@ -665,7 +660,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             // In thumbnail view only sub-item 1, and in detail view only sub-item 0, are passed to
             // the manager. When proxy video exists, every sub-item click is passed.
             if (m_KeywordImageManager.ViewMode == KeywordImageManager.KeywordViewMode.Thumbnail && e.SubItem == 1 ||
-                m_KeywordImageManager.ViewMode == KeywordImageManager.KeywordViewMode.Detail && e.SubItem == 0 ||
+                m_KeywordImageManager.ViewMode == KeywordImageManager.KeywordViewMode.Details && e.SubItem == 0 ||
                 m_hasProxyVideo)
             {
                 m_KeywordImageManager.KeywordSubItemClicked(sender, e);

@@ -7,22 +7,13 @@ using System.Runtime.InteropServices;
 
 using System.Threading;
 using System.Windows.Forms;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ListView;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Cache;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Tree;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.DataGridView;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.TabControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
-using MEDIA_MGMT_UIPLUGINSLib;
-using Minerex.MediaFrame.FileSystem;
-using Minerex.MediaFrame.RemoteComponentInterfaces;
-using Minerex.MediaFrame.ManagedFramework.Interfaces;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.Properties;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
@@ -51,7 +42,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             KeywordImage image;
 
             // The first batch event sends KeywordInfo objects.
-            if (keyword_update_batch != null) // send all keywords that exist in this asset
+            if (m_KeywordsLoaded != null) // send all keywords that exist in this asset
             {
                 keyWordInfoList = new List<Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo>();
 
@@ -61,13 +52,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     keyWordInfoList.Add(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(image.Keyword.ID, image.Keyword.Phrase, image.Keyword.StartPoint.Samples, image.Keyword.Duration.Samples));
                 }
 
-                keyword_update_batch(keyWordInfoList.ToArray());
+                m_KeywordsLoaded(keyWordInfoList.ToArray());
             }
 
             // The second batch event sends parallel arrays of plain types. All four lists are
             // filled in the same loop, so index i refers to the same keyword in each array. The
             // event is not raised when the list is empty.
-            if (keyword_update_batch2 != null) // send all keywords that exist in this asset
+            if (m_KeywordsLoadedCom != null) // send all keywords that exist in this asset
             {
                 List<string> keyWordIDList = new List<string>();
                 List<string> keyWordPhraseList = new List<string>();
@@ -86,18 +77,18 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 }
 
                 if (keyWordIDList.Count > 0)
-                    keyword_update_batch2(keyWordIDList.ToArray(), keyWordPhraseList.ToArray(), keyWordStartPointsList.ToArray(), keyWordDurationsList.ToArray(), keyWordIDList.Count);
+                    m_KeywordsLoadedCom(keyWordIDList.ToArray(), keyWordPhraseList.ToArray(), keyWordStartPointsList.ToArray(), keyWordDurationsList.ToArray(), keyWordIDList.Count);
             }
 
             // With exactly one keyword selected, the player is moved back to it, because the redo
             // may have changed that keyword's start.
             if (this.listViewKeywords.SelectedItems.Count == 1)
             {
-                if (gi_set_playback_position_to_item != null)
-                    gi_set_playback_position_to_item((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID, (this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.StartPoint);
+                if (m_KeywordSelected != null)
+                    m_KeywordSelected((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID, (this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.StartPoint);
 
-                if (set_playback_window != null)
-                    set_playback_window((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID.ToString());
+                if (m_KeywordSelectedCom != null)
+                    m_KeywordSelectedCom((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID.ToString());
             }
         }
 
@@ -118,7 +109,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             List<Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo> keyWordInfoList;
             KeywordImage image;
 
-            if (keyword_update_batch != null) // send all keywords that exist in this asset
+            if (m_KeywordsLoaded != null) // send all keywords that exist in this asset
             {
                 keyWordInfoList = new List<Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo>();
 
@@ -128,10 +119,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     keyWordInfoList.Add(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(image.Keyword.ID, image.Keyword.Phrase, image.Keyword.StartPoint.Samples, image.Keyword.Duration.Samples));
                 }
 
-                keyword_update_batch(keyWordInfoList.ToArray());
+                m_KeywordsLoaded(keyWordInfoList.ToArray());
             }
 
-            if (keyword_update_batch2 != null) // send all keywords that exist in this asset
+            if (m_KeywordsLoadedCom != null) // send all keywords that exist in this asset
             {
                 List<string> keyWordIDList = new List<string>();
                 List<string> keyWordPhraseList = new List<string>();
@@ -152,16 +143,16 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 // The array-based event is skipped for an empty list, while the KeywordInfo event
                 // above still fires with an empty array.
                 if (keyWordIDList.Count > 0)
-                    keyword_update_batch2(keyWordIDList.ToArray(), keyWordPhraseList.ToArray(), keyWordStartPointsList.ToArray(), keyWordDurationsList.ToArray(), keyWordIDList.Count);
+                    m_KeywordsLoadedCom(keyWordIDList.ToArray(), keyWordPhraseList.ToArray(), keyWordStartPointsList.ToArray(), keyWordDurationsList.ToArray(), keyWordIDList.Count);
             }
 
             if (this.listViewKeywords.SelectedItems.Count == 1)
             {
-                if (gi_set_playback_position_to_item != null)
-                    gi_set_playback_position_to_item((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID, (this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.StartPoint);
+                if (m_KeywordSelected != null)
+                    m_KeywordSelected((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID, (this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.StartPoint);
 
-                if (set_playback_window != null)
-                    set_playback_window((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID.ToString());
+                if (m_KeywordSelectedCom != null)
+                    m_KeywordSelectedCom((this.listViewKeywords.SelectedItems[0].Tag as KeywordImage).Keyword.ID.ToString());
             }
         }
        #endregion // interface events
@@ -202,7 +193,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         private void listViewKeywords_SubItemEndEditing(object sender, SubItemEndEditingEventArgs e)
         {
             // Plugin user can edit keyword inline timestamps
-            if (m_KeywordImageManager.ViewMode == KeywordImageManager.KeywordViewMode.List &&
+            if (m_KeywordImageManager.ViewMode == KeywordImageManager.KeywordViewMode.Details &&
                 (e.SubItem == (int)KeywordImageManager.KeywordColumns.StartColumn || e.SubItem == (int)KeywordImageManager.KeywordColumns.EndColumn))
             {
                 try
@@ -217,11 +208,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                     if ((e.Item.Tag as KeywordImage).Keyword.Duration.Samples == 0) // Duration is 0
                     {
-                        if (keyword_update_timecode != null)
-                            keyword_update_timecode(tcIn);
+                        if (m_GotoTimecode != null)
+                            m_GotoTimecode(tcIn);
 
-                        if (set_keyword_position_tc != null)
-                            set_keyword_position_tc(tcIn);
+                        if (m_GotoTimecodeCom != null)
+                            m_GotoTimecodeCom(tcIn);
 
                         // The position change goes through Invoke so that
                         // ReassignPositionToKeyframe runs on the control's UI thread.
@@ -235,10 +226,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                         if (CompareTimecode(tcOut, tcIn) < 0)
                             throw new Exception("Bad Value");
 
-                        if (keyword_update_timecode2 != null)
-                            keyword_update_timecode2(guid, tcIn, tcOut);
-                        if (set_keyword_timecode_in_out != null)
-                            set_keyword_timecode_in_out(guid.ToString(), tcIn, tcOut);
+                        if (m_KeywordChangeMarksRequest != null)
+                            m_KeywordChangeMarksRequest(guid, tcIn, tcOut);
+                        if (m_KeywordChangeMarksRequestedCom != null)
+                            m_KeywordChangeMarksRequestedCom(guid.ToString(), tcIn, tcOut);
 
                         this.Invoke(new UpdateListViewItemDelegate(ReassignMarksToKeyword), new object[] { e.Item });
                     }
@@ -281,20 +272,20 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                     if ((e.Item.Tag as KeywordImage).Keyword.Duration.Samples == 0) // Duration is 0
                     {
-                        if (keyword_update_timecode != null)
-                            keyword_update_timecode(sInPoint);
+                        if (m_GotoTimecode != null)
+                            m_GotoTimecode(sInPoint);
 
-                        if (set_keyword_position_tc != null)
-                            set_keyword_position_tc(sInPoint);
+                        if (m_GotoTimecodeCom != null)
+                            m_GotoTimecodeCom(sInPoint);
 
                         this.Invoke(new UpdateListViewItemDelegate(ReassignPositionToKeyframe), new object[] { e.Item });
                     }
                     else
                     {
-                        if (keyword_update_timecode2 != null)
-                            keyword_update_timecode2(keyGuid, sInPoint, sOutPoint);
-                        if (set_keyword_timecode_in_out != null)
-                            set_keyword_timecode_in_out(keyGuid.ToString(), sInPoint, sOutPoint);
+                        if (m_KeywordChangeMarksRequest != null)
+                            m_KeywordChangeMarksRequest(keyGuid, sInPoint, sOutPoint);
+                        if (m_KeywordChangeMarksRequestedCom != null)
+                            m_KeywordChangeMarksRequestedCom(keyGuid.ToString(), sInPoint, sOutPoint);
 
                         this.Invoke(new UpdateListViewItemDelegate(ReassignMarksToKeyword), new object[] { e.Item });
                     }
@@ -311,10 +302,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             {
                 KeywordImage img = (KeywordImage)e.Item.Tag;
 
-                if (keyword_update_single != null)
-                    keyword_update_single(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
-                if (keyword_update_single2 != null)
-                    keyword_update_single2(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
+                if (m_KeywordUpdated != null)
+                    m_KeywordUpdated(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
+                if (m_KeywordUpdatedCom != null)
+                    m_KeywordUpdatedCom(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
             }
 
             // After an edit has dirtied the keyword list, the asset's metadata is fetched again on
@@ -372,7 +363,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             {
                 try
                 {
-                    string name = Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.ThumbnailImage);
+                    string name = Minerex.MediaFrame.Metadata.CoreMetadata.GetName(PredefinedMetadata.MetadataThumbnailUrl);
                     Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.MetadataService.GetInstance().UpdateFieldValue(this.m_CurrLogicalAsset.urn, this.m_CurrLogicalAsset.uri, name, imagePath);
                     // The local field cache is updated after the service call, so a failed service
                     // update leaves the displayed asset unchanged.
@@ -454,8 +445,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 // The host's formatter is preferred for the out timecode. If it is absent or
                 // returns an empty string, the in timecode plus the mark-out duration is used
                 // instead.
-                if (offset_tc_to_time_reference_format != null)
-                     outTC = offset_tc_to_time_reference_format(outPoint.TemporalPoint);  
+                if (m_TemporalPointToTimecode != null)
+                     outTC = m_TemporalPointToTimecode(outPoint.TemporalPoint);  
 
                 if(String.IsNullOrEmpty(outTC))
                 {
@@ -506,14 +497,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                 if (keywordImage != null)
                 {
-                    if (playback_select_or_play_item != null)
-                        playback_select_or_play_item(inPoint, outPoint);
+                    if (m_KeywordAdded != null)
+                        m_KeywordAdded(inPoint, outPoint);
 
-                    if (keyword_add_single != null)
-                        keyword_add_single(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(newKeyword.ID, newKeyword.Phrase, newKeyword.StartPoint.Samples, newKeyword.Duration.Samples));
+                    if (m_KeywordAddedHandler != null)
+                        m_KeywordAddedHandler(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(newKeyword.ID, newKeyword.Phrase, newKeyword.StartPoint.Samples, newKeyword.Duration.Samples));
 
-                    if (keyword_add_single2 != null)
-                        keyword_add_single2(newKeyword.ID.ToString(), newKeyword.Phrase, newKeyword.StartPoint.Samples, newKeyword.Duration.Samples);
+                    if (m_KeywordAddedCom != null)
+                        m_KeywordAddedCom(newKeyword.ID.ToString(), newKeyword.Phrase, newKeyword.StartPoint.Samples, newKeyword.Duration.Samples);
 
                     // Shows the keywords tab, index 1, so the new keyword is visible.
                     if (this.ultraTabControl.SelectedIndex != 1)
@@ -553,10 +544,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 // the keyword's existing values.
                 if (attr != null)
                     ModifyKeywordInAndOutPoints(img.Keyword.ID, attr, null);
-                if (keyword_update_single != null)
-                    keyword_update_single(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
-                if (keyword_update_single2 != null)
-                    keyword_update_single2(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
+                if (m_KeywordUpdated != null)
+                    m_KeywordUpdated(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
+                if (m_KeywordUpdatedCom != null)
+                    m_KeywordUpdatedCom(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
 
                 m_KeywordsMetadataUIController.Do(prevMemento, m_KeywordImageManager.Memento);
             }
@@ -581,10 +572,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     return;
 
                 ModifyKeywordInAndOutPoints(img.Keyword.ID, tcIn, tcOut);
-                if (keyword_update_single != null)
-                    keyword_update_single(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
-                if (keyword_update_single2 != null)
-                    keyword_update_single2(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
+                if (m_KeywordUpdated != null)
+                    m_KeywordUpdated(new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo(img.Keyword.ID, img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples));
+                if (m_KeywordUpdatedCom != null)
+                    m_KeywordUpdatedCom(img.Keyword.ID.ToString(), img.Keyword.Phrase, img.Keyword.StartPoint.Samples, img.Keyword.Duration.Samples);
 
                 m_KeywordsMetadataUIController.Do(prevMemento, m_KeywordImageManager.Memento);
             }
@@ -796,8 +787,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     m_KeywordImageManager.Serialize();
 
                     if(bIn)
-                        if (thumbnail_update != null)
-                            thumbnail_update(inPoint);
+                        if (m_AddToStoryboard != null)
+                            m_AddToStoryboard(inPoint);
                 }
             }
 

@@ -16,20 +16,17 @@ using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CustomMetadata;
-using Minerex.MediaFrame.ApplicationManagerControl;
 
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.Properties;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 
 
 using SelriRen;
-using Minerex.MediaFrame.Authentication.AuthenticationControl;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 	public partial class CoreMetadataView : MAMUIAssetDetailsControl, ICoreMetadataControl, IMAMUIManagedMenuControl, ICoreMetadata_com {
@@ -227,13 +224,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 
         private void setToCurrentFrameToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (this.ae != null)
+            if (this.m_SetToCurrentFrame != null)
             {
-                this.ae();
+                this.m_SetToCurrentFrame();
             }
-            if (this.l != null)
+            if (this.m_SetToCurrentFrameCom != null)
             {
-                this.l();
+                this.m_SetToCurrentFrameCom();
             }
 
         }		
@@ -338,7 +335,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 			// Defect 19491: checks if at least one data object exists before creating it.
 			if (makeDataObject) {
 				dataObject = new DataObject();
-				dataObject.SetData(DataFormats.Text, sbTab);
+				dataObject.SetData(DataFormats.Text, sbTab.ToString()); // as .NET puts text on the clipboard; Mono would serialize the builder
 				if (listViewKeywords.SelectedItems.Count == 1) {
 					int index = listViewKeywords.SelectedItems[0].ImageIndex;
 					if (index >= 0 && index < listViewKeywords.SmallImageList.Images.Count) {
@@ -377,7 +374,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 					// local Update notification so other views refresh too. The grid is refreshed
 					// even when the reload fails.
 					m_CurrLogicalAsset = MetadataService.GetInstance().GetLogicalAsset(m_CurrLogicalAsset.uri);
-					MetadataEvent metadataEvent = new MetadataEvent(MetadataEventType.Update, m_CurrLogicalAsset.uri, m_CurrLogicalAsset.urn);
+					MetadataEvent metadataEvent = new MetadataEvent(MetadataEventType.MetadataUpdated, m_CurrLogicalAsset.uri, m_CurrLogicalAsset.urn);
 					SubscriptionService.GetInstance().InvokeLocalNotify(metadataEvent);
 				} catch (Exception exc) {
 					MessageBoxEx.Show(this, Properties.Resources.Error_Updating_Following_Modifications, exc, 
@@ -450,12 +447,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 						textBoxKeywordMarkOut.Text = keyword.TimecodeEnd;
 					}
 
-					if (ad != null) {
-						ad(keyImage.Keyword.ID, keyImage.Keyword.StartPoint);
+					if (m_KeywordSelected != null) {
+						m_KeywordSelected(keyImage.Keyword.ID, keyImage.Keyword.StartPoint);
 					}
 
-					if (i != null) {
-						i(keyImage.Keyword.ID.ToString());
+					if (m_KeywordSelectedCom != null) {
+						m_KeywordSelectedCom(keyImage.Keyword.ID.ToString());
 					}
 				}
 			} else {
@@ -463,14 +460,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 				ultraButtonKeywordReassign.Enabled = false;
 				ultraButtonKeywordCreateSubclips.Enabled = false;
 
-				if (ad != null) {
+				if (m_KeywordSelected != null) {
 					// Guid.Empty and TemporalPoint.Zero signal to listeners that no keyword is
 					// selected.
-					ad(Guid.Empty, TemporalPoint.Zero);
+					m_KeywordSelected(Guid.Empty, TemporalPoint.Zero);
 				}
 
-				if (i != null) {
-					i("");
+				if (m_KeywordSelectedCom != null) {
+					m_KeywordSelectedCom("");
 				}
 			}
 

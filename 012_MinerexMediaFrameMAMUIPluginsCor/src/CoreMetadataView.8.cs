@@ -6,19 +6,13 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 
-using MetadataMan = Minerex.MediaFrame.Metadata.Metadata;
-using Minerex.MediaFrame.Engine;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Dialogs;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreMetaDataImports;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Selectors;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.Properties;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.Users;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 {
@@ -32,7 +26,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         /// There is no prysical grid control housed in this class. Instead the so called keyword "graph" 
         /// is kept up to date via the controlling object, ie the CoreMetaData object
         /// </summary>
-        internal partial class KeywordImageManager : Minerex.MediaFrame.Metadata.MetadataObject
+        internal partial class KeywordImageManager : MetadataObject
         {
             #region -> Initialization
 
@@ -47,7 +41,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
                 // add the dummy image, which is never deleted
                 Image sharedDefaultKeywordImage = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.Keyword);
-                Image sharedDefaultThumbnailImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager.SharedThumbnailImage.KeywordThumbnail);
+                Image sharedDefaultThumbnailImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MediaFrame.MAMUIPlugins.MAMUIShared.ResourceManager.MAMUISharedResourceManager.SharedThumbnailImage.Loading);
                 // The thumbnail image list takes the size of the shared keyword thumbnail, and
                 // every image added later is scaled to this size. FillKeywordListView also reads
                 // this width to size the thumbnail column.
@@ -58,7 +52,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 m_detailViewKeywordImageList.Images.Add(sharedDefaultKeywordImage);
 
                 // add the dummy image, which is never deleted
-                Image noImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.Default);
+                Image noImage = MAMUISharedResourceManager.GetInstance().GetSharedThumbnailImage(MAMUISharedResourceManager.SharedThumbnailImage.None);
                 // Index 1 is the "no image" placeholder, used for keywords with an empty image
                 // path. Both image lists must keep the same index meaning, so the details list
                 // also gets a second entry here.
@@ -772,6 +766,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     lvi = new ListViewItem(keywordImage.Keyword.Phrase);
                     lvi.ImageIndex = keywordImage.ImageIndex;
                     lvi.Name = "Phrase";
+                    // .NET names the first sub item with the item; Mono keeps the two names apart.
+                    lvi.SubItems[0].Name = lvi.Name;
 
                     ListViewItem.ListViewSubItem firstName = new ListViewItem.ListViewSubItem();
                     firstName.Text = keywordImage.Keyword.TimecodeStart.ToString();

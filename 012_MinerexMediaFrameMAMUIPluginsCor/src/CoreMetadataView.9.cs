@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
 
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.HotKeys;
 
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
@@ -19,8 +18,6 @@ using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.Properties;
 using MediaFrame = Minerex.MediaFrame;
 using MetadataEntry = Minerex.MediaFrame.Metadata.MetadataEntry;
 using Minerex.MediaFrame.Metadata;
-using IPTCAttribute = Minerex.MediaFrame.Metadata.Attribute;
-using IPTCValue = Minerex.MediaFrame.Metadata.Value;
 using System.Text.RegularExpressions;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
@@ -59,7 +56,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 						foreach (KeywordImage key in m_KeywordData.AddedKeywordImages)
 						{
 							// The returned Guid is stored as the keyword's XmlId.
-							uniqueId = CoreServices.MetadataService.GetInstance().AddKeyword(m_me.urn, m_me.uri, key.Keyword);
+							uniqueId = MAMUIShared.CoreServices.MetadataService.GetInstance().AddKeyword(m_me.urn, m_me.uri, key.Keyword);
 							//assign new id to retrieved keyword
 							key.Keyword.XmlId = uniqueId.ToString();
 						}
@@ -88,7 +85,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 							{
 								// Modified keywords are addressed by Keyword.ID, not by the XmlId
 								// assigned on add.
-								CoreServices.MetadataService.GetInstance().ModifyKeyword(m_me.urn, m_me.uri, ki.Keyword.ID, ki.Keyword);
+								MAMUIShared.CoreServices.MetadataService.GetInstance().ModifyKeyword(m_me.urn, m_me.uri, ki.Keyword.ID, ki.Keyword);
 							}
 						}
 						m_KeywordData.ModifiedKeywordImages.Clear();
@@ -99,7 +96,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 					{
 						foreach (KeywordImage ki in m_KeywordData.RemovedKeywordImages)
 						{
-							CoreServices.MetadataService.GetInstance().RemoveKeyword(m_me.urn, m_me.uri, ki.Keyword.ID);
+							MAMUIShared.CoreServices.MetadataService.GetInstance().RemoveKeyword(m_me.urn, m_me.uri, ki.Keyword.ID);
 						}
 						m_KeywordData.RemovedKeywordImages.Clear();
 					}
@@ -363,7 +360,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 					catch (System.Exception ex)
 					{
 						//any errors at this point unknown 
-						EventLoggingService.GetInstance().LogEvent(this, EventType.Fatal,
+						EventLoggingService.GetInstance().LogEvent(this, EventType.User,
 							EventSeverity.Error, "Error in CoreMetadataView Load Keyword Image Worker Thread:  " + ex.Message);
 						//just unwind, cuz we obviously can't handle what just happened.
 					}
@@ -518,6 +515,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
 
 			public enum KeywordViewMode { Details, Thumbnail };
+
+			/// <summary>
+			/// Columns of the keyword list whose text is a timecode: in details view the mark in
+			/// and mark out, in thumbnail view the end column holds both lines.
+			/// </summary>
+			public enum KeywordColumns { StartColumn = 1, EndColumn = 2 };
 
 			#endregion Methods
 		}//class KeywordImageManager : MetadataObject

@@ -8,14 +8,10 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.PropertyGrids;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.TreeViews;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Thumbnail;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Security;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Licensing;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Diagnostics.EnvironmentReporting;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.Properties;
 
 using Minerex.MediaFrame.Metadata;
@@ -170,66 +166,66 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 		{
 			add
 			{
-				h += value;
+				m_KeywordsLoadedCom += value;
 			}
 			remove
 			{
-				h -= value;
+				m_KeywordsLoadedCom -= value;
 			}
 		}
 		public event KeywordSelectedEventHandler_com KeywordSelectedEvent_com
 		{
 			add
 			{
-				i += value;
+				m_KeywordSelectedCom += value;
 			}
 			remove
 			{
-				i -= value;
+				m_KeywordSelectedCom -= value;
 			}
 		}
 		public event KeywordAddedEventHandler_com KeywordAddedEvent_com
 		{
 			add
 			{
-				j += value;
+				m_KeywordAddedCom += value;
 			}
 			remove
 			{
-				j -= value;
+				m_KeywordAddedCom -= value;
 			}
 		}
 		public event KeywordRemovedEventHandler_com KeywordRemovedEvent_com
 		{
 			add
 			{
-				k += value;
+				m_KeywordRemovedCom += value;
 			}
 			remove
 			{
-				k -= value;
+				m_KeywordRemovedCom -= value;
 			}
 		}
 		public event SetToCurrentFrameEventHandler_com SetToCurrentFrameEvent_com
 		{
 			add
 			{
-				l += value;
+				m_SetToCurrentFrameCom += value;
 			}
 			remove
 			{
-				l -= value;
+				m_SetToCurrentFrameCom -= value;
 			}
 		}
 		public event KeywordUpdatedEventHandler_com KeywordUpdatedEvent_com
 		{
 			add
 			{
-				n += value;
+				m_KeywordUpdatedCom += value;
 			}
 			remove
 			{
-				n -= value;
+				m_KeywordUpdatedCom -= value;
 			}
 		}
 
@@ -237,22 +233,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 		{
 			add
 			{
-				q += value;
+				m_KeywordChangeMarksRequestedCom += value;
 			}
 			remove
 			{
-				q -= value;
+				m_KeywordChangeMarksRequestedCom -= value;
 			}
 		}
 		public event GotoTimecodeHandler_com GotoTimecode_com
 		{
 			add
 			{
-				s += value;
+				m_GotoTimecodeCom += value;
 			}
 			remove
 			{
-				s -= value;
+				m_GotoTimecodeCom -= value;
 			}
 		}
 
@@ -260,11 +256,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 		{
 			add
 			{
-				u += value;
+				m_MetadataChangedCom += value;
 			}
 			remove
 			{
-				u -= value;
+				m_MetadataChangedCom -= value;
 			}
 		}
 
@@ -272,11 +268,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 		{
 			add
 			{
-				v += value;
+				m_CurrentPositionRequestCom += value;
 			}
 			remove
 			{
-				v -= value;
+				m_CurrentPositionRequestCom -= value;
 			}
 		}
 
@@ -814,25 +810,25 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 			MediaFrame_SampleRate ret = MediaFrame_SampleRate.Undefined;
 			switch ( rate.SampleRate )
 			{
-                case SampleRate.TICKS_25Hz:
+                case SampleRate.Ticks_25Hz:
 					ret = MediaFrame_SampleRate.Ticks_25Hz;
 					break;
-                case SampleRate.TICKS_29_97Hz:
+                case SampleRate.Ticks_29_97Hz:
 					ret = MediaFrame_SampleRate.Ticks_29_97Hz;
 					break;
-                case SampleRate.TICKS_30Hz:
+                case SampleRate.Ticks_30Hz:
 					ret = MediaFrame_SampleRate.Ticks_30Hz;
 					break;
-                case SampleRate.TICKS_48kHz:
+                case SampleRate.Ticks_48kHz:
 					ret = MediaFrame_SampleRate.Ticks_48kHz;
 					break;
-                case SampleRate.TICKS_50Hz:
+                case SampleRate.Ticks_50Hz:
 					ret = MediaFrame_SampleRate.Ticks_50Hz;
 					break;
-                case SampleRate.TICKS_59_94Hz:
+                case SampleRate.Ticks_59_94Hz:
 					ret = MediaFrame_SampleRate.Ticks_59_94Hz;
 					break;
-                case SampleRate.TICKS_60Hz:
+                case SampleRate.Ticks_60Hz:
 					ret = MediaFrame_SampleRate.Ticks_60Hz;
 					break;
 

@@ -11,6 +11,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         int[] m_KeywordThumbnailsViewColumnWidths;
         int[] m_CustomMetadataViewColumnWidths;
 
+        /// <summary>
+        /// The keyword column the list sorts on: first column in details view, second in
+        /// thumbnail view (after the thumbnails).
+        /// </summary>
+        public enum KeywordColumn { Primary = 0, Thumbnail = 1 }
+
         public CoreMetadataViewPersistentSettings() 
         { 
             SetToDefaults(); 

@@ -1,6 +1,5 @@
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 {
-    using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Managers;
 
     internal interface IMetadataEditor
     {

@@ -48,7 +48,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     // MyUIService.ShowDialog; this throws if the field name is absent.
                     fi = ctrl.GetType().GetField("serviceProvider",
                         BindingFlags.NonPublic | BindingFlags.Instance);
-                    fi.SetValue(ctrl, new MyServiceProvider(this));
+                    // Mono's grid view has no such field: its errors go to PropertyGrid.ShowError.
+                    if (fi != null)
+                        fi.SetValue(ctrl, new MyServiceProvider(this));
                 }
             }
         }
@@ -242,10 +244,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         private bool IsNumerical(MetadataFieldType val)
         {
             if (val == MetadataFieldType.Integer ||
-                val == MetadataFieldType.BaseFloat ||
+                val == MetadataFieldType.Double ||
                 val == MetadataFieldType.Float ||
-                val == MetadataFieldType.BaseInteger ||
-                val == MetadataFieldType.EpochTime)
+                val == MetadataFieldType.BigInteger ||
+                val == MetadataFieldType.BigInteger)
             {
                 return true;
             }
@@ -258,7 +260,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         /// </summary>
         private int IsString(MetadataFieldType val)
         {
-            if (val == MetadataFieldType.Memo)
+            if (val == MetadataFieldType.LongString)
             {
                 return int.MaxValue;
             }
@@ -266,7 +268,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             {
                 return 50;
             }
-            if (val == MetadataFieldType.ISCII)
+            if (val == MetadataFieldType.String)
             {
                 return 2000;
             }
@@ -290,7 +292,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
 
                 // Is a float verify the key press first.
-                bool isAFloat = (type == MetadataFieldType.BaseFloat || type == MetadataFieldType.Float);
+                bool isAFloat = (type == MetadataFieldType.Double || type == MetadataFieldType.Float);
 
                 // Only allow digits, the decimal separator, the negative sign, back space and paste
                 string textContents = m_textBox.Text; // Uses the text box itself and not the property

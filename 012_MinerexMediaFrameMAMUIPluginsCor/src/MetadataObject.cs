@@ -5,8 +5,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 
 using Minerex.MediaFrame.Metadata;
-using IPTCAttribute = Minerex.MediaFrame.Metadata.Attribute;
-using IPTCValue = Minerex.MediaFrame.Metadata.Value;
 
 
 namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata

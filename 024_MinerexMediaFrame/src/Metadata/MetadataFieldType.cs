@@ -44,5 +44,16 @@ namespace Minerex.MediaFrame.Metadata
         Xml,
 
         Guid,
+
+        /// <summary>
+        /// Types the core metadata view (012) names for its property grid and text editor: an
+        /// option list, a read-only text, and the essence fields whose length the editor limits.
+        /// </summary>
+        List,
+        READONLYTYPE,
+        enumEssenceWebAddress,
+        enumEssenceCopyright,
+        enumEssenceComments,
+        enumEssenceDescription,
     }
 }
