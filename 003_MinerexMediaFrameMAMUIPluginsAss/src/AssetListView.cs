@@ -314,7 +314,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
             {
                 this.assetListViewCaptionBar1.ImageList = resourceManager.SharedToolbarItemImageList.ImageList;
                 this.m_upButton.ImageIndex = resourceManager.SharedToolbarItemImageList.GetImageIndex(
-                    MAMUISharedResourceManager.SharedToolbarItem.Parent);
+                    MAMUISharedResourceManager.SharedToolbarItem.GoToParentFolder);
             }
 
             // InitializeComponent creates m_defaultList, so it is set up only after that call. It
@@ -442,7 +442,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
             MAMUISharedResourceManager resourceManager = MAMUISharedResourceManager.GetInstance();
             this.assetListViewCaptionBar1.ImageList = resourceManager.SharedToolbarItemImageList.ImageList;
             this.m_upButton.ImageIndex = resourceManager.SharedToolbarItemImageList.GetImageIndex(
-                MAMUISharedResourceManager.SharedToolbarItem.Parent);
+                MAMUISharedResourceManager.SharedToolbarItem.GoToParentFolder);
 
             // The column defaults must be loaded before the loop below. InitializeAssetList falls
             // back to them when a list has no saved settings.
@@ -474,7 +474,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
             // Force UI update.  
             UpdateCaption(null);
             
-            this.CurrentList = this.m_defaultList.Name;
+            this.CurrentList = this.m_defaultList.ListKey;
 
             // The lists stay registered in m_lists; only server resources, items and columns go. A
             // later Initialize rebuilds them through InitializeAssetList.
@@ -511,14 +511,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                     {
                         AssetSubscriptionFilter[] assetFilters = new AssetSubscriptionFilter[6];
 
-                        assetFilters[0] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetImported);
-                        assetFilters[1] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetMetadataChanged);
-                        assetFilters[2] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetRelationshipChanged);
-                        assetFilters[3] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetsDeleted);
-                        assetFilters[4] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetStatusChanged);
-                        assetFilters[5] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.AssetEventType_AssetCreated);
+                        assetFilters[0] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Create);
+                        assetFilters[1] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.PropertyChanged);
+                        assetFilters[2] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Renamed);
+                        assetFilters[3] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Deleted);
+                        assetFilters[4] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.PropertyChanged);
+                        assetFilters[5] = new AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Create);
 
-                        m_assetEventSubscription = subsService.Subscribe(EventType.EventType_Asset, assetFilters);
+                        m_assetEventSubscription = subsService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Asset, assetFilters);
                     }
 
                     catch (Exception e)
@@ -532,10 +532,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                     try
                     {
                         MetadataSubscriptionFilter[] metadataFilters = new MetadataSubscriptionFilter[2];
-                        metadataFilters[0] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.MDET_ElementAdded);
-                        metadataFilters[1] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.MDET_ElementChanged);
+                        metadataFilters[0] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.MetadataAdded);
+                        metadataFilters[1] = new MetadataSubscriptionFilter(Minerex.MediaFrame.Metadata.MetadataEventType.MetadataUpdated);
 
-                        m_metadataEventSubscription = subsService.Subscribe(EventType.EventType_Metadata, metadataFilters);
+                        m_metadataEventSubscription = subsService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Metadata, metadataFilters);
                     }
 
                     catch (Exception e)
@@ -984,11 +984,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                         // The caption icon follows the list type; a None list shows no icon.
                         if (m_currentList.ListType == AssetListType.Logical)
                         {
-                            this.m_captionLabel.Image = new Icon(MAMUISharedResourceManager.GetInstance().GetStandardIcon(MAMUISharedResourceManager.SharedIcons.LogicalAsset), 16, 16).ToBitmap();
+                            this.m_captionLabel.Image = new Icon(MAMUISharedResourceManager.GetInstance().GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Logical_Asset), 16, 16).ToBitmap();
                         }
                         else if (m_currentList.ListType == AssetListType.Physical)
                         {
-                            this.m_captionLabel.Image = new Icon(MAMUISharedResourceManager.GetInstance().GetStandardIcon(MAMUISharedResourceManager.SharedIcons.StandardAsset), 16, 16).ToBitmap();
+                            this.m_captionLabel.Image = new Icon(MAMUISharedResourceManager.GetInstance().GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Physical_Asset), 16, 16).ToBitmap();
                         }
                         else
                         {
@@ -1006,7 +1006,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                 }
                 
                 // Handle the case where the default list should be activated
-                else if (string.IsNullOrEmpty(value))
+                else if (string.IsNullOrEmpty(value) || value == m_defaultList.ListKey)
                 {
                     if (m_currentList != null)
                     {
@@ -1217,7 +1217,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
 
                             // Logical list, required column found
                             (((list.ListType == AssetListType.Logical) &&
-                              (cDesc.Name == CoreMetadata.GetName(PredefinedMetadata.PredefinedMetadata_LogicalAsset_Name)))))
+                              (cDesc.Name == CoreMetadata.GetName(PredefinedMetadata.MetadataName)))))
                         {
                             bIsValid = true;
                             break;

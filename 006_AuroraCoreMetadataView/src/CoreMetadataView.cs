@@ -73,7 +73,7 @@ namespace AuroraCoreMetadataView
             // CoreMetadataView
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.Controls.Add(this.metadataView);
             this.Name = "CoreMetadata";
             this.Size = new System.Drawing.Size(579, 475);
@@ -89,23 +89,23 @@ namespace AuroraCoreMetadataView
                     throw new System.Exception("Invalid MediaFrameServicesController");
 
                 Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.CheckAddress_Result nCheckResult = m_controller.CheckServerAddress(strServer);
-                if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.CheckAddress_Result.CheckAddress_Result_Success != nCheckResult)
+                if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.CheckAddress_Result.GoodAddress_HasAsk != nCheckResult)
                     throw new System.Exception(string.Format("CheckServerAddress returned {0}", nCheckResult));
 
                 Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.MediaFrame_Role[] unlicensedRoles = new 
                     Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.MediaFrame_Role[2];
                 unlicensedRoles[0] = Minerex.MediaFrame.MAMUIPlugins
-                    .MediaFrameServicesController.MediaFrame_Role.MediaFrame_Role_AssetList;
+                    .MediaFrameServicesController.MediaFrame_Role.BrowseView;
                 unlicensedRoles[1] = Minerex.MediaFrame.MAMUIPlugins
-                    .MediaFrameServicesController.MediaFrame_Role.MediaFrame_Role_Metadata;
+                    .MediaFrameServicesController.MediaFrame_Role.BrowseLogging;
                 m_controller.SetUnlicensedRoles(unlicensedRoles);
 
                 Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result nSetResult = 
                     m_controller.SetServerAddress(strServer, true);
                 // DidChange and NoChange both count as success, so calling Initialize again with
                 // the same server address does not fail at this step.
-                if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result.SetAddress_Result_DidChange != nSetResult
-                    && Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result.SetAddress_Result_NoChange != nSetResult)
+                if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result.Success_AddressVerified != nSetResult
+                    && Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result.Error_AddressAlreadySet != nSetResult)
                 {
                     throw new System.Exception(string.Format("SetServerAddress returned {0}", nSetResult));
                 }
@@ -117,8 +117,8 @@ namespace AuroraCoreMetadataView
                     Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result initialiseResult = m_controller.InitializeServices();
                     // Pending is accepted, so Initialize can return true before the services have
                     // finished starting.
-                    if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Initialize_Result_Success != initialiseResult &&
-                        Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Initialize_Result_Pending != initialiseResult)
+                    if (Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Success != initialiseResult &&
+                        Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Pending != initialiseResult)
                     {
                         throw new System.Exception(string.Format("InitializeServices returned {0}", initialiseResult));
                     }
@@ -351,7 +351,7 @@ namespace AuroraCoreMetadataView
                     return false;
                 }
 
-                bool bSuccess = m_metadata.GetExpireDate(ref nYear, ref nMonth, ref nDay);
+                bool bSuccess = m_metadata.GetExpireDate(out nYear, out nMonth, out nDay);
                 if (!bSuccess)
                     throw new System.Exception("GetExpireDate failed");
             }
@@ -699,21 +699,21 @@ namespace AuroraCoreMetadataView
             // 29.97003) is a different float and falls through to Unknown. The integer 48 is
             // converted to 48.0f before comparing.
             if (25.0f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_25;
+                return MediaFrame_SampleRate.Ticks_25Hz;
             else if (29.97f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_29_97;
+                return MediaFrame_SampleRate.Ticks_29_97Hz;
             else if (30.0f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_30;
+                return MediaFrame_SampleRate.Ticks_30Hz;
             if (48 == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_48;
+                return MediaFrame_SampleRate.Ticks_48kHz;
             else if (50.0f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_50;
+                return MediaFrame_SampleRate.Ticks_50Hz;
             else if (59.94f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_59_94;
+                return MediaFrame_SampleRate.Ticks_59_94Hz;
             else if (60.0f == fSampleRate)
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_60;
+                return MediaFrame_SampleRate.Ticks_60Hz;
             else
-                return MediaFrame_SampleRate.MediaFrame_SampleRate_Unknown;
+                return MediaFrame_SampleRate.Undefined;
         }
 
         /// <summary>

@@ -142,7 +142,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 				return;
 			}
 			
-			MAMUIShared.EventLog.EventSeverity eventSeverity =  MAMUIShared.EventLog.EventSeverity.Normal;
+			MAMUIShared.EventLog.EventSeverity eventSeverity =  MAMUIShared.EventLog.EventSeverity.Info;
 
 			switch ( e.errorLevel )
 			{
@@ -153,12 +153,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					eventSeverity = MAMUIShared.EventLog.EventSeverity.Error;
 					break;
 				case 3:
-					eventSeverity = MAMUIShared.EventLog.EventSeverity.Critical;
+					eventSeverity = MAMUIShared.EventLog.EventSeverity.Error;
 					break;
 			}
 
 			MAMUIShared.EventLog.EventLoggingService.GetInstance().LogEvent(m_axPlayer,
-				MAMUIShared.EventLog.EventType.ExternalFailure,
+				MAMUIShared.EventLog.EventType.User,
 				eventSeverity, e.errorDescription);
 		}
 
@@ -1383,7 +1383,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 			// cause a proxy refresh - all the events fired off will not really do what we need - it just causes
 			// the image to be retrieved sooner than if there was no proxy event to cause it to
 			// be retrieved (editing / playing / scanning while record)
-			Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.SubscriptionService.GetInstance().InvokeLocalNotify(new ProxyEvent(ProxyEvent.ProxyEventType.Refresh, null, 0));
+			Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.SubscriptionService.GetInstance().InvokeLocalNotify(new ProxyEvent(ProxyEvent.ProxyEventType.StoryboardChanged, null, 0));
 
 			// refresh all the temporal grabs
 			if (m_highResURI != null)
@@ -2192,7 +2192,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 			ExtendedDataObject dataObject = null;
 			Bitmap image = null;
 
-			if (MakeDragDataObject(out dataObject, out image))
+			if (MakeDragDataObject(out dataObject, out image) && image != null)
 			{
 				DragSource.DoDragDrop(dataObject, this,
 					DragDropEffects.Copy,
@@ -2595,8 +2595,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					item.Name = "menuItem_AddKeyword";
 					item.Tag = MenuGroups.View;
 					item.Click += new System.EventHandler(this.AddKeyword_Click);
-					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AddKeyword, item);
-					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.AddKeyword);
+					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.CreateKeyword, item);
+					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.Keyword);
 					item.Enabled = UserHasBrowseLoggingRole && m_proxyURI.IsLocal;
 				}
 
@@ -2608,8 +2608,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					item.Name = "menuItem_AddKeyframe";
 					item.Tag = MenuGroups.View;
 					item.Click += new System.EventHandler(this.AddKeyframe_Click);
-					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AddKeyframe, item);
-					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.AddKeyframe);
+					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_AddKeyFrame, item);
+					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.Keyframe);
 					item.Enabled = UserHasBrowseLoggingRole && m_proxyURI.IsLocal;
 				}
 
@@ -2621,8 +2621,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					item.Name = "menuItem_AutoMarkKeyword";
 					item.Tag = MenuGroups.View;
 					item.Click += new System.EventHandler(this.AutoMarkKeyword_Click);
-					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AutoMarkKeyword, item);
-					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.AutomarkKeyword);
+					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_AutoMark, item);
+					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.AutoMarkKeyword);
 					item.Enabled = UserHasBrowseLoggingRole && m_proxyURI.IsLocal;
 
 				}
@@ -2668,8 +2668,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					item.Name = "menuItem_CopyToClipboard";
 					item.Tag = MenuGroups.View;
 					item.Click += new System.EventHandler(this.Copy_Click);
-					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.CopyToClipboard, item);
-					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.CopyToClipboard);
+					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Copy, item);
+					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.Copy);
 				}
 
 				// Seperator item, if required for asset menu items and audio settings menu
@@ -2688,7 +2688,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					item.Tag = MenuGroups.Actions;
 					item.Click += new System.EventHandler(this.AudioSettings_Click);
 					MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AudioSettings, item);
-					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.AudioSettings);
+					item.ImageIndex = ResourceManager.MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImageIndex(ResourceManager.MAMUISharedResourceManager.SharedToolbarItem.Audio);
 				}
 
 				return true;
@@ -3502,21 +3502,21 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 
 			switch (command)
 			{
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.CopyToClipboard:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Copy:
 					CopyToClipboard();
 					rv = true;
 					break;
 				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.MarkIn:
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.MarkInNoEvents:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_MarkIn:
 					MarkInChanged();
 					rv = true;
 					break;
 				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.MarkOut:
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.MarkOutNoEvents:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_MarkOut:
 					MarkOutChanged();
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AutoMarkKeyword:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_AutoMark:
 						if (m_progressTime.Focused)
 						{
 							m_progressTime.ForceLoseFocus();
@@ -3532,7 +3532,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					this.AddToStoryboard();
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AddKeyword:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.CreateKeyword:
 					if (m_markinTime.Focused) // hack for markin / markout update
 					{
 						m_markinTime.ForceLoseFocus();
@@ -3546,7 +3546,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					break;
 
 				// Transport controls
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.PlayPause:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_PlayStopToggle:
 					if (Playing)
 					{
 						Pause();
@@ -3557,39 +3557,39 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 					}
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Play:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Play:
 					this.Play();
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.FastForward:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_FastForward:
 					this.m_fastFwdBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Reverse:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Rewind:
 					this.m_rewindBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.StepForwardFrame:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Forward1Frame:
 					this.m_jog1FwdBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.StepForwardSecond:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Forward10Frames:
 					this.m_jog10FwdBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.StepBackwardFrame:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Back1Frame:
 					this.m_jog1BackBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.StepBackwardSecond:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_Back10Frames:
 					this.m_jog10BackBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.PlayFromMarkIn:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_PlayFromStart:
 					this.m_playFromStartBtn_Click(this, EventArgs.Empty);
 					rv = true;
 					break;
-				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.AddKeyframe:
+				case MAMUIPlugins.MAMUIShared.Actions.KeyboardShortcutManager.Command.Media_AddKeyFrame:
 					InsertKeyFrame();
 					rv = true;
 					break;

@@ -373,7 +373,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 			this.m_seekbar.Keywords = new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo[0];
 			this.m_seekbar.LimitCurValToMiMo = false;
 			this.m_seekbar.Location = new System.Drawing.Point(110, 380);
-			this.m_seekbar.MarkerMode = MAMUIPlugins.Seekbar.MarkerMode.Nothing;
+			this.m_seekbar.MarkerMode = MAMUIPlugins.Seekbar.MarkerMode.None;
 			this.m_seekbar.MarkerTrackVisible = true;
 			this.m_seekbar.MarkIn = ((long)(0));
 			this.m_seekbar.MarkOut = ((long)(0));
@@ -687,7 +687,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
             get
             {
                 string strName;
-                return MAMUIPlugins.MAMUIShared.Licensing.LicenseManagerService.GetInstance().IsUserAssignedRoleLicensed(Role.MEDIAMANAGER, out strName);
+                return MAMUIPlugins.MAMUIShared.Licensing.LicenseManagerService.GetInstance().IsUserAssignedRoleLicensed(Role.MediaManager, out strName);
             }
         }
 
@@ -698,7 +698,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
                 string strName;
                 // Media manager also grants browse logging. It is queried on every menu build and
                 // not cached.
-                return MAMUIPlugins.MAMUIShared.Licensing.LicenseManagerService.GetInstance().IsUserAssignedRoleLicensed(Role.BROWSELOGGING, out strName) || UserHasMediaManagerRole;
+                return MAMUIPlugins.MAMUIShared.Licensing.LicenseManagerService.GetInstance().IsUserAssignedRoleLicensed(Role.BrowseLogging, out strName) || UserHasMediaManagerRole;
             }
         }
     }

@@ -281,7 +281,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
                 if (uri.RegisteredType.Category == "metadata")
                 {
                     hilightProperty = CoreMetadata.GetName(
-                        PredefinedMetadata.TimeCode);
+                        PredefinedMetadata.MetadataName);
                 }
                 else
                 {
@@ -404,7 +404,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
                       dropRect.Left - Padding.X - LED_WIDTH,
                       tabRect.Y + (tabRect.Height / 2 - 6) - 1);
                     MAMUISharedResourceManager.LEDRenderer.LEDColors ledcolor =
-                        MAMUISharedResourceManager.LEDRenderer.LEDColors.Black;
+                        MAMUISharedResourceManager.LEDRenderer.LEDColors.Red;
                     // Any state other than Online, which here can only be Offline, is drawn red.
                     if (cspage.State == ComponentSelectorTabPage.DisplayState.Online)
                     {

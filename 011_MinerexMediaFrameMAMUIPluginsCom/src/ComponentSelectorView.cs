@@ -105,7 +105,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
         {
             // MetadataAdded reaches here too but changes nothing. Only a change renames a shown
             // tab and replaces the stored logical asset.
-            if (eType == MetadataEventType.MetadataChanged)
+            if (eType == MetadataEventType.MetadataUpdated)
             {
                 TabPage tabPage  = this.GetTabPageForURI(logicalAsset.uri);
                 if (tabPage != null)
@@ -119,7 +119,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
 
         private void ComponentSelectorView_MetadataEvent(MetadataEvent e)
         {
-            if (e.Event == MetadataEventType.MetadataAdded || e.Event == MetadataEventType.MetadataChanged)
+            if (e.Event == MetadataEventType.MetadataAdded || e.Event == MetadataEventType.MetadataUpdated)
             {
                 try
                 {
@@ -143,7 +143,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
             TabPage tabPage = this.GetTabPageForURI(e.Uri);
             if(tabPage != null)
             {
-                if (e.Event == AssetEvent.AssetEventType.AssetDeleted)
+                if (e.Event == AssetEvent.AssetEventType.Deleted)
                 {
                     // The message is shown before the tab is removed. Then the first remaining tab
                     // is selected, or everything is unloaded when none is left.
@@ -165,18 +165,18 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
                         this.tabControl1.TabPages.Remove(tabPage);
                     }
                 }
-                else if (e.Event == AssetEvent.AssetEventType.AssetSubmitted)
+                else if (e.Event == AssetEvent.AssetEventType.CreateClosed)
                 {
                     //Do nothing
                 }
-                else if (e.Event == AssetEvent.AssetEventType.AssetStateChanged)
+                else if (e.Event == AssetEvent.AssetEventType.PropertyChanged)
                 {
                     //Do nothing
                 }
             }
             else
             {
-                if (e.Event == AssetEvent.AssetEventType.AssetMetadataStateChanged)
+                if (e.Event == AssetEvent.AssetEventType.Renamed)
                 {
                     // This notice carries a new URI, so no tab matches e.Uri. The tab is found by
                     // OldUri and retagged, so later lookups by the new URI find it.
@@ -499,19 +499,19 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
                 if (isMF)
                 {
                     uriMenus.Add(m_uris);
-                    m_logicalAssetActionMenu.SetAssets(m_logicalAsset);
+                    m_logicalAssetActionMenu.SetAssets(new LogicalAsset[] { m_logicalAsset });
                     actionMenu = m_logicalAssetActionMenu;
                 }
                 else
                 {
                     AssetInfo assetInfo = new AssetInfo(uri);
-                    m_physicalAssetActionMenu.SetAssets(assetInfo);
+                    m_physicalAssetActionMenu.SetAssets(new AssetInfo[] { assetInfo });
                     actionMenu = m_physicalAssetActionMenu;
                 }
 			}
 			else
 			{
-				m_physicalAssetActionMenu.SetAssets(m_physicalAssetInfo);
+				m_physicalAssetActionMenu.SetAssets(new AssetInfo[] { m_physicalAssetInfo });
 				actionMenu = m_physicalAssetActionMenu;
 			}
 

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
+using Minerex.MediaFrame.MAMUIPlugins.Group;
 
 namespace Minerex.MediaFrame.MAMUIPlugins.Explore
 {
@@ -282,11 +283,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Explore
                         // events of interest for Asset and Ask services
                         Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter[] assetFilter = new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter[]
                     {
-                        new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.PROPERTY_CHANGED),
-						new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.CREATED),
-						new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.DELETED)
+                        new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.PropertyChanged),
+						new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Create),
+						new Minerex.MediaFrame.Subscriptions.AssetSubscriptionFilter(Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Deleted)
                     };
-                        m_assetEventSubscription = subService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.AssetEvent, assetFilter);
+                        m_assetEventSubscription = subService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Asset, assetFilter);
 
                         Minerex.MediaFrame.Subscriptions.AskSubscriptionFilter[] askFilter = new Minerex.MediaFrame.Subscriptions.AskSubscriptionFilter[]
                     {
@@ -296,7 +297,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Explore
                         new Minerex.MediaFrame.Subscriptions.AskSubscriptionFilter(Minerex.MediaFrame.ASK.AskEventType.EXPLORE_PROJECT_VIEW_ITEM_DISCOVERED)
                     };
 
-                        m_askEventSubscription = subService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.AskEvent, askFilter);
+                        m_askEventSubscription = subService.Subscribe(Minerex.MediaFrame.Subscriptions.EventType.Ask, askFilter);
                     }
                     catch (Exception e)
                     {

@@ -12,12 +12,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Explore
 		///<summary>
 		///Event that is raised when the selection changes.
 		///</summary>
-		event SelectionChangedDelegate SelectionChanged;
+		void SelectionChanged(object sender, SelectionChangedEventArgs args);
 
 		/// <summary>
 		/// Event that is raised when the media asset represented in the Explore
 		/// tree needs to synchronize data.
 		/// </summary>
-		event SynchronizeExploreAssetDelegate SynchronizeExploreAssetEvent;
+		void SynchronizeExploreAsset(object sender, object asset);
 	}
 }

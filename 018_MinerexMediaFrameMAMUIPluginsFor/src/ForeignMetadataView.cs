@@ -55,6 +55,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata
                 // invert control visibility for html display
                 if (transform != null && transform.Length > 0)
                 {
+                    // The browser's panel lies over the list (both fill the view).
+                    this.panel1.Visible = false;
                     this.webBrowser.Visible = false;
                     this.mediaFrameListView.Visible = true;
                     xslt = transform;
@@ -62,6 +64,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata
                 else
                 {
                     isHTML = true;
+                    this.panel1.Visible = true;
                     this.webBrowser.Visible = true;
                     this.mediaFrameListView.Visible = false;
                     xslt = Resources.Default_XSLT;
@@ -93,7 +96,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata
                 string xmlresults = sw.ToString();
                 sw.Close();
 
-                if (isHTML)
+                if (isHTML && this.webBrowser.Document == null)
+                {
+                    // No browser engine renders the page (as under Mono): the XML is shown as it is.
+                    ShowPlainXml(xml);
+                }
+                else if (isHTML)
                 {
                     // Passing true replaces the current page in history, so each Load shows only
                     // the new output.
@@ -139,6 +147,38 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
+        }
+
+        private TextBox m_plainXml;
+
+        /// <summary>
+        /// Shows the XML as text in the browser's place, for when no browser engine renders.
+        /// </summary>
+        private void ShowPlainXml(string xml)
+        {
+            if (m_plainXml == null)
+            {
+                m_plainXml = new TextBox();
+                m_plainXml.Name = "m_plainXml";
+                m_plainXml.Multiline = true;
+                m_plainXml.ReadOnly = true;
+                m_plainXml.ScrollBars = ScrollBars.Both;
+                m_plainXml.WordWrap = false;
+                m_plainXml.Dock = DockStyle.Fill;
+                this.panel1.Controls.Add(m_plainXml);
+            }
+            this.webBrowser.Visible = false;
+            // Indented, one element a line (Load has parsed the XML already).
+            XmlDocument document = new XmlDocument();
+            document.XmlResolver = null;
+            document.LoadXml(xml);
+            StringWriter text = new StringWriter();
+            XmlTextWriter writer = new XmlTextWriter(text);
+            writer.Formatting = Formatting.Indented;
+            document.WriteTo(writer);
+            writer.Flush();
+            m_plainXml.Text = text.ToString().Replace("\r\n", "\n").Replace("\n", "\r\n");
+            m_plainXml.BringToFront();
         }
         #endregion
 

@@ -1,6 +1,6 @@
 namespace Minerex.MediaFrame.MAMUIPlugins.Group
 {
-    class CaptionBar : System.Windows.Forms.ToolStrip
+    public class CaptionBar : System.Windows.Forms.ToolStrip
     {
         public CaptionBar()
         {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using Minerex.MediaFrame.IdNet;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
@@ -449,9 +448,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
             if (rm != null)
             {
                 // logical folder represents logical collection
-                System.Drawing.Icon smartIcon = rm.GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Logical);
+                System.Drawing.Icon smartIcon = rm.GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Group_Logical_Asset);
                 // system folder represents physical collection
-                System.Drawing.Icon normalIcon = rm.GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Physical);
+                System.Drawing.Icon normalIcon = rm.GetStandardIcon(MAMUISharedResourceManager.SharedIcons.Group_Physical_Asset);
 
                 m_groupList.LargeImageList.Images.Add(smartIcon);
                 m_groupList.LargeImageList.Images.Add(normalIcon);
@@ -545,7 +544,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
             // create new Collection
             ToolStripMenuItem fileNew = new ToolStripMenuItem(Properties.Resources.Menu_Text_New_Collection,
                                                                 m_buttons.Images[(int)ButtonType.Create], new EventHandler(Create));
-            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.NewCollection, fileNew);
+            KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.New, fileNew);
             this.m_contextMenuStrip.Items.Add(fileNew);
             m_fileMenuItems.Add(fileNew);
 
@@ -558,21 +557,21 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 // refresh group (view) 
                 ToolStripMenuItem viewRefresh = new ToolStripMenuItem(Properties.Resources.Menu_Text_Refresh_Collection,
                                                                     m_buttons.Images[(int)ButtonType.Refresh], new EventHandler(Refresh));
-                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.RefreshCollection, viewRefresh);
+                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.Refresh, viewRefresh);
                 this.m_contextMenuStrip.Items.Add(viewRefresh);
                 m_viewMenuItems.Add(viewRefresh);
 
                 // rename collection
                 ToolStripMenuItem editRename = new ToolStripMenuItem(Properties.Resources.Menu_Text_Rename_Collection,
                                                                      null, new EventHandler(Rename));
-                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.RenameGroup, editRename);
+                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.Rename, editRename);
                 this.m_contextMenuStrip.Items.Add(editRename);
                 m_editMenuItems.Add(editRename);
 
                 // delete collection
                 ToolStripMenuItem editDelete = new ToolStripMenuItem(Properties.Resources.Menu_Text_Delete_Collection,
                                                                 m_buttons.Images[(int)ButtonType.Delete], new EventHandler(Delete));
-                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.DeleteGroup, editDelete);
+                KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(MAMUIShared.Actions.KeyboardShortcutManager.Command.Delete, editDelete);
                 this.m_contextMenuStrip.Items.Add(editDelete);
                 m_editMenuItems.Add(editDelete);
 
@@ -584,8 +583,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 ToolStripMenuItem fileSaved = new ToolStripMenuItem(Properties.Resources.Menu_Text_Saved,
                                                                     null, new EventHandler(TogglePersistence));
                 // The Saved check is shown for both persisted levels. Shared also implies saved.
-                if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Persisted ||
-                    (m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.PersistedAndShared)
+                if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Local ||
+                    (m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Global)
                 {
                     fileSaved.Checked = true;
                 }
@@ -600,7 +599,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 ToolStripMenuItem fileShared = new ToolStripMenuItem(Properties.Resources.Menu_Text_Shared,
                                                                      null, new EventHandler(ToggleShared));
                 // The Shared check is set only for PersistedAndShared.
-                if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.PersistedAndShared)
+                if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Global)
                 {
                     fileShared.Checked = true;
                 }
@@ -715,12 +714,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
             String sPersistence = String.Empty;
             // Transient groups add no persistence line. Shared is checked first because it also
             // counts as saved.
-            if ((lvi.Tag as Group).Level == Group.GroupLevel.PersistedAndShared)
+            if ((lvi.Tag as Group).Level == Group.GroupLevel.Global)
             {
                 //drawn as "saved, shared,   
                 sPersistence = "\n" + Properties.Resources.Tip_Text_Saved_And_Shared;
             }
-            else if ((lvi.Tag as Group).Level == Group.GroupLevel.Persisted)
+            else if ((lvi.Tag as Group).Level == Group.GroupLevel.Local)
             {
                 //drawn as "saved, not shared"
                 sPersistence = "\n" + Properties.Resources.Tip_Text_Saved;
@@ -1005,7 +1004,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 return m_stateImages.Images[0];
             }
 
-            if ((lvi.Tag as Group).Level == Group.GroupLevel.Persisted)
+            if ((lvi.Tag as Group).Level == Group.GroupLevel.Local)
             {
                 return m_stateImages.Images[1];
             }
@@ -1062,8 +1061,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 return;
             }
 
-            if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Persisted ||
-                (m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.PersistedAndShared)
+            if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Local ||
+                (m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Global)
             {
 
                 // The first argument is persisted and the second is shared. Unsaving also drops
@@ -1083,7 +1082,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 return;
             }
 
-            if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.PersistedAndShared)
+            if ((m_groupList.SelectedItems[0].Tag as Group).Level == Group.GroupLevel.Global)
             {
                 // Unshare!
                 GroupsManager.GetInstance().SetPersistence(m_groupList.SelectedItems[0].Tag as Group, true, false);

@@ -157,9 +157,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.SearchAndAssetList
                 if (null != m_assetList)
                 {
                     m_assetList.AddList("physicalSearch", Properties.Resources.Asset_List_Text_Search_Results, true,
-                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.AssetListType.MAM_ASSET_LIST_PHYSICAL_SEARCH);
+                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.AssetListType.Physical);
                     m_assetList.AddList("logicalSearch", Properties.Resources.Asset_List_Text_Search_Results, false,
-                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.AssetListType.MAM_ASSET_LIST_LOGICAL_SEARCH);
+                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.AssetListType.Logical);
                 }
             }
             // The logical results list is shown by default until a physical search starts.

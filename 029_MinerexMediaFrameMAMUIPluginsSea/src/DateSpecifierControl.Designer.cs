@@ -84,13 +84,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 			this.relativeDateSelector.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.relativeDateSelector.InThePast = true;
-			this.relativeDateSelector.ItemCount = ((uint)(1u));
+			this.relativeDateSelector.ItemCount = 1;
 			this.relativeDateSelector.Location = new System.Drawing.Point(23, 52);
 			this.relativeDateSelector.Name = "relativeDateSelector";
 			this.relativeDateSelector.Size = new System.Drawing.Size(169, 20);
 			this.relativeDateSelector.TabIndex = 4;
 			this.relativeDateSelector.Text = "popupRelativeDateSelector1";
-			this.relativeDateSelector.Units = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.DateTimeUnits.Days;
+			this.relativeDateSelector.Units = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.DateTimeUnits.Day;
 			// 
 			// DateSpecifierControl
 			// 

@@ -82,21 +82,21 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 						this.radioButtonToday.Checked = true;
 						break;
 					}
-					case DateTimeSpecificationType.AbsoluteDate:
+					case DateTimeSpecificationType.SpecificDate:
 					{
 						this.radioButtonDatePicker.Checked = true;
 						this.dateTimePicker1.Value = m_dateTimeSpecification.SpecificDateTime;
 						break;
 					}
-					case DateTimeSpecificationType.InThePast:
-					case DateTimeSpecificationType.InTheFuture:
+					case DateTimeSpecificationType.PastRelativeRange:
+					case DateTimeSpecificationType.FutureRelativeRange:
 					{
 						this.radioButtonRelative.Checked = true;
 
 						// Past and future share one radio button; only the selector's direction
 						// tells them apart.
 						relativeDateSelector.InThePast = 
-							(m_dateTimeSpecification.Type == DateTimeSpecificationType.InThePast);
+							(m_dateTimeSpecification.Type == DateTimeSpecificationType.PastRelativeRange);
 						relativeDateSelector.ItemCount = m_dateTimeSpecification.RelativeTimeAmount;
 						relativeDateSelector.Units = m_dateTimeSpecification.RelativeTimeUnits;
 						break;
@@ -117,15 +117,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 				}
 				else if (this.radioButtonDatePicker.Checked)
 				{
-					m_dateTimeSpecification.Type = DateTimeSpecificationType.AbsoluteDate;
+					m_dateTimeSpecification.Type = DateTimeSpecificationType.SpecificDate;
 					m_dateTimeSpecification.SpecificDateTime = dateTimePicker1.Value;
 				}
 				else if (this.radioButtonRelative.Checked)
 				{
 					m_dateTimeSpecification.Type = 
 						this.relativeDateSelector.InThePast ? 
-							DateTimeSpecificationType.InThePast : 
-							DateTimeSpecificationType.InTheFuture;
+							DateTimeSpecificationType.PastRelativeRange : 
+							DateTimeSpecificationType.FutureRelativeRange;
 
 					m_dateTimeSpecification.RelativeTimeAmount = 
 						this.relativeDateSelector.ItemCount;

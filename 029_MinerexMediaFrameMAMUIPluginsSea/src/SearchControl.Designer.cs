@@ -6,13 +6,11 @@ using System.ComponentModel;
 
 using Minerex.MediaFrame.ASK;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.Metadata.Utilities;
 using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ErrorUtilities;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CustomMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;

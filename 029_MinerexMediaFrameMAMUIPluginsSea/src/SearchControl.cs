@@ -11,13 +11,11 @@ using System.IO;
 
 using Minerex.MediaFrame.ASK;
 using Minerex.MediaFrame.Metadata;
-using Minerex.MediaFrame.Metadata.Utilities;
 using Minerex.MediaFrame.Subscriptions;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ErrorUtilities;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CustomMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
@@ -802,12 +800,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
             // superseded or cancelled search never reach clients even if they were queued before
             // the cancel.
             this.BeginInvoke(this.m_BeginSearch, threadId,
-                (searchCriteria.QueryProviderType == QueryProviderType.MDI));
+                (searchCriteria.QueryProviderType == QueryProviderType.Device));
 
 
             try
             {
-                if (searchCriteria.QueryProviderType == QueryProviderType.MDI)
+                if (searchCriteria.QueryProviderType == QueryProviderType.Device)
                 {
                     Token queryToken = m_MetadataSvc.InitQueryPhysicalAssets(searchCriteria);
                     if (queryToken != null)
@@ -855,7 +853,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
             }
             // EndSearch is also raised after an exception, so the progress state is always reset
             // for a search that was not cancelled.
-            this.BeginInvoke(this.m_EndSearch, threadId, (searchCriteria.QueryProviderType == QueryProviderType.MDI));
+            this.BeginInvoke(this.m_EndSearch, threadId, (searchCriteria.QueryProviderType == QueryProviderType.Device));
         }
 
         /// <summary>
@@ -911,7 +909,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 // Cancel raises EndSearch directly, because the worker's own end callback is
                 // filtered out once the id is cleared. m_CurrentSearch must be non-null here,
                 // which holds whenever a worker thread was started.
-                this.EndSearchImpl(m_CurrentSearch.QueryProviderType == QueryProviderType.MDI);
+                this.EndSearchImpl(m_CurrentSearch.QueryProviderType == QueryProviderType.Device);
                 // Highlighting is cleared after EndSearchImpl, which sets it to the current
                 // criteria, so a cancelled search leaves no highlighting.
                 HilightingTextRenderer.SetSearchCriteria(null);

@@ -177,7 +177,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                     if (searchFilters[0].ComparisonValue.GetType() == typeof(DateTime) || searchFilters[0].ComparisonValue.GetType() == typeof(DateTimeSpecification))
                     {
                         // the first search filter must have a greater than or equal comparison operator
-                        if (searchFilters[0].Operand == SearchFilter.ComparisonOperator.GreaterThanOrEquals)
+                        if (searchFilters[0].Operand == SearchFilter.ComparisonOperator.GreaterThanOrEqual)
                         {
                             // the second search filter must have a field value type of either DateTime or DateTimeSpecification
                             if (searchFilters[1].ComparisonValue.GetType() == typeof(DateTime) || searchFilters[1].ComparisonValue.GetType() == typeof(DateTimeSpecification))
@@ -205,7 +205,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
             if (IsDateRange(m_searchFilters))
             {
-                String operand = ResourceManager.MAMUISharedResourceManager.GetInstance().GetOperandDescription(SearchFilter.ComparisonOperator.DateRange, typeof(DateTimeSpecification), false, false);
+                String operand = MAMUISharedResourceManager.GetInstance().GetOperandDescription(SearchFilter.ComparisonOperator.DateRange, typeof(DateTimeSpecification), false, false);
                 // Both bounds are cast to DateTimeSpecification for the display text. The operand
                 // text is looked up for the DateRange operator rather than for either filter's own
                 // operator, so the summary reads as one range, not two comparisons.
@@ -233,7 +233,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
                     // The operand wording comes from the first filter alone: its operator, value
                     // type and inversion flag. Later filters are assumed to use the same operator.
-                    displayText = displayText + " " + ResourceManager.MAMUISharedResourceManager.GetInstance().GetOperandDescription(m_searchFilters[0].Operand, m_searchFilters[0].ComparisonValue.GetType(), m_searchFilters[0].InvertFilter, bCoalescedField) + " ";
+                    displayText = displayText + " " + MAMUISharedResourceManager.GetInstance().GetOperandDescription(m_searchFilters[0].Operand, m_searchFilters[0].ComparisonValue.GetType(), m_searchFilters[0].InvertFilter, bCoalescedField) + " ";
                     int iLoop = 0;
                     // The separator count is based on the top-level filters only. For example,
                     // with 3 filters the text is "a, b, c". Values reached through an Or chain

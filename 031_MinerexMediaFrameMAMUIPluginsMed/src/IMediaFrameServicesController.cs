@@ -110,7 +110,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
         Success,
         Error_AlreadyInitialized,
         Error_ServerAddress_NotSet,
-        Error_FailedToInitializeAllServices
+        Error_FailedToInitializeAllServices,
+        Pending
     }
 
     [ComVisible(true)]

@@ -3,12 +3,9 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 
-using Minerex.NGDashboardMAM.DataAcquisition;
-using Minerex.NGDashboardMAM.DataModel;
 
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Thumbnail;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Playout;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails;
 

@@ -6,7 +6,8 @@ namespace MAMUIHost
 {
     /// <summary>
     /// The host application's part: reads the server address from App.config and shows the main
-    /// window, which sets the services going.
+    /// window, which sets the services going, or the window of the control named by the first
+    /// argument.
     /// </summary>
     public static class Program
     {
@@ -15,7 +16,18 @@ namespace MAMUIHost
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm(ConfigurationManager.AppSettings["ServerAddress"]));
+            string server = ConfigurationManager.AppSettings["ServerAddress"];
+            // An argument names a control to host on its own, followed by the asset it loads.
+            string asset = args.Length > 1 ? args[1] : "";
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "coremetadataview":
+                    Application.Run(new CoreMetadataViewForm(server, asset));
+                    break;
+                default:
+                    Application.Run(new MainForm(server));
+                    break;
+            }
         }
     }
 }

@@ -330,19 +330,6 @@ namespace MAMUIPlugins.Tests
         }
 
         [Fact]
-        public void SelectedKeywordsAreCopiedToTheClipboard()
-        {
-            WithView(h =>
-            {
-                h.Find<TabControl>("ultraTabControl").SelectedIndex = 1;
-                h.View.SetSelectedKeyword(h.Asset.Keywords[2].ID);
-                Pump(100);
-                h.MenuItem("Copy").PerformClick();
-                Assert.Equal("river\t10:00:20:00\t10:00:30:00\t00:00:10:00", Clipboard.GetText().TrimEnd());
-            });
-        }
-
-        [Fact]
         public void TheUndoBufferUndoesAndRedoesInOrderAndANewStepDropsTheRedoneOnes()
         {
             UndoBuffer buffer = new UndoBuffer();

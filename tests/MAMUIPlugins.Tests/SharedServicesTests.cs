@@ -30,16 +30,25 @@ namespace MAMUIPlugins.Tests
     /// </summary>
     public sealed class SharedServicesHost : IDisposable
     {
-        private readonly Thread m_uiThread;
+        /// <summary>
+        /// One UI thread for the whole run: the event log is a singleton bound to the thread that
+        /// created it, so every test class using this fixture shares the thread (a background one).
+        /// </summary>
+        private static Thread s_uiThread;
 
         public SharedServicesHost()
         {
-            ManualResetEvent ready = new ManualResetEvent(false);
-            m_uiThread = new Thread(() => { EventLoggingService.GetInstance(); ready.Set(); Application.Run(); });
-            m_uiThread.SetApartmentState(ApartmentState.STA);
-            m_uiThread.IsBackground = true;
-            m_uiThread.Start();
-            ready.WaitOne();
+            lock (typeof(SharedServicesHost))
+            {
+                if (s_uiThread != null)
+                    return;
+                ManualResetEvent ready = new ManualResetEvent(false);
+                s_uiThread = new Thread(() => { EventLoggingService.GetInstance(); ready.Set(); Application.Run(); });
+                s_uiThread.SetApartmentState(ApartmentState.STA);
+                s_uiThread.IsBackground = true;
+                s_uiThread.Start();
+                ready.WaitOne();
+            }
         }
 
         /// <summary>Starts the services on the address; returns the services whose Initialize threw.</summary>
@@ -99,10 +108,9 @@ namespace MAMUIPlugins.Tests
             return false;
         }
 
+        /// <summary>The UI thread stays for the other test classes; it ends with the run.</summary>
         public void Dispose()
         {
-            EventLoggingService.GetInstance().BeginInvoke((MethodInvoker)Application.ExitThread);
-            m_uiThread.Join(5000);
         }
     }
 

@@ -30,6 +30,20 @@ namespace Minerex.MediaFrame.ASK
         
         DomainUp   = (1 << 8),
         DomainDown = (1 << 9),
+
+        /// <summary>
+        /// Discoveries the Explore view (015) subscribes to: a folder found to hold no children,
+        /// an item found in the catalog, network or project view.
+        /// </summary>
+        CHILDLESS_DIR_DISCOVERED = (1 << 11),
+        EXPLORE_CATALOG_VIEW_ITEM_DISCOVERED = (1 << 12),
+        EXPLORE_NETWORK_VIEW_ITEM_DISCOVERED = (1 << 13),
+        EXPLORE_PROJECT_VIEW_ITEM_DISCOVERED = (1 << 14),
+
+        /// <summary>
+        /// The client has obtained the domain's query providers (the search lists them).
+        /// </summary>
+        OBTAINED_QUERY_PROVIDERS = (1 << 10),
         
         /// <summary>
         /// Any must be widened whenever a new flag is added, or subscribers using Any will miss the
@@ -40,5 +54,8 @@ namespace Minerex.MediaFrame.ASK
         | DeviceUp      | DeviceDown 
         | DomainAdded   | DomainRemoved | DomainChanged
         | DomainUp      | DomainDown
+        | CHILDLESS_DIR_DISCOVERED | EXPLORE_CATALOG_VIEW_ITEM_DISCOVERED
+        | EXPLORE_NETWORK_VIEW_ITEM_DISCOVERED | EXPLORE_PROJECT_VIEW_ITEM_DISCOVERED
+        | OBTAINED_QUERY_PROVIDERS
     }
 }

@@ -5,6 +5,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml;
 using System.Xml.Serialization;
 using Minerex.MediaFrame;
 using Minerex.MediaFrame.Asset;
@@ -530,10 +532,16 @@ namespace MediaFrameServer
         }
 
         /// <summary>
-        /// The logical asset as XML (the stand-in knows one output format).
+        /// A foreign metadata record as it was given, else the logical asset as XML (the stand-in
+        /// knows one output format).
         /// </summary>
         public string GetMetadataXml(RegisteredType outputFormat, URI asset)
         {
+            string foreign;
+            if (s.Foreign.TryGetValue(asset.URL.ToString(), out foreign))
+            {
+                return foreign;
+            }
             StringWriter w = new StringWriter();
             new XmlSerializer(typeof(LogicalAsset)).Serialize(w, s.GetAsset(asset));
             return w.ToString();
@@ -543,7 +551,6 @@ namespace MediaFrameServer
     public class ProxyService
     {
         readonly Store s;
-        readonly Dictionary<string, SortedDictionary<int, string>> storyboards = new Dictionary<string, SortedDictionary<int, string>>();
         readonly List<URI> scheduled = new List<URI>();
 
         public ProxyService(Store store)
@@ -578,38 +585,106 @@ namespace MediaFrameServer
             scheduled.Add(uriSource);
         }
 
-        SortedDictionary<int, string> Storyboard(URI uri)
+        /// <summary>
+        /// A storyboard is the file <Location>/<AssetID>/<AssetID>.xml of the storyboard asset (in
+        /// the run's copy of the data): Frame elements (number, timecode, image: a path relative to
+        /// that folder, or absolute for imported images, user) in frame order.
+        /// </summary>
+        void Edit(URI uriStoryboard, Action<XmlElement> change)
         {
-            SortedDictionary<int, string> images;
-            if (!storyboards.TryGetValue(uri.ToString(), out images))
+            URI uri = s.Get(uriStoryboard).Uri;
+            string path = Path.Combine(Path.Combine(uri.Location, uri.AssetID), uri.AssetID + ".xml");
+            lock (this)
             {
-                storyboards[uri.ToString()] = images = new SortedDictionary<int, string>();
+                XmlDocument doc = new XmlDocument();
+                if (File.Exists(path))
+                {
+                    doc.Load(path);
+                }
+                else
+                {
+                    doc.AppendChild(doc.CreateElement("Storyboard"));
+                }
+                change(doc.DocumentElement);
+                doc.Save(path);
             }
-            return images;
         }
 
-        public void AddImageToStoryboard(URI uriStoryboard, string strImagePath, int iFrameNumber, string tTimecode, bool userMode) { Storyboard(uriStoryboard)[iFrameNumber] = strImagePath; }
-        public void RemoveImageFromStoryboard(URI uriStoryboard, int iFrameNumber) { Storyboard(uriStoryboard).Remove(iFrameNumber); }
-        public void RevertStoryboard(URI uriStoryboard) { storyboards.Remove(uriStoryboard.ToString()); }
+        static XmlElement Frame(XmlElement storyboard, int number)
+        {
+            return (XmlElement)storyboard.SelectSingleNode("Frame[@number='" + number + "']");
+        }
+
+        public void AddImageToStoryboard(URI uriStoryboard, string strImagePath, int iFrameNumber, string tTimecode, bool userMode)
+        {
+            Edit(uriStoryboard, sb =>
+            {
+                XmlElement frame = Frame(sb, iFrameNumber) ?? sb.OwnerDocument.CreateElement("Frame");
+                frame.SetAttribute("number", iFrameNumber.ToString());
+                frame.SetAttribute("timecode", tTimecode);
+                frame.SetAttribute("image", strImagePath);
+                frame.SetAttribute("user", userMode ? "true" : "false");
+                XmlNode next = null;
+                foreach (XmlElement f in sb.SelectNodes("Frame"))
+                {
+                    if (next == null && f != frame && int.Parse(f.GetAttribute("number")) > iFrameNumber)
+                    {
+                        next = f;
+                    }
+                }
+                sb.InsertBefore(frame, next);
+            });
+        }
+
+        public void RemoveImageFromStoryboard(URI uriStoryboard, int iFrameNumber)
+        {
+            Edit(uriStoryboard, sb =>
+            {
+                XmlElement frame = Frame(sb, iFrameNumber);
+                if (frame == null)
+                {
+                    throw new ArgumentException("No frame " + iFrameNumber + " in the storyboard " + uriStoryboard);
+                }
+                sb.RemoveChild(frame);
+            });
+        }
+
+        /// <summary>
+        /// Back to the storyboard as the data has it.
+        /// </summary>
+        public void RevertStoryboard(URI uriStoryboard)
+        {
+            Edit(uriStoryboard, sb =>
+            {
+                URI uri = s.Get(uriStoryboard).Uri;
+                string original = s.DataDir + Path.Combine(Path.Combine(uri.Location, uri.AssetID), uri.AssetID + ".xml").Substring(s.RunDir.Length);
+                XmlDocument doc = new XmlDocument();
+                doc.Load(original);
+                sb.InnerXml = doc.DocumentElement.InnerXml;
+            });
+        }
 
         /// <summary>
         /// Keeps one image per interval.
         /// </summary>
         public void ConsolidateStoryboard(URI uriStoryboard, int intervalInSeconds)
         {
-            SortedDictionary<int, string> images = Storyboard(uriStoryboard);
-            int last = int.MinValue / 2;
-            foreach (int frame in new List<int>(images.Keys))
+            Edit(uriStoryboard, sb =>
             {
-                if (frame - last < intervalInSeconds * 25)
+                int last = int.MinValue / 2;
+                foreach (XmlElement frame in new List<XmlElement>(sb.SelectNodes("Frame").Cast<XmlElement>()))
                 {
-                    images.Remove(frame);
+                    int number = int.Parse(frame.GetAttribute("number"));
+                    if (number - last < intervalInSeconds * 25)
+                    {
+                        sb.RemoveChild(frame);
+                    }
+                    else
+                    {
+                        last = number;
+                    }
                 }
-                else
-                {
-                    last = frame;
-                }
-            }
+            });
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the MediaFrame server's database and managed devices: the domain, its devices,
 // their folders and assets (physical properties) and the logical assets (metadata fields,
-// keywords, associated URIs), loaded from data/mediaframe.xml and changed in memory by the
-// calls for the rest of the run.
+// keywords, associated URIs, foreign metadata records), loaded from data/mediaframe.xml and changed
+// in memory by the calls for the rest of the run; the proxy files (storyboards) in a copy of the
+// data's proxy folder for the run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +51,17 @@ namespace MediaFrameServer
         public static readonly TemporalSampleRate Rate = TemporalSampleRate.SR_25Hz;
 
         public readonly string DataDir, Domain, Version;
+
+        /// <summary>
+        /// Where the folders with a "data" attribute are copied at start, so that files the calls
+        /// change (storyboards) change for this run only.
+        /// </summary>
+        public readonly string RunDir = Path.Combine(Path.GetTempPath(), "MediaFrameStandIn", "run-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+
+        /// <summary>
+        /// The foreign metadata records (XML) by the URL of their URI.
+        /// </summary>
+        public readonly Dictionary<string, string> Foreign = new Dictionary<string, string>();
         public readonly DateTime Started = DateTime.Now;
         public readonly List<Device> Devices = new List<Device>();
         public readonly List<Entry> Entries = new List<Entry>();
@@ -60,6 +72,21 @@ namespace MediaFrameServer
         public Store(string dataDir)
         {
             DataDir = dataDir;
+            foreach (string run in Directory.Exists(Path.GetDirectoryName(RunDir)) ? Directory.GetDirectories(Path.GetDirectoryName(RunDir), "run-*") : new string[0])
+            {
+                int pid;
+                try
+                {
+                    // Left by a stand-in that has ended.
+                    if (int.TryParse(Path.GetFileName(run).Substring(4), out pid) && !System.Diagnostics.Process.GetProcesses().Any(p => p.Id == pid))
+                    {
+                        Directory.Delete(run, true);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
             Fields.AddRange(CoreMetadata.GetFields(typeof(PredefinedMetadata)));
             Fields.AddRange(CoreMetadata.GetFields(typeof(KeywordField)));
             XmlDocument doc = new XmlDocument();
@@ -91,7 +118,7 @@ namespace MediaFrameServer
         /// <summary>
         /// Folder locations are paths joined by '/' from the top of the device, except a folder
         /// with a "data" attribute: its location is that folder of the data directory as an
-        /// absolute path (proxy files are opened there).
+        /// absolute path (proxy files are opened there), in the run's copy of the data folder.
         /// </summary>
         void LoadFolder(Device device, XmlElement folder, string location)
         {
@@ -99,7 +126,7 @@ namespace MediaFrameServer
             {
                 if (e.Name == "Folder")
                 {
-                    string path = e.HasAttribute("data") ? Path.Combine(DataDir, e.GetAttribute("data")) : Join(location, e.GetAttribute("name"));
+                    string path = e.HasAttribute("data") ? CopyToRun(e.GetAttribute("data")) : Join(location, e.GetAttribute("name"));
                     Entry f = AddFolder(device, location, path);
                     if (e.GetAttribute("shared") == "true")
                     {
@@ -112,6 +139,23 @@ namespace MediaFrameServer
                     LoadAsset(device, e, location);
                 }
             }
+        }
+
+        string CopyToRun(string data)
+        {
+            string from = Path.Combine(DataDir, data), to = Path.Combine(RunDir, data);
+            if (!Directory.Exists(from))
+            {
+                return from;
+            }
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string copy = to + file.Substring(from.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy, true);
+            }
+            return to;
         }
 
         void LoadAsset(Device device, XmlElement a, string location)
@@ -148,6 +192,14 @@ namespace MediaFrameServer
                 Type t = fd != null ? CoreMetadata.GetDotNetFieldType(fd.FieldType) : typeof(string);
                 la.Fields[f.GetAttribute("name")] = t == typeof(DateTime) ? XmlConvert.ToDateTime(f.InnerText, XmlDateTimeSerializationMode.Unspecified)
                     : Convert.ChangeType(f.InnerText, t, CultureInfo.InvariantCulture);
+            }
+            // A foreign metadata record: a URI of type foreignMetadata/<format> on the metadata
+            // device, associated with the logical asset.
+            foreach (XmlElement f in a.SelectNodes("ForeignMetadata"))
+            {
+                URI uri = new URI(Domain, MetadataDevice, "", urn + "." + f.GetAttribute("format"), new RegisteredType(Categories.ForeignMetadata, f.GetAttribute("format")));
+                Foreign[uri.URL.ToString()] = f.InnerXml;
+                Associate(la, uri, null);
             }
             foreach (XmlElement k in a.SelectNodes("Keyword"))
             {

@@ -1,8 +1,9 @@
 // Stand-in for AxClipPlayerLibrary.AxCClipPlayer, the Windows Forms ActiveX wrapper of the native
 // clip player control (coclass 60CD6DAB-7AA9-4FD7-8AAA-02DB20E1B7D3, see 016_ClipPlayerLibrary).
 // Mono can't create AxHost windows, so this is a plain Control with the members that 008 and 010
-// call. It shows no picture: it keeps the file, its duration, the position, the play state and the
-// playable area, and raises the control's events as the real one does.
+// call. It shows no picture (its frames are blank with the frame number): it keeps the file, its
+// duration, the position, the play state and the playable area, and raises the control's events as
+// the real one does.
 //
 // Duration: the file's size at the bit rate of an MPEG-1 proxy, 1.5 Mbit/s, at 25 frames a second
 // (7500 bytes a frame, AverageTimePerFrameInRefTime 400000); a 60 s clip is a file of 11250000
@@ -247,11 +248,23 @@ namespace AxClipPlayerLibrary
 		}
 
 		/// <summary>
-		/// No picture: the handle is always 0, so callers have no bitmap to free.
+		/// The current frame as a bitmap handle the caller frees with GDI32 DeleteObject (under Mono
+		/// stubs/win32's, which frees nothing): a blank picture of the preferred size with the frame
+		/// number on it. 0 while nothing is loaded.
 		/// </summary>
 		public void GetCurrentImage(ref long pDIB)
 		{
 			pDIB = 0;
+			if (m_bLoaded)
+			{
+				using (Bitmap frame = new Bitmap(PreferredWidth, PreferredHeight))
+				using (Graphics g = Graphics.FromImage(frame))
+				{
+					g.Clear(BackColor);
+					TextRenderer.DrawText(g, m_position.ToString(), Font, new Point(4, 4), ForeColor);
+					pDIB = (long)frame.GetHbitmap();
+				}
+			}
 		}
 
 		public void GetPlayableArea_Frames(ref int pStart, ref int pDuration)

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
+using Xunit;
+
+namespace MAMUIPlugins.Tests
+{
+    /// <summary>
+    /// The controls a host embeds on their own (004, 005, 006, 009), each through its public calls
+    /// as MAMUIHost makes them: in a shown form on a UI thread, Initialize(server), load an asset,
+    /// then the control's own calls, Cleanup.
+    /// </summary>
+    [Collection("StandInServer")]
+    public class WrapperControlsTests : IClassFixture<SharedServicesHost>
+    {
+        private const string BudgetDay = "10000000-0000-4000-8000-000000000006";
+
+        private static void Pump(int ms)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(10))
+                Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Creates the control and shows it in a form on an STA thread with a Windows Forms
+        /// synchronization context, then runs the host's calls; a message box or other window that
+        /// opens fails the test.
+        /// </summary>
+        private static void InHostWindow<T>(Func<T> create, Action<T> calls) where T : Control
+        {
+            Exception error = null;
+            Thread ui = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                List<string> dialogs = new List<string>();
+                try
+                {
+                    using (Form form = new Form())
+                    using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
+                    {
+                        watch.Interval = 200;
+                        watch.Tick += delegate
+                        {
+                            foreach (Form open in new List<Form>(System.Linq.Enumerable.OfType<Form>(Application.OpenForms)))
+                                if (open != form)
+                                {
+                                    dialogs.Add(open.Text);
+                                    open.Close();
+                                }
+                        };
+                        watch.Start();
+                        form.Size = new Size(800, 560);
+                        T control = create();
+                        control.Dock = DockStyle.Fill;
+                        form.Controls.Add(control);
+                        form.Show();
+                        calls(control);
+                    }
+                    Assert.Empty(dialogs);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            if (error != null)
+                throw new Exception("On the UI thread: " + error.Message, error);
+        }
+
+        /// <summary>
+        /// The runner shadow-copies each assembly to a folder of its own, without the stubs/win32
+        /// library that the imports of the given assembly are mapped to.
+        /// </summary>
+        private static void CopyWin32Beside(Type type)
+        {
+            string shadow = Path.GetDirectoryName(type.Assembly.Location), win32 = "libmamuiwin32.so";
+            if (!File.Exists(Path.Combine(shadow, win32)))
+                File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(type.Assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
+        }
+
+        [Fact]
+        public void AuroraCoreMetadataViewShowsAndEditsAnAssetAndAsksTheHostForThePosition()
+        {
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.CoreMetadataView));
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.MetadataService));
+            int positionRequests = 0;
+            InHostWindow(() => new AuroraCoreMetadataView.CoreMetadataView(), view =>
+            {
+                view.OnPositionRequest += delegate(out int position, out string timecode, out float sampleRate)
+                {
+                    positionRequests++;
+                    position = 125;
+                    timecode = "12:00:05:00";
+                    sampleRate = 25.0f;
+                };
+                string name, desc;
+                int year, month, day, markIn, markOut;
+                Assert.False(view.Initialize(SharedServicesHost.DownAddress()));
+                Assert.Contains("CheckServerAddress returned BadAddress_GoodPing_NoAsk", view.GetLastError());
+                Assert.False(view.LoadAssetURN(BudgetDay));
+
+                Assert.True(view.Initialize(StandInServer.Address), view.GetLastError());
+                try
+                {
+                    Assert.True(view.LoadAssetURN(BudgetDay));
+                    Pump(300);
+                    Assert.True(view.GetName(out name));
+                    Assert.Equal("Budget day", name);
+                    Assert.True(view.GetDescription(out desc));
+                    Assert.Equal("The new budget: schools, roads and the bridge.", desc);
+                    Assert.True(view.GetExpiryDate(out year, out month, out day));
+                    Assert.Equal(new[] { 2026, 1, 15 }, new[] { year, month, day });
+
+                    Assert.True(view.SetName("Budget day (edited)"));
+                    Assert.True(view.SetDescription("Set by the host"));
+                    Assert.True(view.SetExpiryDate(2031, 12, 24));
+                    Assert.False(view.SetExpiryDate(2031, 2, 30));
+
+                    // The pending marks, then keywords at the host's sample rate.
+                    Assert.True(view.SetKeywordMarkIn(250, "12:00:10:00", 25.0f));
+                    Assert.True(view.SetKeywordMarkOut(500, "12:00:20:00", 25.0f));
+                    Assert.True(view.GetKeywordMarkInPos(out markIn));
+                    Assert.True(view.GetKeywordMarkOutPos(out markOut));
+                    Assert.Equal(new[] { 250, 500 }, new[] { markIn, markOut });
+                    Assert.True(view.GetKeywordMarkInTimecode(out desc));
+                    Assert.Equal("12:00:10:00", desc);
+                    Assert.True(view.AddKeyword("minister", 25.0f));
+                    Assert.True(view.AddKeyword("schools", 750, "12:00:30:00", 1000, "12:00:40:00", 25.0f));
+                    Assert.True(view.InsertKeyFrame("roads", 1250, "12:00:50:00", 25.0f));
+
+                    // Reloaded from the server.
+                    Assert.True(view.LoadAssetURN(BudgetDay));
+                    Pump(300);
+                    Assert.True(view.GetName(out name));
+                    Assert.True(view.GetDescription(out desc));
+                    Assert.True(view.GetExpiryDate(out year, out month, out day));
+                    Assert.Equal(new object[] { "Budget day (edited)", "Set by the host", 2031, 12, 24 }, new object[] { name, desc, year, month, day });
+                    ListViewEx keywords = (ListViewEx)view.Controls.Find("listViewKeywords", true)[0];
+                    List<string> rows = new List<string>();
+                    foreach (ListViewItem row in keywords.Items)
+                        rows.Add(row.Text + " " + row.SubItems[1].Text + " " + row.SubItems[2].Text);
+                    rows.Sort();
+                    Assert.Equal(new[] { "budget 12:00:00:00 12:01:30:00", "minister 12:00:10:00 12:00:20:00", "roads 12:00:50:00 ", "schools 12:00:30:00 12:00:40:00" }, rows);
+
+                    // A keyframe's mark-in edited in the list: the view asks the host where its
+                    // player is and moves the keyframe there.
+                    Assert.Equal(0, positionRequests);
+                    ListViewItem roads = Array.Find(new List<ListViewItem>(System.Linq.Enumerable.Cast<ListViewItem>(keywords.Items)).ToArray(), r => r.Text == "roads");
+                    using (TextBox editor = new TextBox())
+                    {
+                        keywords.Parent.Controls.Add(editor);
+                        keywords.StartEditing(editor, roads, 1);
+                        keywords.EndEditing(true);
+                    }
+                    Assert.Equal(1, positionRequests);
+                    Assert.True(view.LoadAssetURN(BudgetDay));
+                    Pump(300);
+                    roads = Array.Find(new List<ListViewItem>(System.Linq.Enumerable.Cast<ListViewItem>(keywords.Items)).ToArray(), r => r.Text == "roads");
+                    Assert.Equal("12:00:05:00", roads.SubItems[1].Text);
+
+                    Assert.True(view.SetReadOnly(true));
+                    Assert.False(((Control)view.Controls.Find("richTextBoxDescription", true)[0]).Enabled);
+                    Assert.True(view.SetReadOnly(false));
+
+                    Assert.True(view.SetName("Budget day"));
+                    Assert.True(view.SetDescription("The new budget: schools, roads and the bridge."));
+                    Assert.True(view.SetExpiryDate(2026, 1, 15));
+                }
+                finally
+                {
+                    Assert.True(view.Cleanup());
+                }
+                Assert.False(view.GetName(out name));
+            });
+        }
+    }
+}
