@@ -69,24 +69,12 @@ namespace MAMUIPlugins.Tests
 
             SharedServicesHost.Start(StandInServer.Address);
             KeyboardShortcutManager.GetInstance().Deserialize();
-            FileStream proxyFile = null;
-            long servedLength = 0;
             try
             {
                 URIClassificationHelper helper = new URIClassificationHelper();
                 TemporalURI[] uris = ResolverService.GetInstance().GetTemporalUris(URN.Parse("10000000-0000-4000-8000-000000000001"), URI.LocalDomain);
                 TemporalURI proxy = Array.Find(uris, u => helper.IsProxy(u) && u.IsLocal && u.RegisteredType == ProxyAssets.AnyProxyVideo);
                 TemporalURI primary = Array.Find(uris, u => u.RegisteredType == NewsAssets.MasterClipRegisteredType);
-
-                // The stand-in server's proxy file has 18 bytes, one frame to the player stand-in,
-                // and its segments start at the first timecode (frame 900000), while the player
-                // counts the file's frames from 0: the file is lengthened to its 750 frames (and
-                // cut back after) and the segments rebased to frame 0.
-                proxyFile = File.Open(Path.Combine(proxy.Location, proxy.AssetID, proxy.AssetID + ".mpg"), FileMode.Open);
-                servedLength = proxyFile.Length;
-                proxyFile.SetLength(750 * 7500);
-                proxyFile.Flush();
-                Func<TemporalURI, TemporalURI> rebased = u => new TemporalURI(u, new TemporalSegment(new TemporalPoint(0, u.TemporalSegment.AbsoluteStart.SampleRate), u.TemporalSegment.MaterialOffset, u.TemporalSegment.MaterialDuration));
 
                 RunSta(() =>
                 {
@@ -98,7 +86,7 @@ namespace MAMUIPlugins.Tests
                         form.Controls.Add(p.View);
                         p.View.Initialize();
                         form.Show();
-                        p.View.LoadMedia(rebased(proxy), rebased(primary), 4.0 / 3);
+                        p.View.LoadMedia(proxy, primary, 4.0 / 3);
                         p.Ax = (AxCClipPlayer)p.View.Controls["m_axPlayer"];
                         p.Bar = (Seekbar)p.View.Controls["m_seekbar"];
                         body(p);
@@ -108,11 +96,6 @@ namespace MAMUIPlugins.Tests
             }
             finally
             {
-                if (proxyFile != null)
-                {
-                    proxyFile.SetLength(servedLength);
-                    proxyFile.Dispose();
-                }
                 SharedServicesHost.Stop();
             }
         }

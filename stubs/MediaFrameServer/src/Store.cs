@@ -185,7 +185,15 @@ namespace MediaFrameServer
             // Assets that share a URN are renditions (material, proxy) of one logical asset.
             URN urn = new URN(a.GetAttribute("urn"));
             LogicalAsset la = FindAsset(urn) ?? NewAsset(urn, e.Uri.AssetID, created);
-            Associate(la, e.Uri, new TemporalSegment(new TemporalPoint(start, Rate), new TemporalSpan(0, Rate), new TemporalSpan(frames, Rate)));
+            // Segments count the file's frames from 0, as the player does; the first timecode is a property.
+            Associate(la, e.Uri, new TemporalSegment(new TemporalPoint(0, Rate), new TemporalSpan(0, Rate), new TemporalSpan(frames, Rate)));
+            // The stand-in player reads 7500 bytes a frame: the run's copy of a proxy clip gets its frames.
+            string clip = Path.Combine(location, e.Uri.AssetID, e.Uri.AssetID + ".mpg");
+            if (location.StartsWith(RunDir) && File.Exists(clip))
+            {
+                using (FileStream fs = File.Open(clip, FileMode.Open))
+                    fs.SetLength(frames * 7500);
+            }
             foreach (XmlElement f in a.SelectNodes("Field"))
             {
                 FieldDescription fd = Fields.Find(x => x.Name == f.GetAttribute("name"));
