@@ -51,6 +51,9 @@ namespace AuroraClipPlayer
 			try
 			{
 				InitializeComponent();
+				// The player view makes its window in its constructor; Mono moves a window under
+				// its parent's only while the child is visible, so this is done before hiding it.
+				CreateControl();
 
 				// Save the designer size before shrinking the button, because DrawTrimButton
 				// positions it by this saved size.
@@ -129,14 +132,14 @@ namespace AuroraClipPlayer
 				}
 
 				CheckAddress_Result result = m_controller.CheckServerAddress(strServer);
-				if (result != CheckAddress_Result.STR_GOOD_SERVER)
+				if (result != CheckAddress_Result.GoodAddress_HasAsk)
 				{
 					Exception ex = new Exception(string.Format("CheckServerAddress returned {0}", result));
 					throw ex;
 				}
 
-				MediaFrame_Role[] anRoles = new MediaFrame_Role[] { MediaFrame_Role.MF_ROLE_LIST_BROWSING,
-                                                            MediaFrame_Role.MF_ROLE_METADATA_EDIT };
+				MediaFrame_Role[] anRoles = new MediaFrame_Role[] { MediaFrame_Role.BrowseView,
+                                                            MediaFrame_Role.BrowseLogging };
 				m_controller.SetUnlicensedRoles(anRoles);
 
 				SetAddress_Result sar = m_controller.SetServerAddress(strServer,
@@ -144,8 +147,8 @@ namespace AuroraClipPlayer
 
 				// INITIALIZING is accepted as well as INITIALIZED, so services may still be
 				// starting when this returns.
-				if ((sar != SetAddress_Result.STR_MSG_SYSTEM_INITIALIZED) &&
-					(sar != SetAddress_Result.STR_MSG_SYSTEM_INITIALIZING))
+				if ((sar != SetAddress_Result.Success_AddressVerified) &&
+					(sar != SetAddress_Result.Error_AddressAlreadySet))
 				{
 					Exception ex = new Exception(string.Format("SetServerAddress returned {0}",
 															   sar));
@@ -157,8 +160,8 @@ namespace AuroraClipPlayer
 				if (!m_controller.IsControllerInitialized())
 				{
 					Initialize_Result ir = m_controller.InitializeServices();
-					if ((ir != Initialize_Result.INIT_SUCCESS) &&
-						(ir != Initialize_Result.INIT_ALL_READY))
+					if ((ir != Initialize_Result.Success) &&
+						(ir != Initialize_Result.Error_AlreadyInitialized))
 					{
 						Exception ex = new Exception(string.Format("InitializeServices returned {0}",
 																   ir));
@@ -211,7 +214,7 @@ namespace AuroraClipPlayer
 
 			if (m_bShowStatus)
 			{
-				m_status.Status = LoadStatus.NotLoaded;
+				m_status.Status = AuroraClipPlayerMetadata.LoadStatus.NotLoaded;
 				m_status.Visible = true;
 			}
 
@@ -319,7 +322,7 @@ namespace AuroraClipPlayer
 				if (m_bShowStatus)
 				{
 					m_status.Name = logAsset.Name;
-					m_status.Status = LoadStatus.Loading;
+					m_status.Status = AuroraClipPlayerMetadata.LoadStatus.Loading;
 					m_status.Visible = true;
 				}
 
@@ -334,7 +337,7 @@ namespace AuroraClipPlayer
 						nAspectRatio = (double)4 / 3;
 						break;
 
-					case AspectRatio.Wide:
+					case AspectRatio.Widescreen:
 						nAspectRatio = (double)16 / 9;
 						break;
 				}
@@ -351,7 +354,7 @@ namespace AuroraClipPlayer
 				SetLastError(string.Format("AuroraClipPlayer LoadAssetURN failed [{0}]", ex.ToString()));
 				if (m_bShowStatus)
 				{
-					m_status.Status = LoadStatus.LoadFailed;
+					m_status.Status = AuroraClipPlayerMetadata.LoadStatus.LoadFailed;
 					m_status.Visible = true;
 				}
 
@@ -364,7 +367,7 @@ namespace AuroraClipPlayer
 
 			if (m_bShowStatus)
 			{
-				m_status.Status = LoadStatus.Loaded;
+				m_status.Status = AuroraClipPlayerMetadata.LoadStatus.Loaded;
 				m_status.Visible = false;
 
 				m_playerView.Visible = true;
@@ -400,7 +403,7 @@ namespace AuroraClipPlayer
 
 			if (m_bShowStatus)
 			{
-				m_status.Status = LoadStatus.NotLoaded;
+				m_status.Status = AuroraClipPlayerMetadata.LoadStatus.NotLoaded;
 				m_status.Visible = true;
 
 				m_playerView.Visible = false;
@@ -831,7 +834,7 @@ namespace AuroraClipPlayer
 
 				long y = -1;
 				string strTC;
-				if (!m_player.GetCurrentPositionTimeCode(ref y,
+				if (!m_player.GetCurrentPositionTimeCode(out y,
 					                              out strTC))
 				{
 					Exception ex = new Exception("GetCurrentPositionTimeCode returned null");
@@ -1128,7 +1131,7 @@ namespace AuroraClipPlayer
 		private System.ComponentModel.IContainer components = null;
 		MAMUIAssetDetailsClipPlayer m_playerView;
 		TrimBtn m_trimBtn;
-		AssetLoadStatus m_status;
+		AuroraClipPlayerMetadata.AssetLoadStatus m_status;
 		
 		/// Clean up any resources being used.
 		protected override void Dispose(bool disposing)
@@ -1149,7 +1152,7 @@ namespace AuroraClipPlayer
 		{
 			this.m_playerView = new Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView();
 			this.m_trimBtn = new AuroraClipPlayer.TrimBtn();
-			this.m_status = new AuroraClipPlayer.AssetLoadStatus();
+			this.m_status = new AuroraClipPlayerMetadata.AssetLoadStatus();
 			this.SuspendLayout();
 			// 
 			// m_playerView

@@ -54,7 +54,7 @@ namespace AuroraClipPlayerMetadata
             this.m_waitControl.Location = new System.Drawing.Point(98, 3);
             this.m_waitControl.Name = "m_waitControl";
             this.m_waitControl.Size = new System.Drawing.Size(76, 80);
-            this.m_waitControl.Style = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls.WaitingControl.WaitStyle.Strobe;
+            this.m_waitControl.Style = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls.WaitingControl.WaitStyle.Circular;
             this.m_waitControl.TabIndex = 2;
             this.m_waitControl.Text = "m_waitControl";
             // 

@@ -94,32 +94,32 @@ namespace AuroraClipPlayerMetadata
                 // Any result other than Accessible aborts before the address is set, and the catch
                 // below runs Cleanup, which discards the controller just created.
                 CheckAddress_Result res = m_controller.CheckServerAddress(strServer);
-                if (res != CheckAddress_Result.CheckAddress_Result_Accessible)
+                if (res != CheckAddress_Result.GoodAddress_HasAsk)
                     throw new System.Exception(string.Format("CheckServerAddress returned {0}", res));
 
                 // Always launch Player and Metadata in unlicensed mode.
                 MediaFrame_Role[] UnlicensedRoles = new MediaFrame_Role[]
                 {
-                    MediaFrame_Role.Player,
-                    MediaFrame_Role.Metadata
+                    MediaFrame_Role.BrowseView,
+                    MediaFrame_Role.BrowseLogging
                 };
                 m_controller.SetUnlicensedRoles( UnlicensedRoles );
 
                 SetAddress_Result setAddressResult = m_controller.SetServerAddress(strServer, true);
                 // Both Up_to_Date and Changed count as success, because the address either already
                 // matched or was switched.
-                if (setAddressResult != SetAddress_Result.SetAddress_Result_Up_to_Date &&
-                    setAddressResult != SetAddress_Result.SetAddress_Result_Changed)
+                if (setAddressResult != SetAddress_Result.Error_AddressAlreadySet &&
+                    setAddressResult != SetAddress_Result.Success_AddressVerified)
                     throw new System.Exception(string.Format("SetServerAddress returned {0}", setAddressResult));
 
                 // Don't initialize controller if it is already initialized
                 if (!m_controller.IsControllerInitialized())
                 {
-                    Initialize_Result initResult = m_controller.InitializeServices();
+                    Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result initResult = m_controller.InitializeServices();
                     // AlreadyInitialized is accepted as well as Success, so services that are
                     // already running do not fail this call.
-                    if (initResult != Initialize_Result.Initialize_Result_Success &&
-                        initResult != Initialize_Result.Initialize_Result_AlreadyInitialized)
+                    if (initResult != Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Success &&
+                        initResult != Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.Initialize_Result.Error_AlreadyInitialized)
                         throw new System.Exception(string.Format("InitializeServices returned {0}", initResult));
                 }
             }
@@ -254,7 +254,7 @@ namespace AuroraClipPlayerMetadata
 
                 // The original string is passed, not the parsed URN.
                 Load_Result res = m_playerMeta.LoadLogicalAsset(strGuid);
-                if (res != Load_Result.Load_Result_Success)
+                if (res != Load_Result.Success)
                     throw new System.Exception(string.Format("LoadLogicalAsset returned {0}", res));
                 // Set only after the player load succeeds. The catch clears it, so a proxy is
                 // never kept for a failed load.
@@ -719,21 +719,21 @@ namespace AuroraClipPlayerMetadata
         private Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate ToSampleRate(TemporalSampleRate sampleRate)
 		{
             if (sampleRate.Equals(TemporalSampleRate.SR_25Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_25_00;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_25Hz;
             if (sampleRate.Equals(TemporalSampleRate.SR_29_97Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_29_97;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_29_97Hz;
             if (sampleRate.Equals(TemporalSampleRate.SR_30Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_30_00;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_30Hz;
             if (sampleRate.Equals(TemporalSampleRate.SR_48kHz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_48_00;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_48kHz;
             if (sampleRate.Equals(TemporalSampleRate.SR_50Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_50_00;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_50Hz;
             if (sampleRate.Equals(TemporalSampleRate.SR_59_94Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_59_94;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_59_94Hz;
             if (sampleRate.Equals(TemporalSampleRate.SR_60Hz))
-                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_60_00;
+                return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_60Hz;
 
-            return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.MediaFrame_Frequency_Undefined;            
+            return Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Undefined;            
 		}
 
         private void OnMediaReloaded()

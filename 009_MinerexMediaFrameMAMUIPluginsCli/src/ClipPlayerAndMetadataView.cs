@@ -1,5 +1,4 @@
 using System;
-using Minerex.MediaFrame.Utility;
 
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -304,15 +303,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
                 m_coreMetadata.KeywordRemovedEvent_com += new KeywordRemovedEventHandler_com(m_coreMetadata_KeywordRemovedEvent_com);
                 m_coreMetadata.KeywordUpdatedEvent_com += new KeywordUpdatedEventHandler_com(m_coreMetadata_KeywordUpdatedEvent_com);
                 m_coreMetadata.MetadataChanged_com += new MetadataChangedHandler_com(m_coreMetadata_MetadataChanged_com);
-                m_coreMetadata.OnKeywordsLoaded += new KeywordsLoadedEventHandler(m_coreMetadata_OnKeywordsLoaded);
+                m_coreMetadata.OnKeywordsLoaded += new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordsLoadedEventHandler(m_coreMetadata_OnKeywordsLoaded);
                 m_coreMetadata.OnTemporalPointToTimecode += new TemporalPointToTimecode(m_coreMetadata_OnTemporalPointToTimecode);
                 m_coreMetadata.OnGotoTimecode += new GotoTimecode(m_coreMetadata_OnGotoTimecode);
                 m_coreMetadata.OnCurrentPositionRequest += new CurrentPositionRequest(m_coreMetadata_OnCurrentPositionRequest);
                 m_coreMetadata.OnKeywordChangeMarksRequest += new KeywordChangeMarksRequestHandler(m_coreMetadata_OnKeywordChangeMarksRequest);
                 m_coreMetadata.OnKeywordSelected += new KeywordSelectedInCoreMetadataViewEventHandler(m_coreMetadata_OnKeywordSelected);
-                m_coreMetadata.OnKeywordUpdated += new KeywordUpdatedEventHandler(m_coreMetadata_OnKeywordUpdated);
-                m_coreMetadata.OnKeywordAdded2 += new KeywordAddedEventHandler(m_coreMetadata_OnKeywordAdded2);
-                m_coreMetadata.OnKeywordRemoved += new KeywordRemovedEventHandler(m_coreMetadata_OnKeywordRemoved);
+                m_coreMetadata.OnKeywordUpdated += new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordUpdatedEventHandler(m_coreMetadata_OnKeywordUpdated);
+                m_coreMetadata.OnKeywordAdded2 += new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordAddedEventHandler(m_coreMetadata_OnKeywordAdded2);
+                m_coreMetadata.OnKeywordRemoved += new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordRemovedEventHandler(m_coreMetadata_OnKeywordRemoved);
                 m_coreMetadata.OnSetToCurrentFrame += new CoreMetadata.SetToCurrentFrame(m_coreMetadata_OnSetToCurrentFrame);
 
                 // This subscription sits in the metadata branch, so MediaReloaded is forwarded
@@ -367,15 +366,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
                 m_coreMetadata.KeywordRemovedEvent_com -= new KeywordRemovedEventHandler_com(m_coreMetadata_KeywordRemovedEvent_com);
                 m_coreMetadata.KeywordUpdatedEvent_com -= new KeywordUpdatedEventHandler_com(m_coreMetadata_KeywordUpdatedEvent_com);
                 m_coreMetadata.MetadataChanged_com -= new MetadataChangedHandler_com(m_coreMetadata_MetadataChanged_com);
-                m_coreMetadata.OnKeywordsLoaded -= new KeywordsLoadedEventHandler(m_coreMetadata_OnKeywordsLoaded);
+                m_coreMetadata.OnKeywordsLoaded -= new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordsLoadedEventHandler(m_coreMetadata_OnKeywordsLoaded);
                 m_coreMetadata.OnTemporalPointToTimecode -= new TemporalPointToTimecode(m_coreMetadata_OnTemporalPointToTimecode);
                 m_coreMetadata.OnGotoTimecode -= new GotoTimecode(m_coreMetadata_OnGotoTimecode);
                 m_coreMetadata.OnCurrentPositionRequest -= new CurrentPositionRequest(m_coreMetadata_OnCurrentPositionRequest);
                 m_coreMetadata.OnKeywordChangeMarksRequest -= new KeywordChangeMarksRequestHandler(m_coreMetadata_OnKeywordChangeMarksRequest);
                 m_coreMetadata.OnKeywordSelected -= new KeywordSelectedInCoreMetadataViewEventHandler(m_coreMetadata_OnKeywordSelected);
-                m_coreMetadata.OnKeywordUpdated -= new KeywordUpdatedEventHandler(m_coreMetadata_OnKeywordUpdated);
-                m_coreMetadata.OnKeywordAdded2 -= new KeywordAddedEventHandler(m_coreMetadata_OnKeywordAdded2);
-                m_coreMetadata.OnKeywordRemoved -= new KeywordRemovedEventHandler(m_coreMetadata_OnKeywordRemoved);
+                m_coreMetadata.OnKeywordUpdated -= new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordUpdatedEventHandler(m_coreMetadata_OnKeywordUpdated);
+                m_coreMetadata.OnKeywordAdded2 -= new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordAddedEventHandler(m_coreMetadata_OnKeywordAdded2);
+                m_coreMetadata.OnKeywordRemoved -= new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.AssetDetails.KeywordRemovedEventHandler(m_coreMetadata_OnKeywordRemoved);
 
                 // Events are unwired before the inner Cleanup, so nothing it raises is forwarded
                 // to this control.
@@ -624,9 +623,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
             // A null asset is treated as Unknown.
             switch ((la == null) ? AspectRatio.Unknown : la.AspectRatio)
             {
-                case AspectRatio.FourByThree:
+                case AspectRatio.Standard:
                     return 4.0 / 3.0;
-                case AspectRatio.SixteenByNine:
+                case AspectRatio.Widescreen:
                     return 16.0 / 9.0;
             }
             // Any ratio other than 4:3 (about 1.333) or 16:9 (about 1.778) yields -1, a value no
@@ -728,7 +727,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
                             AssetInfo assetInfo = MAMUIShared.CoreServices.AssetManagerService.GetInstance().GetAssetInfo(primaryPhysical);
                             if (assetInfo != null)
                             {
-                                Minerex.MediaFrame.Asset.TemporalSpan duration = assetInfo.AssetProperties["Duration"] as Minerex.MediaFrame.Asset.TemporalSpan;
+                                Minerex.MediaFrame.TemporalSpan duration = assetInfo.AssetProperties["Duration"] as Minerex.MediaFrame.TemporalSpan;
                                 // The fallback duration comes from the asset's "Duration"
                                 // property. It is used only when it is present and shorter than
                                 // the proxy's duration.

@@ -24,6 +24,15 @@ namespace MAMUIHost
                 case "coremetadataview":
                     Application.Run(new CoreMetadataViewForm(server, asset));
                     break;
+                case "clipplayer":
+                    Application.Run(new ClipPlayerForm(server, asset));
+                    break;
+                case "clipplayermetadata":
+                    Application.Run(new ClipPlayerMetadataForm(server, asset));
+                    break;
+                case "clipplayerandmetadata":
+                    Application.Run(new ClipPlayerAndMetadataForm(server, asset));
+                    break;
                 default:
                     Application.Run(new MainForm(server));
                     break;

@@ -180,5 +180,155 @@ namespace MAMUIPlugins.Tests
                 Assert.False(view.GetName(out name));
             });
         }
+
+        private const string FloodValley = "10000000-0000-4000-8000-000000000001";
+
+        [Fact]
+        public void AuroraClipPlayerPlaysTheProxyReportsMarksAndTheTrimStaysBehindTheLicence()
+        {
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView));
+            InHostWindow(() => new AuroraClipPlayer.ClipPlayer(), player =>
+            {
+                List<string> reported = new List<string>();
+                player.OnMarkIn += delegate(int tpIn) { reported.Add("in " + tpIn); };
+                player.OnMarkOut += delegate(int tpOut) { reported.Add("out " + tpOut); };
+                player.OnTrim += delegate(int tpIn, int tpOut) { reported.Add("trim " + tpIn + " " + tpOut); };
+                int duration, position, markIn, markOut;
+                string timecode;
+                Assert.True(player.Initialize(StandInServer.Address), player.GetLastError());
+                try
+                {
+                    Assert.False(player.GetAssetDuration(out duration));
+                    Assert.True(player.LoadAssetURN(FloodValley), player.GetLastError());
+                    player.ShowTrimButton(true);
+                    Control view = player.Controls["m_playerView"], trim = player.Controls["m_trimBtn"];
+                    Assert.True(view.Visible && trim.Visible && trim.Enabled);
+                    Assert.True(player.GetAssetDuration(out duration));
+                    Assert.Equal(750, duration);
+
+                    Assert.True(player.Play());
+                    Pump(300);
+                    Assert.True(player.Stop());
+                    Assert.True(player.GetCurrentPosition(out position) && position >= 0);
+                    Assert.True(player.GetCurrentTimecode(out timecode));
+                    Assert.Matches(@"^10:00:\d\d:\d\d$", timecode);
+
+                    Assert.True(player.SetMarkIn(0));
+                    Assert.True(player.SetMarkOut(1));
+                    Assert.True(player.GetMarks(out markIn, out markOut));
+                    Assert.Equal(new[] { 0, 1 }, new[] { markIn, markOut });
+
+                    // The trim button hands the marks to the host, whose trim needs the licence
+                    // that the stand-in licence server refuses.
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(trim, new object[] { EventArgs.Empty });
+                    Assert.Equal("trim 0 1", reported[reported.Count - 1]);
+                    string reason;
+                    Assert.False(Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Licensing.LicenseManagerService.GetInstance().IsUserAssignedRoleLicensed(Minerex.NewsBrowse.LicenseManager.Proxy.Role.TrimSupported, out reason));
+
+                    Assert.True(player.UnloadAsset());
+                    Assert.False(trim.Enabled);
+                    Assert.False(player.GetAssetDuration(out duration));
+                    Assert.False(player.SetMarkIn(0));
+                }
+                finally
+                {
+                    Assert.True(player.Cleanup());
+                }
+                Assert.False(player.Play());
+            });
+        }
+
+        [Fact]
+        public void AuroraClipPlayerMetadataShowsThePlayerAndTheMetadataOfAnAsset()
+        {
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView));
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.CoreMetadataView));
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.MetadataService));
+            InHostWindow(() => new AuroraClipPlayerMetadata.ClipPlayerMetadata(), view =>
+            {
+                int position, markIn;
+                string timecode;
+                Assert.True(view.Initialize(StandInServer.Address), view.GetLastError());
+                try
+                {
+                    Assert.True(view.LoadAssetURN(FloodValley), view.GetLastError());
+                    Pump(300);
+                    Assert.True(view.Controls["m_playerMetaView"].Visible);
+                    Assert.Contains("Rivers burst their banks", view.Controls.Find("richTextBoxDescription", true)[0].Text);
+                    ListView keywords = (ListView)view.Controls.Find("listViewKeywords", true)[0];
+                    Assert.Equal(3, keywords.Items.Count);
+                    Assert.True(((Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView)view.Controls.Find("m_clipPlayer", true)[0]).MediaLoaded);
+                    Assert.True(view.GetCurrentPosition(out position));
+                    Assert.True(view.GetCurrentTimecode(out timecode));
+                    Assert.Matches(@"^10:00:\d\d:\d\d$", timecode);
+                    // No marks are pending until the player sets them.
+                    Assert.False(view.GetKeywordMarkInPos(out markIn));
+
+                    Assert.False(view.LoadAssetURN("not an urn"));
+                    Assert.False(view.Controls["m_playerMetaView"].Visible);
+                    Assert.Equal(AuroraClipPlayerMetadata.LoadStatus.LoadFailed, System.Linq.Enumerable.First(System.Linq.Enumerable.OfType<AuroraClipPlayerMetadata.AssetLoadStatus>(view.Controls)).Status);
+                }
+                finally
+                {
+                    Assert.True(view.Cleanup());
+                }
+            });
+        }
+
+        [Fact]
+        public void ClipPlayerAndMetadataKeepsThePlayerAndTheMetadataInStep()
+        {
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView));
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.CoreMetadataView));
+            CopyWin32Beside(typeof(Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.MetadataService));
+            Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.MediaFrameServicesController controller = new Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.MediaFrameServicesController();
+            InHostWindow(() => new Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata.ClipPlayerAndMetadataView(), view =>
+            {
+                int loaded = -1;
+                string added = null;
+                view.KeywordsLoaded += delegate(string[] guids, string[] descriptions, long[] starts, long[] durations, int size) { loaded = size; };
+                Assert.Equal(Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController.SetAddress_Result.Success_AddressVerified, controller.SetServerAddress(StandInServer.Address, true));
+                controller.InitializeServices();
+                Minerex.MediaFrame.URI metadataUri = null;
+                try
+                {
+                    Assert.Equal(Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata.Initialize_Result.Success, view.Initialize());
+                    Assert.Equal(Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata.Load_Result.Success, view.LoadLogicalAsset(FloodValley));
+                    Pump(300);
+                    Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView player = (Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView)view.Controls.Find("m_clipPlayer", true)[0];
+                    Minerex.MediaFrame.MAMUIPlugins.Seekbar.Seekbar seekbar = (Minerex.MediaFrame.MAMUIPlugins.Seekbar.Seekbar)player.Controls["m_seekbar"];
+                    Assert.Equal(3, loaded);
+                    Assert.Equal(3, seekbar.Keywords.Length);
+
+                    // The player's marks become the metadata view's new keyword marks.
+                    System.Reflection.MethodInfo click = typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    click.Invoke(player.Controls["m_markInBtn"], new object[] { EventArgs.Empty });
+                    Assert.True(player.SetCurrentPosition(new Minerex.MediaFrame.TemporalPoint(1, Minerex.MediaFrame.TemporalSampleRate.SR_25Hz)));
+                    click.Invoke(player.Controls["m_markOutBtn"], new object[] { EventArgs.Empty });
+                    Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.ImageVideoTimeReference markIn = (Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.ImageVideoTimeReference)view.GetNewKeywordMarkIn();
+                    Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.VideoTimeReference markOut = (Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time.VideoTimeReference)view.GetNewKeywordMarkOut();
+                    Assert.Equal(((Minerex.MediaFrame.TemporalPoint)player.GetMarkIn()).Samples, markIn.TemporalPoint.Samples);
+                    Assert.Equal(((Minerex.MediaFrame.TemporalPoint)player.GetMarkOut()).Samples, markOut.TemporalPoint.Samples);
+                    Assert.True(markIn.TemporalPoint.Samples < markOut.TemporalPoint.Samples);
+
+                    // A keyword added to the metadata shows on the player's seekbar.
+                    Assert.True(view.AddKeywordWithName("", "evacuation", 0, markIn.TemporalPoint.Samples, markIn.TimecodeDisplayString, markOut.TemporalPoint.Samples, markOut.TimecodeDisplayString, Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.MediaFrame_SampleRate.Ticks_25Hz));
+                    Pump(300);
+                    metadataUri = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.ResolverService.GetInstance().GetURIListByType(Minerex.MediaFrame.URN.Parse(FloodValley), Minerex.MediaFrame.Definition.Metadata.MediaFrameRegisteredType, Minerex.MediaFrame.URI.LocalDomain)[0];
+                    Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Keywords.KeywordInfo keyword = Array.Find(seekbar.Keywords, k => k.Phrase == "evacuation");
+                    Assert.NotNull(keyword);
+                    added = keyword.Id.ToString();
+                    Assert.Equal(4, seekbar.Keywords.Length);
+                    Assert.Equal(markIn.TemporalPoint.Samples, keyword.Start);
+                }
+                finally
+                {
+                    if (added != null)
+                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices.MetadataService.GetInstance().RemoveKeyword(Minerex.MediaFrame.URN.Parse(FloodValley), metadataUri, new Guid(added));
+                    view.Cleanup();
+                    controller.Cleanup();
+                }
+            });
+        }
     }
 }
