@@ -3,12 +3,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIServices;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MonitoringServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Constants;
 
-using Minerex.MediaFrame.MAMUIPlugins.DragDropServices;
 using SelriRen;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Associations;
@@ -17,7 +13,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Asset;
 using Minerex.MediaFrame.Subscriptions;
-using Minerex.MediaFrame.MAMUIPlugins.AssetDetailViewsController;
 using Minerex.MediaFrame.Asset;
 
 
@@ -94,6 +89,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		private ForeignMetadata.ForeignMetadataView m_foreignMetadataView;
 		private MAMUIShared.Associations.AssociationsControl m_associationsView;
 		private MAMUIShared.Related.RelatedControl m_relatedView;
+		private Script.ScriptView m_scriptView;
 		#endregion
 
 		/// <summary>
@@ -123,6 +119,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_foreignMetadataView = new ForeignMetadata.ForeignMetadataView(); 
 			m_associationsView = new MAMUIShared.Associations.AssociationsControl();
 			m_relatedView = new MAMUIShared.Related.RelatedControl();
+			m_scriptView = new Script.ScriptView();
 
 			// Every view starts hidden and fills panel1. The show methods keep only one of them
 			// visible at a time.
@@ -131,12 +128,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			AddControlToPanel( m_foreignMetadataView );
 			AddControlToPanel( m_associationsView );
 			AddControlToPanel( m_relatedView );
+			AddControlToPanel( m_scriptView );
 
 			//Hook up events
 			componentSelectorView1.SelectedURIChanged += new ComponentSelector.ComponentSelectorView.SelectedURIChangedHandler(ComponentSelectorView_SelectedURIChanged);
 			componentSelectorView1.OnLogicalAssetAssociations += new ComponentSelector.ComponentSelectorView.LogicalAssetAssociationsHandler(ComponentSelectorView_OnLogicalAssetAssociations);
 			componentSelectorView1.OnPhysicalAssetAssociations += new ComponentSelector.ComponentSelectorView.PhysicalAssetAssociationHandler(ComponentSelectorView_OnPhysicalAssetAssociations);
 			componentSelectorView1.OnRelated += new ComponentSelector.ComponentSelectorView.RelatedMaterialHandler(componentSelectorView1_OnRelated);
+			m_scriptView.OnMosObjectIDClicked += new Script.MosObjectIDClickedHandler(scriptView_OnMosObjectIDClicked);
 
 			//Give controls to the assetdetailsviewcontroller to control them
 			m_assetDetailsViewsController.AddComponentSelectorControl(componentSelectorView1);
@@ -145,6 +144,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_assetDetailsViewsController.AddCoreMetadataControl(m_metadataAndProxyContainer.GetCoreMetadataView());
 			m_assetDetailsViewsController.AddStoryboardControl(m_metadataAndProxyContainer.GetStoryboardView());
 			m_assetDetailsViewsController.AddForeignMetadataControl(m_foreignMetadataView);
+			m_assetDetailsViewsController.AddScriptControl(m_scriptView);
 
 			m_assetDetailsViewsController.ApplyControlMonitor(m_associationsView);
 			m_assetDetailsViewsController.ApplyControlMonitor(m_relatedView);
@@ -317,6 +317,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_mdiMetadataView.Visible = false;
 			m_foreignMetadataView.Visible = false;
 			m_relatedView.Visible = false;
+			m_scriptView.Visible = false;
 
 			m_associationsView.InitializeControl( assetInfo );
 			m_associationsView.Visible = true;
@@ -328,6 +329,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_mdiMetadataView.Visible = false;
 			m_foreignMetadataView.Visible = false;
 			m_relatedView.Visible = false;
+			m_scriptView.Visible = false;
 
 			m_associationsView.InitializeControl( logicalAsset );
 			m_associationsView.Visible = true;
@@ -354,7 +356,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		private void InvokableMetadataEventHandler(MetadataEvent e)
 		{
 			//if a logical asset was delete, and it was loaded, clear out the control
-			if (e.Event == Metadata.MetadataEventType.LOGICAL_ASSET_DELETED)
+			if (e.Event == Metadata.MetadataEventType.MetadataDeleted)
 			{
 				// Only the logical asset that is currently shown, matched by urn, clears the view.
 				// The text is set after Unload, which leaves the placeholder visible to show it.
@@ -383,7 +385,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		private void InvokableAssetEventHandler(AssetEvent e)
 		{
 			//if a physical asset was deleted, and it was loaded, clear out the control
-			if (e.Event == AssetEvent.AssetEventType.DELETED)
+			if (e.Event == AssetEvent.AssetEventType.Deleted)
 			{
 				// Same rule for physical assets, matched on the URI of the shown asset.
 				if( m_assetDetailsViewsController.CurrentAsset != null && 
@@ -454,6 +456,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		public void LoadLogicalAssetByURN( string urnAsset )
 		{
 			URN urn = new URN( urnAsset );
+			LoadLogicalAssetByURN( urn.ToString(), URI.LocalDomain.Domain );
 		}
 
 		public void LoadLogicalAssetByUniqueURI(string uniqueURI)
@@ -478,6 +481,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 
 		public void LoadPhysicalAssetByURI(string uriPhysicalAsset)
 		{
+			LoadPhysicalAsset( AssetManagerService.GetInstance().GetAssetInfo( URI.Parse( uriPhysicalAsset ) ) );
 		}
 
 		#endregion
@@ -511,6 +515,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 
             if (m_relatedView.Visible)
 				m_relatedView.Visible = false;
+			m_scriptView.Visible = false;
 
 			Classification.URIClassificationHelper helper = new Classification.URIClassificationHelper();
 
@@ -526,7 +531,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			}
             else if( uri.RegisteredType.Category == "nrcsScript" )
 			{
-                m_metadataAndProxyContainer.Visible = true;
+				m_scriptView.Visible = true;
+                m_metadataAndProxyContainer.Visible = false;
 				m_mdiMetadataView.Visible = false;
 				m_foreignMetadataView.Visible = false;
 			}
@@ -576,6 +582,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_foreignMetadataView.Visible = false;
 			m_associationsView.Visible = false;
             m_relatedView.Visible = false;
+			m_scriptView.Visible = false;
 			m_noAssetLoaded.Visible = true;
 		}
 
@@ -651,6 +658,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 				}
 
 				m_noAssetLoaded.ShowProgressAnim = false;
+				m_noAssetLoaded.Text = Properties.Resources.NoAssetLoaded;
 			}
 			catch(Exception exc)
 			{
@@ -833,6 +841,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 			m_mdiMetadataView.Visible = false;
 			m_foreignMetadataView.Visible = false;
 			m_associationsView.Visible = false;
+			m_scriptView.Visible = false;
 			m_relatedView.InitializeControl( uri );
 			m_relatedView.Visible = true;
 		}

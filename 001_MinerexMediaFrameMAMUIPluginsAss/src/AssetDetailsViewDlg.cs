@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Delegates;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Export;
 using Minerex.MediaFrame.MAMUIPlugins.Storyboard;
 using Minerex.MediaFrame.MAMUIPlugins.ClipPlayer;
 using Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata;

@@ -8,8 +8,6 @@ using Minerex.MediaFrame.MAMUIPlugins.ClipPlayer;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.AssetDetails.Properties;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Delegates;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Export;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Thumbnail;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 
@@ -17,7 +15,6 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls;
 using Minerex.MediaFrame;
 using Minerex.MediaFrame.Classification;
 using Minerex.MediaFrame.Definition;
-using Minerex.MediaFrame.TimecodeUtility;
 
 
 
@@ -159,7 +156,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             // throws here.
             foreach (URI uri in uris)
             {
-                if (uri.RegisteredType == Metadata.MediaFrameRegisteredType)
+                if (uri.RegisteredType == Definition.Metadata.MediaFrameRegisteredType)
                 {
                     hasCoreMetadata = true;
                 }

@@ -31,7 +31,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             this.waitingControl1.Location = new System.Drawing.Point(98, 3);
             this.waitingControl1.Name = "waitingControl1";
             this.waitingControl1.Size = new System.Drawing.Size(76, 80);
-            this.waitingControl1.Style = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls.WaitingControl.WaitStyle.ProgressBar;
+            this.waitingControl1.Style = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls.WaitingControl.WaitStyle.Linear;
             this.waitingControl1.TabIndex = 2;
             this.waitingControl1.Text = "waitingControl1";
             // 

@@ -77,9 +77,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 
             switch (la.AspectRatio)
             {
-                case Asset.AspectRatio._4x3:
+                case Asset.AspectRatio.Standard:
                     return (double)1.3333333333333333;
-                case Asset.AspectRatio._16x9:
+                case Asset.AspectRatio.Widescreen:
                     return (double)1.7777777777777777;
                 default:
                     return -1;
@@ -190,7 +190,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                             m_ClipPlayerView.LoadMedia(temporalUri, normalizedUri, aspectRatio);
                             // Dictionary.Add throws if this URI is already a key. The maps are
                             // cleared in Unload, which every public load path calls first.
-                            m_ControlsByURI.Add(temporalUri, m_ClipPlayerView);
+                            m_ControlsByURI.Add(temporalUri, (IMAMUIAssetDetailsControl)m_ClipPlayerView);
                         }
                         // Only the first proxy that produces a playable segment is loaded. Later
                         // proxies of the same type are ignored.
@@ -223,7 +223,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                         {
                             ((IMAMUIAssetDetailsControl)m_StoryboardView).HideErrorPanel();
                             m_StoryboardView.Load(temporalUri);
-                            m_ControlsByURI.Add(temporalUri, m_StoryboardView);
+                            m_ControlsByURI.Add(temporalUri, (IMAMUIAssetDetailsControl)m_StoryboardView);
                         }
                         // Only the first matching storyboard proxy is loaded.
                         break;
@@ -252,7 +252,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                                     // Dictionary.Add throws on a duplicate URI. The catch below
                                     // then reports it as a script retrieval failure.
                                     m_ScriptView.Load("StoryID", metadataXML);
-                                    m_ControlsByURI.Add(uri, m_ScriptView);
+                                    m_ControlsByURI.Add(uri, (IMAMUIAssetDetailsControl)m_ScriptView);
                                 }
                                 catch (Exception exc)
                                 {
@@ -285,8 +285,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                             catch (Exception exc)
                             {
                                 Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventLoggingService.GetInstance().LogEvent(this,
-                                            Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.Warning,
-                                            Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventSeverity.Medium,
+                                            Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.User,
+                                            Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventSeverity.Warning,
                                             "Failed to acquire physical asset metadata (" + uri.ToString() + ").  " + exc.Message);
 
                                 // Physical Asset Not Available in AssetManager or the URI requested was not a physical component URI type
@@ -321,8 +321,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                                 if (svc != null)
                                 {
                                     svc.LogEvent(this,
-                                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.Warning,
-                                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventSeverity.Medium,
+                                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.User,
+                                        Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventSeverity.Warning,
                                         "Attempted to load duplicate URI: " + assetInfo.URI);
                                 }
                             }

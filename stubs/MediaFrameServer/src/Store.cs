@@ -193,11 +193,12 @@ namespace MediaFrameServer
                 la.Fields[f.GetAttribute("name")] = t == typeof(DateTime) ? XmlConvert.ToDateTime(f.InnerText, XmlDateTimeSerializationMode.Unspecified)
                     : Convert.ChangeType(f.InnerText, t, CultureInfo.InvariantCulture);
             }
-            // A foreign metadata record: a URI of type foreignMetadata/<format> on the metadata
-            // device, associated with the logical asset.
-            foreach (XmlElement f in a.SelectNodes("ForeignMetadata"))
+            // A foreign metadata record (type foreignMetadata/<format>) or a newsroom script
+            // (Script: nrcsScript/<format>): a URI on the metadata device, associated with the
+            // logical asset.
+            foreach (XmlElement f in a.SelectNodes("ForeignMetadata|Script"))
             {
-                URI uri = new URI(Domain, MetadataDevice, "", urn + "." + f.GetAttribute("format"), new RegisteredType(Categories.ForeignMetadata, f.GetAttribute("format")));
+                URI uri = new URI(Domain, MetadataDevice, "", urn + "." + f.GetAttribute("format"), new RegisteredType(f.Name == "Script" ? "nrcsScript" : Categories.ForeignMetadata, f.GetAttribute("format")));
                 Foreign[uri.URL.ToString()] = f.InnerXml;
                 Associate(la, uri, null);
             }
