@@ -1,7 +1,6 @@
 using System;
 using Minerex.NewsBrowse.LicenseManager.Proxy;
 using Proxy = Minerex.NewsBrowse.LicenseManager.Proxy;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ConfigurationService;
 using System.Windows.Forms;
 using Minerex.MediaFrame.MAMUIPlugins.AssetList;
 using Minerex.MediaFrame.MAMUIPlugins.Explore;

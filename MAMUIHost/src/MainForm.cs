@@ -2,33 +2,47 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
+using Minerex.MediaFrame.MAMUIPlugins.AssetDetails;
+using Minerex.MediaFrame.MAMUIPlugins.AssetList;
+using Minerex.MediaFrame.MAMUIPlugins.Explore;
+using Minerex.MediaFrame.MAMUIPlugins.Group;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIController;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
+using Minerex.MediaFrame.MAMUIPlugins.Search;
 
 namespace MAMUIHost
 {
     /// <summary>
-    /// The main window: connects the services controller to the server when shown, lists the
-    /// initialization status, and offers the controller's dialogs and counts in its menu.
+    /// The main window, as a host builds it: Explore, Collections and Search on the left, the
+    /// asset list and the asset details beside them, all joined through the MAMUI controller,
+    /// which connects to the server when the window is shown. The Actions menu holds the items
+    /// of the active pane; the status bar shows the initialization status.
     /// </summary>
     public class MainForm : Form
     {
-        private MediaFrameServicesController m_controller;
+        private MAMUIController m_controller;
         private string m_serverAddress;
-        private ListBox m_initLog;
         private ToolStripStatusLabel m_statusLabel;
         private ToolStripStatusLabel m_jobsLabel;
         private StatusStrip m_statusStrip;
+        private ToolStripMenuItem m_actions;
+        private TabControl m_panes;
+        public readonly ExploreView Explore = new ExploreView();
+        public readonly GroupView Collections = new GroupView();
+        public readonly SearchControl Search = new SearchControl();
+        public readonly AssetListView AssetList = new AssetListView();
+        public readonly AssetDetailsView Details = new AssetDetailsView();
+
+        public MAMUIController Controller
+        {
+            get { return m_controller; }
+        }
 
         public MainForm(string serverAddress)
         {
             m_serverAddress = serverAddress;
             Text = "MAMUI Host";
-            ClientSize = new Size(800, 500);
-
-            m_initLog = new ListBox();
-            m_initLog.Dock = DockStyle.Fill;
-            m_initLog.IntegralHeight = false;
+            ClientSize = new Size(1200, 820);
 
             m_statusStrip = new StatusStrip();
             m_statusLabel = new ToolStripStatusLabel();
@@ -39,27 +53,71 @@ namespace MAMUIHost
 
             MenuStrip menu = new MenuStrip();
             ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("&Server Address...", null, delegate { ChangeServerAddress(); });
+            file.DropDownItems.Add("&Server Address...", null, delegate { m_controller.ShowMediaFrameServerAddressEditDialog(); });
             file.DropDownItems.Add(new ToolStripSeparator());
             file.DropDownItems.Add("E&xit", null, delegate { Close(); });
             ToolStripMenuItem mediaFrame = new ToolStripMenuItem("&MediaFrame");
             mediaFrame.DropDownItems.Add("&Status...", null, delegate { m_controller.ShowMediaFrameStatusDialog(); });
             mediaFrame.DropDownItems.Add("&Transfer Options...", null, delegate { m_controller.ShowTransferOptionsDialog(); });
             mediaFrame.DropDownItems.Add("Transfer &Jobs...", null, delegate { ShowJobCounts(); });
-            mediaFrame.DropDownItems.Add("&Roles...", null, delegate { ShowRoles(); });
-            menu.Items.AddRange(new ToolStripItem[] { file, mediaFrame });
+            m_actions = new ToolStripMenuItem("&Actions");
+            menu.Items.AddRange(new ToolStripItem[] { file, mediaFrame, m_actions });
 
-            Controls.Add(m_initLog);
+            // Explore, Collections and Search share the left side; picking one shows its list.
+            m_panes = new TabControl();
+            m_panes.Dock = DockStyle.Fill;
+            AddPane(AssetListName.Explore, Explore);
+            AddPane(AssetListName.Collections, Collections);
+            AddPane(AssetListName.Search, Search);
+            m_panes.SelectedIndexChanged += delegate { m_controller.SetActiveAssetList((AssetListName)m_panes.SelectedTab.Tag); };
+            SplitContainer right = new SplitContainer();
+            right.Dock = DockStyle.Fill;
+            right.Orientation = Orientation.Horizontal;
+            right.Size = new Size(ClientSize.Width - 320, ClientSize.Height);
+            right.SplitterDistance = 260;
+            AssetList.Dock = DockStyle.Fill;
+            Details.Dock = DockStyle.Fill;
+            right.Panel1.Controls.Add(AssetList);
+            right.Panel2.Controls.Add(Details);
+            SplitContainer main = new SplitContainer();
+            main.Dock = DockStyle.Fill;
+            main.Size = ClientSize;
+            main.FixedPanel = FixedPanel.Panel1;
+            main.SplitterDistance = 320;
+            main.Panel1.Controls.Add(m_panes);
+            main.Panel2.Controls.Add(right);
+
+            Controls.Add(main);
             Controls.Add(m_statusStrip);
             Controls.Add(menu);
             MainMenuStrip = menu;
 
             // Created on the UI thread, after the first control: the services post their
             // notifications to this thread's synchronization context.
-            m_controller = new MediaFrameServicesController();
-            m_controller.InitStatusChanged += delegate(string status) { Report(status); };
-            m_controller.InitError += delegate(MediaFrame_Service service, string description) { Report(description); };
-            m_controller.ActiveTransferJobsCountChanged += delegate(int count) { m_jobsLabel.Text = "Active transfer jobs: " + count; };
+            m_controller = new MAMUIController();
+            m_controller.AddAssetListControl(AssetList);
+            m_controller.AddExploreControl(Explore);
+            m_controller.AddGroupControl(Collections);
+            m_controller.AddSearchControl(Search);
+            m_controller.AddAssetDetailViewsController(Details);
+            m_controller.OnInitStatusChange += Report;
+            m_controller.OnMenuChange += UpdateActions;
+        }
+
+        private void AddPane(AssetListName name, Control pane)
+        {
+            TabPage page = new TabPage(name.ToString());
+            page.Tag = name;
+            pane.Dock = DockStyle.Fill;
+            page.Controls.Add(pane);
+            m_panes.TabPages.Add(page);
+        }
+
+        /// <summary>The items the active pane offers.</summary>
+        private void UpdateActions()
+        {
+            m_actions.DropDownItems.Clear();
+            m_actions.DropDownItems.AddRange(m_controller.GetMenuItems(m_controller.GetMenuGroups()));
         }
 
         protected override void OnShown(EventArgs e)
@@ -75,57 +133,24 @@ namespace MAMUIHost
         }
 
         /// <summary>
-        /// Sets the address (checked) and initializes the services; the window stays usable, but
-        /// unconnected, when the address is refused.
+        /// Sets the address (checked) and initializes the services and plug-ins; the window stays
+        /// usable, but unconnected, when the address is refused.
         /// </summary>
-        private bool Connect(string address)
+        public bool Connect(string address)
         {
             Report("Server address: " + address);
-            SetAddress_Result result = m_controller.SetServerAddress(address, true, 30000);
-            if (result != SetAddress_Result.Success_AddressVerified)
+            if (!m_controller.SetMediaFrameServerAddress(address))
             {
-                Report("Not connected: " + result);
-                MessageBox.Show(this, Refusal(address, result == SetAddress_Result.Error_NoAsk_AddressNotSet), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                Report("Not connected");
+                MessageBox.Show(this, string.Format("The server {0} cannot be reached. The address was not changed.", address), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
-            m_serverAddress = address;
-
             // Browsing needs no licence; every other role is leased from the licence server.
-            m_controller.SetUnlicensedRoles(new MediaFrame_Role[] { MediaFrame_Role.BrowseView });
-            Initialize_Result init = m_controller.InitializeServices();
-            Report("Licensed roles: " + RoleList(m_controller.GetUserAssignedLicensedRoles()));
+            m_controller.SetUnlicensedRoles_com(new MediaFrame_Role[] { MediaFrame_Role.BrowseView });
+            bool init = m_controller.Initialize();
             m_jobsLabel.Text = "Active transfer jobs: " + m_controller.GetCurrentUserActiveTransferJobCount();
-            Report(init == Initialize_Result.Success ? "Connected to " + m_controller.GetServerAddress()
-                : "Connected to " + m_controller.GetServerAddress() + ", but not every service started (" + init + ")");
-            return true;
-        }
-
-        /// <summary>
-        /// The address can only change while the services are stopped: a new one is checked
-        /// first, and a refused one leaves the connection as it is.
-        /// </summary>
-        private void ChangeServerAddress()
-        {
-            string address;
-            using (ServerAddressDialog dlg = new ServerAddressDialog())
-            {
-                dlg.ServerAddress = m_serverAddress;
-                if (dlg.ShowDialog(this) != DialogResult.OK)
-                    return;
-                address = dlg.ServerAddress;
-            }
-            if (address.Length == 0 || address == m_serverAddress && m_controller.IsControllerInitialized())
-                return;
-
-            CheckAddress_Result check = m_controller.CheckServerAddress(address);
-            if (check != CheckAddress_Result.GoodAddress_HasAsk)
-            {
-                Report("Address refused: " + address + " (" + check + ")");
-                MessageBox.Show(this, Refusal(address, check == CheckAddress_Result.BadAddress_GoodPing_NoAsk), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
-            }
-            m_controller.Cleanup();
-            Connect(address);
+            Report(init ? "Connected to " + address : "Connected to " + address + ", but not everything started");
+            return init;
         }
 
         private void ShowJobCounts()
@@ -134,36 +159,12 @@ namespace MAMUIHost
                 + "\nAll users' active transfer jobs: " + m_controller.GetAllActiveTransferJobCount(), "Transfer Jobs");
         }
 
-        private void ShowRoles()
-        {
-            MessageBox.Show(this, "Assigned roles: " + RoleList(m_controller.GetUserAssignedRoles())
-                + "\nLicensed roles: " + RoleList(m_controller.GetUserAssignedLicensedRoles()), "Roles");
-        }
-
-        private static string Refusal(string address, bool answersWithoutServer)
-        {
-            return answersWithoutServer
-                ? string.Format("{0} answers, but no MediaFrame server runs there. The address was not changed.", address)
-                : string.Format("The server {0} cannot be reached. The address was not changed.", address);
-        }
-
         /// <summary>
-        /// The controller returns a single None for no roles.
-        /// </summary>
-        private static string RoleList(MediaFrame_Role[] roles)
-        {
-            string list = string.Join(", ", Array.ConvertAll(Array.FindAll(roles, r => r != MediaFrame_Role.None), r => r.ToString()));
-            return list.Length > 0 ? list : "none";
-        }
-
-        /// <summary>
-        /// InitializeServices blocks this thread, so each line is painted at once.
+        /// Initialize blocks this thread, so each line is painted at once.
         /// </summary>
         private void Report(string status)
         {
             m_statusLabel.Text = status;
-            m_initLog.TopIndex = m_initLog.Items.Add(status);
-            m_initLog.Refresh();
             m_statusStrip.Refresh();
         }
     }

@@ -42,12 +42,6 @@ namespace MAMUIPlugins.Tests
         /// </summary>
         private static void WithView<T>(T view, Action<T, LogicalAsset> body) where T : Control, IMAMUIAssetDetailsControl
         {
-            foreach (System.Reflection.Assembly assembly in new[] { typeof(ComponentSelectorView).Assembly, typeof(MetadataService).Assembly })
-            {
-                string shadow = Path.GetDirectoryName(assembly.Location), win32 = "libmamuiwin32.so";
-                if (!File.Exists(Path.Combine(shadow, win32)))
-                    File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
-            }
             Exception error = null;
             Thread t = new Thread(() =>
             {

@@ -47,14 +47,6 @@ namespace MAMUIPlugins.Tests
         /// </summary>
         private static void InHost(Action<AssetDetailsView> calls)
         {
-            foreach (Type type in new[] { typeof(MetadataService), typeof(Minerex.MediaFrame.MAMUIPlugins.ComponentSelector.ComponentSelectorView),
-                typeof(Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.CoreMetadataView), typeof(Minerex.MediaFrame.MAMUIPlugins.ClipPlayer.ClipPlayerView),
-                typeof(Minerex.MediaFrame.MAMUIPlugins.Seekbar.Seekbar) })
-            {
-                string shadow = Path.GetDirectoryName(type.Assembly.Location), win32 = "libmamuiwin32.so";
-                if (!File.Exists(Path.Combine(shadow, win32)))
-                    File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(type.Assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
-            }
             Exception error = null;
             EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
             {

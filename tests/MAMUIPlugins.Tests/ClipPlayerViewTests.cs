@@ -61,12 +61,6 @@ namespace MAMUIPlugins.Tests
 
         private static void WithFlood(Action<Player> body)
         {
-            // The runner shadow-copies each assembly to a folder of its own, without the stubs/win32
-            // library that the player's GDI32 import is mapped to.
-            string shadow = Path.GetDirectoryName(typeof(ClipPlayerView).Assembly.Location), win32 = "libmamuiwin32.so";
-            if (!File.Exists(Path.Combine(shadow, win32)))
-                File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ClipPlayerView).Assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
-
             SharedServicesHost.Start(StandInServer.Address);
             KeyboardShortcutManager.GetInstance().Deserialize();
             try

@@ -67,6 +67,15 @@ namespace MAMUIPlugins.Tests
             }));
         }
 
+        /// <summary>The plug-ins of a window that joined them itself (MAMUIHost's main window).</summary>
+        internal PluginViewsHost(Form form, ExploreView explore, AssetListView list, GroupView groups)
+        {
+            m_form = form;
+            Explore = explore;
+            List = list;
+            Groups = groups;
+        }
+
         private void Show(string key, string text, object[] assets, AssetListType type)
         {
             if (key != null && List.GetList(key) == null)
@@ -118,7 +127,7 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>Looks for the node level by level, expanding (exploring) each node on the way as a user does.</summary>
-        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        public static TreeNode Find(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode node in nodes)
                 if (node.Text == text)
@@ -149,14 +158,35 @@ namespace MAMUIPlugins.Tests
             return Current;
         }
 
+        /// <summary>Creates a physical collection through the New button and its dialog.</summary>
+        public ListView Create(string name)
+        {
+            ListView groups = Part<ListView>(Groups, "m_groupList");
+            Ui(() => Groups.BeginInvoke((MethodInvoker)Part<ToolStripButton>(Groups, "m_captionCreate").PerformClick));
+            NewGroupDialog dialog = null;
+            WaitFor(() => (dialog = Array.Find(new List<Form>(OpenForms()).ToArray(), f => f is NewGroupDialog) as NewGroupDialog) != null);
+            Ui(() => { dialog.GroupName = name; dialog.Physical = true; dialog.Level = Group.GroupLevel.Transient; dialog.DialogResult = DialogResult.OK; });
+            WaitFor(() => groups.Items.ContainsKey(name));
+            return groups;
+        }
+
+        private static IEnumerable<Form> OpenForms()
+        {
+            foreach (Form form in Application.OpenForms)
+                yield return form;
+        }
+
         public void Dispose()
         {
             Ui(() =>
             {
-                Explore.Cleanup();
-                List.Cleanup();
-                Groups.Cleanup();
-                m_controller.Cleanup();
+                if (m_controller != null)
+                {
+                    Explore.Cleanup();
+                    List.Cleanup();
+                    Groups.Cleanup();
+                    m_controller.Cleanup();
+                }
                 m_form.Close();
             });
         }
@@ -280,30 +310,12 @@ namespace MAMUIPlugins.Tests
             Assert.Equal(Flood, Assert.IsType<AssetInfo>(h.Activated[h.Activated.Count - 1]).URI.ToString());
         }
 
-        /// <summary>Creates a physical collection through the New button and its dialog.</summary>
-        private ListView Create(string name)
-        {
-            ListView groups = PluginViewsHost.Part<ListView>(h.Groups, "m_groupList");
-            h.Ui(() => h.Groups.BeginInvoke((MethodInvoker)PluginViewsHost.Part<ToolStripButton>(h.Groups, "m_captionCreate").PerformClick));
-            NewGroupDialog dialog = null;
-            h.WaitFor(() => (dialog = Array.Find(new List<Form>(OpenForms()).ToArray(), f => f is NewGroupDialog) as NewGroupDialog) != null);
-            h.Ui(() => { dialog.GroupName = name; dialog.Physical = true; dialog.Level = Group.GroupLevel.Transient; dialog.DialogResult = DialogResult.OK; });
-            h.WaitFor(() => groups.Items.ContainsKey(name));
-            return groups;
-        }
-
-        private static IEnumerable<Form> OpenForms()
-        {
-            foreach (Form form in Application.OpenForms)
-                yield return form;
-        }
-
         [Fact]
         public void ACollectionIsCreatedRenamedAndDeletedAndTheButtonsFollowItsSelection()
         {
             ToolStripButton delete = PluginViewsHost.Part<ToolStripButton>(h.Groups, "m_captionDelete");
             ToolStripButton refresh = PluginViewsHost.Part<ToolStripButton>(h.Groups, "m_captionRefresh");
-            ListView groups = Create("Evening news");
+            ListView groups = h.Create("Evening news");
             Assert.False(h.Ui(() => delete.Enabled || refresh.Enabled));
 
             h.Ui(() => groups.Items["Evening news"].Selected = true);
@@ -322,7 +334,7 @@ namespace MAMUIPlugins.Tests
         public void AssetsAddedByMenuAndByDropAreTheContentsOfTheSelectedCollection()
         {
             AssetList folder = h.Open("2024");
-            ListView groups = Create("Floods");
+            ListView groups = h.Create("Floods");
             h.Ui(() =>
             {
                 folder.SelectedItems.Clear();

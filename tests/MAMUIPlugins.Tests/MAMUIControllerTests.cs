@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MAMUIHost;
+using Minerex.MediaFrame;
+using Minerex.MediaFrame.Definition;
+using Minerex.MediaFrame.MAMUIPlugins.AssetDetails;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIController;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List;
+using Minerex.MediaFrame.MAMUIPlugins.Search;
+using Xunit;
+
+namespace MAMUIPlugins.Tests
+{
+    /// <summary>
+    /// MAMUIHost's main window on the run's UI thread: its MAMUI controller joins Explore,
+    /// Collections, Search, the asset list and the asset details, and connects when it is shown.
+    /// </summary>
+    public sealed class MAMUIHostWindow : IDisposable
+    {
+        public readonly MainForm Form;
+        public readonly PluginViewsHost Views;
+        public readonly List<string> Synchronized = new List<string>();
+        public int MenuChanges;
+
+        public MAMUIHostWindow()
+        {
+            new SharedServicesHost();
+            Form = (MainForm)EventLoggingService.GetInstance().Invoke((Func<MainForm>)(() =>
+            {
+                MainForm form = new MainForm(StandInServer.Address);
+                form.Controller.OnSynchronize += uri => Synchronized.Add(uri);
+                form.Controller.OnMenuChange += () => MenuChanges++;
+                form.Show();
+                return form;
+            }));
+            Views = new PluginViewsHost(Form, Form.Explore, Form.AssetList, Form.Collections);
+            Views.WaitFor(() => Form.AssetList.GetList("Explore") != null);
+        }
+
+        public void Dispose()
+        {
+            Views.Dispose();
+        }
+    }
+
+    [Collection("StandInServer")]
+    public class MAMUIControllerTests : IClassFixture<MAMUIHostWindow>
+    {
+        private readonly MAMUIHostWindow w;
+        private readonly PluginViewsHost h;
+
+        public MAMUIControllerTests(MAMUIHostWindow window)
+        {
+            w = window;
+            h = window.Views;
+        }
+
+        private void Search(string text)
+        {
+            SearchView view = PluginViewsHost.Part<SearchView>(w.Form.Search, "searchView1");
+            h.Ui(() => PluginViewsHost.Part<TabControl>(w.Form, "m_panes").SelectedIndex = 2);
+            // The providers come last in the search's initialization.
+            h.WaitFor(() => view.GetCurrentPhysicalAssetProviders().Length > 0);
+            h.Ui(() =>
+            {
+                PluginViewsHost.Part<TextBox>(view, "m_textTerms").Text = text;
+                PluginViewsHost.Part<Button>(view, "m_buttonSearch").PerformClick();
+            });
+            h.WaitFor(() => h.List.CurrentList == "logicalSearch" && !h.List.GetList("logicalSearch").IsUpdating
+                && h.List.GetList("logicalSearch").Items.Count > 0);
+        }
+
+        [Fact]
+        public void ExploringToAFolderShowsItsAssetsInTheAssetList()
+        {
+            AssetList folder = h.Open("2024");
+            Assert.Equal(new[] { "CouncilVote", "FloodValley", "interviews", "MarketFire" }, h.Names(folder).OrderBy(n => n).ToArray());
+        }
+
+        [Fact]
+        public void ASearchShowsItsResultsAndEachPaneKeepsItsList()
+        {
+            AssetList folder = h.Open("2024");
+            Search("Flood");
+            Assert.Equal(new[] { "Flood in the valley", "Interview with the mayor" }, h.Names(h.Current).OrderBy(n => n).ToArray());
+            h.Ui(() => w.Form.Controller.SetActiveAssetList(AssetListName.Explore));
+            Assert.Equal(folder.ListKey, h.Ui(() => h.List.CurrentList));
+            h.Ui(() => w.Form.Controller.SetActiveAssetList(AssetListName.Search));
+            Assert.Equal("logicalSearch", h.Ui(() => h.List.CurrentList));
+        }
+
+        [Fact]
+        public void AnActivatedAssetShowsItsMetadataAndPlayerInTheDetails()
+        {
+            Search("Flood");
+            h.Ui(() =>
+            {
+                h.Current.Items.Cast<ListViewItem>().First(i => i.Text == "Flood in the valley").Selected = true;
+                PluginViewsHost.Raise(h.Current, typeof(ListView), "OnItemActivate", EventArgs.Empty);
+            });
+            h.WaitFor(() => w.Form.Details.Controls.Find("ultraMaskedEditAssetName", true)[0].Text == "Flood in the valley");
+            MetadataAndProxyContainer container = (MetadataAndProxyContainer)w.Form.Details.Controls.Find("panel1", false)[0].Controls.Cast<Control>().Single(c => c.Visible);
+            Assert.True(h.Ui(() => container.GetClipPlayerView().Visible && container.GetCoreMetadataView().Visible));
+        }
+
+        [Fact]
+        public void ACollectionsAssetsShowInTheAssetListWhenItIsSelected()
+        {
+            AssetList folder = h.Open("2024");
+            ListView groups = h.Create("Rundown");
+            h.Ui(() =>
+            {
+                GroupsManager.GetInstance().AddToExistingGroup("Rundown", new object[] { folder.Items.Cast<ListViewItem>().First(i => i.Text == "MarketFire").Tag });
+                groups.Items["Rundown"].Selected = true;
+            });
+            h.WaitFor(() => h.List.CurrentList == "Rundown");
+            Assert.Equal(new[] { "MarketFire" }, h.Names(h.Current));
+            h.Ui(() => GroupsManager.GetInstance().RemoveGroup(GroupsManager.GetInstance().FindGroup("Rundown")));
+        }
+
+        private string[] Actions()
+        {
+            return h.Ui(() => w.Form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Last().DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+        }
+
+        private string[] MenuOf(IMAMUIManagedMenuControl pane)
+        {
+            return h.Ui(() => pane.GetMenuItems(pane.GetAvailableMenuGroups()).Select(i => i.Text).ToArray());
+        }
+
+        [Fact]
+        public void TheMenuFollowsTheActivePane()
+        {
+            AssetList folder = h.Open("2024");
+            h.Ui(() => folder.Items.Cast<ListViewItem>().First(i => i.Text == "FloodValley").Selected = true);
+            int changes = w.MenuChanges;
+            h.Ui(() => PluginViewsHost.Raise(h.List, typeof(Control), "OnEnter", EventArgs.Empty));
+            Assert.Equal(changes + 1, w.MenuChanges);
+            string[] list = Actions();
+            Assert.NotEmpty(list);
+            Assert.Equal(MenuOf(h.List), list);
+
+            h.Ui(() => PluginViewsHost.Raise(h.Explore, typeof(Control), "OnEnter", EventArgs.Empty));
+            Assert.Equal(changes + 2, w.MenuChanges);
+            Assert.Equal(MenuOf(h.Explore), Actions());
+            Assert.NotEqual(list, Actions());
+        }
+
+        [Fact]
+        public void ShowAssetSynchronizesExploreToTheAsset()
+        {
+            URI mayor = new URI("NEWSROOM", "MEDIA1", "news/2024/interviews", "MayorInterview", NewsAssets.MasterClipRegisteredType);
+            h.Ui(() => w.Form.Controller.ShowAsset(mayor.ToString()));
+            Assert.Equal(mayor.ToString(), w.Synchronized.Last());
+            Assert.Equal("interviews", h.Ui(() => h.Tree.SelectedNode.Text));
+            h.WaitFor(() => h.List.GetList(h.List.CurrentList).Items.ContainsKey(mayor.ToString()));
+        }
+    }
+
+    /// <summary>
+    /// The host program itself, in a class of its own: no other test's window may lie over its menu.
+    /// </summary>
+    [Collection("StandInServer")]
+    public class MAMUIHostProgramTests
+    {
+        /// <summary>
+        /// On a copy with the test server's address: File > Exit cleans up, and with no thread
+        /// left running the process ends.
+        /// </summary>
+        [Fact]
+        public void ExitCleansUpAndTheHostProcessEnds()
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "MAMUIHost-" + Guid.NewGuid());
+            Directory.CreateDirectory(copy);
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath)))
+                File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(copy, "MAMUIHost.exe.config"), "<configuration><appSettings><add key=\"ServerAddress\" value=\"" + StandInServer.Address + "\" /></appSettings></configuration>");
+            using (Process host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(copy, "MAMUIHost.exe") + "\"") { UseShellExecute = false }))
+            {
+                Func<string, string> xdotool = args =>
+                {
+                    using (Process x = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true }))
+                    {
+                        string output = x.StandardOutput.ReadToEnd();
+                        x.WaitForExit();
+                        return output.Trim();
+                    }
+                };
+                string window = xdotool("search --sync --onlyvisible --pid " + host.Id + " --name \"^MAMUI Host$\"");
+                System.Threading.Thread.Sleep(15000);
+                xdotool("windowraise " + window);
+                xdotool("mousemove --window " + window + " 30 14 click 1");
+                System.Threading.Thread.Sleep(1000);
+                xdotool("mousemove --window " + window + " 62 66 click 1");
+                bool ended = host.WaitForExit(30000);
+                if (!ended)
+                    host.Kill();
+                Assert.True(ended);
+            }
+            Directory.Delete(copy, true);
+        }
+    }
+}
