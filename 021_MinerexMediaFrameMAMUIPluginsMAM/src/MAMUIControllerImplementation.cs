@@ -210,6 +210,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
         /// <summary>The plug-ins, then the services, in the reverse order of Initialize.</summary>
         public void Cleanup()
         {
+            // No pane is active any more: a plug-in cleaning up raises no menu change.
+            m_activeControl = null;
             if (Details != null)
                 Details.Cleanup();
             foreach (object plugin in new object[] { m_search, m_groups, m_explore, m_assetList })

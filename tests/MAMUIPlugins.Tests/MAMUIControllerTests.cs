@@ -171,8 +171,8 @@ namespace MAMUIPlugins.Tests
     public class MAMUIHostProgramTests
     {
         /// <summary>
-        /// On a copy with the test server's address: File > Exit cleans up, and with no thread
-        /// left running the process ends.
+        /// On a copy with the test server's address: with the asset list active, File > Exit
+        /// cleans up, and with no thread left running the process ends.
         /// </summary>
         [Fact]
         public void ExitCleansUpAndTheHostProcessEnds()
@@ -196,6 +196,9 @@ namespace MAMUIPlugins.Tests
                 string window = xdotool("search --sync --onlyvisible --pid " + host.Id + " --name \"^MAMUI Host$\"");
                 System.Threading.Thread.Sleep(15000);
                 xdotool("windowraise " + window);
+                // The asset list becomes the active pane, whose menu is asked for while it cleans up.
+                xdotool("mousemove --window " + window + " 680 180 click 1");
+                System.Threading.Thread.Sleep(1000);
                 xdotool("mousemove --window " + window + " 30 14 click 1");
                 System.Threading.Thread.Sleep(1000);
                 xdotool("mousemove --window " + window + " 62 66 click 1");
