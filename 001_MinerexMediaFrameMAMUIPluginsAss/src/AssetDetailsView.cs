@@ -238,6 +238,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			// The drop event is static: a disposed view must not stay subscribed to it.
+			MAMUIAssetDetailsControl.OnGotAssetDrop -= new MAMUIAssetDetailsControl.GotAssetDrop(View_OnGotAssetDrop);
 			if( disposing && components != null )
 			{
 				components.Dispose();

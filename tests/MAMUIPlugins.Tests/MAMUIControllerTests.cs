@@ -194,7 +194,8 @@ namespace MAMUIPlugins.Tests
                     }
                 };
                 string window = xdotool("search --sync --onlyvisible --pid " + host.Id + " --name \"^MAMUI Host$\"");
-                System.Threading.Thread.Sleep(15000);
+                // The host connects when shown, on its UI thread; the menu opens only after that.
+                System.Threading.Thread.Sleep(25000);
                 xdotool("windowraise " + window);
                 // The asset list becomes the active pane, whose menu is asked for while it cleans up.
                 xdotool("mousemove --window " + window + " 680 180 click 1");
