@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController;
 
@@ -17,38 +16,26 @@ namespace MAMUIHost
     /// Initialize(), LoadLogicalAsset(asset) and the view's calls from the Asset menu. The view's
     /// keyword and metadata events are shown in the status bar.
     /// </summary>
-    public class ClipPlayerAndMetadataForm : Form
+    public class ClipPlayerAndMetadataForm : WrapperForm
     {
         private MediaFrameServicesController m_controller = new MediaFrameServicesController();
         private ClipPlayerAndMetadataView m_view;
         private string m_serverAddress;
         private string m_asset;
-        private ToolStripStatusLabel m_statusLabel;
 
         public ClipPlayerAndMetadataForm(string serverAddress, string asset)
+            : base("MAMUI Host - Clip Player and Metadata View", new Size(1200, 800))
         {
             m_serverAddress = serverAddress;
             m_asset = asset;
-            Text = "MAMUI Host - Clip Player and Metadata View";
-            ClientSize = new Size(1200, 800);
 
             m_view = new ClipPlayerAndMetadataView();
-            m_view.Dock = DockStyle.Fill;
             m_view.KeywordsLoaded += delegate(string[] guids, string[] descriptions, long[] starts, long[] durations, int size) { m_statusLabel.Text = size + " keywords loaded"; };
             m_view.KeywordAdded += delegate(string guid, string description, long start, long duration) { m_statusLabel.Text = "Keyword added: " + description; };
             m_view.KeywordSelected += delegate(string guid) { m_statusLabel.Text = "Keyword selected: " + guid; };
             m_view.MetadataChanged += delegate(string guid, string name, string description) { m_statusLabel.Text = "Metadata changed: " + name; };
             m_view.MediaReloaded += delegate { m_statusLabel.Text = "Media reloaded"; };
 
-            StatusStrip statusStrip = new StatusStrip();
-            m_statusLabel = new ToolStripStatusLabel();
-            m_statusLabel.Spring = true;
-            m_statusLabel.TextAlign = ContentAlignment.MiddleLeft;
-            statusStrip.Items.Add(m_statusLabel);
-
-            MenuStrip menu = new MenuStrip();
-            ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("E&xit", null, delegate { Close(); });
             ToolStripMenuItem assetMenu = new ToolStripMenuItem("&Asset");
             assetMenu.DropDownItems.Add("&Position", null, delegate { long pos; string tc; m_statusLabel.Text = m_view.GetCurrentPositionTimeCode(out pos, out tc) ? "Position: " + pos + " (" + tc + ")" : "No position"; });
             assetMenu.DropDownItems.Add("Add &Keyword at the Marks...", null, delegate { AddKeyword(); });
@@ -58,12 +45,8 @@ namespace MAMUIHost
             readOnly.CheckOnClick = true;
             readOnly.Click += delegate { m_view.ReadOnlyCoreMetadataView(readOnly.Checked); };
             assetMenu.DropDownItems.Add(readOnly);
-            menu.Items.AddRange(new ToolStripItem[] { file, assetMenu });
 
-            Controls.Add(m_view);
-            Controls.Add(statusStrip);
-            Controls.Add(menu);
-            MainMenuStrip = menu;
+            Host(m_view, assetMenu, null);
         }
 
         protected override void OnShown(EventArgs e)
@@ -98,10 +81,7 @@ namespace MAMUIHost
         {
             ImageVideoTimeReference markIn = m_view.GetNewKeywordMarkIn() as ImageVideoTimeReference;
             VideoTimeReference markOut = m_view.GetNewKeywordMarkOut() as VideoTimeReference;
-            string name = null;
-            using (TextEditor editor = new TextEditor("Keyword", "", 0))
-                if (markIn != null && markOut != null && editor.ShowDialog(this) == DialogResult.OK)
-                    name = editor.TextVal;
+            string name = markIn != null && markOut != null ? Edit("Keyword", "") : null;
             if (!string.IsNullOrEmpty(name))
                 m_statusLabel.Text = m_view.AddKeywordWithName("", name, 0, markIn.TemporalPoint.Samples, markIn.TimecodeDisplayString,
                     markOut.TemporalPoint.Samples, markOut.TimecodeDisplayString, MediaFrame_SampleRate.Ticks_25Hz) ? "Keyword added: " + name : "Keyword not added";

@@ -19,39 +19,29 @@ namespace MAMUIHost
     /// marks the control reports; a trim (the control's trim button or Player > Trim) is the host's
     /// own action and needs the TrimSupported licence.
     /// </summary>
-    public class ClipPlayerForm : Form
+    public class ClipPlayerForm : WrapperForm
     {
         private ClipPlayer m_player;
         private string m_serverAddress;
         private string m_asset;
-        private ToolStripStatusLabel m_statusLabel;
         private ToolStripStatusLabel m_positionLabel;
         private int m_duration = -1;
 
         public ClipPlayerForm(string serverAddress, string asset)
+            : base("MAMUI Host - Clip Player", new Size(800, 760))
         {
             m_serverAddress = serverAddress;
             m_asset = asset;
-            Text = "MAMUI Host - Clip Player";
-            ClientSize = new Size(800, 760);
 
             m_player = new ClipPlayer();
-            m_player.Dock = DockStyle.Fill;
             m_player.OnPositionChanged += ShowPosition;
             m_player.OnMarkIn += delegate(int markIn) { m_statusLabel.Text = "Mark in: " + markIn; };
             m_player.OnMarkOut += delegate(int markOut) { m_statusLabel.Text = "Mark out: " + markOut; };
             m_player.OnTrim += Trim;
 
-            StatusStrip statusStrip = new StatusStrip();
-            m_statusLabel = new ToolStripStatusLabel();
-            m_statusLabel.Spring = true;
-            m_statusLabel.TextAlign = ContentAlignment.MiddleLeft;
             m_positionLabel = new ToolStripStatusLabel();
-            statusStrip.Items.AddRange(new ToolStripItem[] { m_statusLabel, m_positionLabel });
+            m_statusStrip.Items.Add(m_positionLabel);
 
-            MenuStrip menu = new MenuStrip();
-            ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("E&xit", null, delegate { Close(); });
             ToolStripMenuItem player = new ToolStripMenuItem("&Player");
             player.DropDownItems.Add("&Play", null, delegate { Check(m_player.Play(), "Playing"); });
             player.DropDownItems.Add("&Stop", null, delegate { Check(m_player.Stop(), "Stopped"); });
@@ -60,12 +50,8 @@ namespace MAMUIHost
             player.DropDownItems.Add("Mark &In", null, delegate { int pos; Check(m_player.GetCurrentPosition(out pos) && m_player.SetMarkIn(pos), "Mark in set at " + pos); });
             player.DropDownItems.Add("Mark &Out", null, delegate { int pos; Check(m_player.GetCurrentPosition(out pos) && m_player.SetMarkOut(pos), "Mark out set at " + pos); });
             player.DropDownItems.Add("&Trim", null, delegate { int markIn, markOut; if (Check(m_player.GetMarks(out markIn, out markOut), "")) Trim(markIn, markOut); });
-            menu.Items.AddRange(new ToolStripItem[] { file, player });
 
-            Controls.Add(m_player);
-            Controls.Add(statusStrip);
-            Controls.Add(menu);
-            MainMenuStrip = menu;
+            Host(m_player, player, m_player.GetLastError);
         }
 
         protected override void OnShown(EventArgs e)
@@ -109,17 +95,6 @@ namespace MAMUIHost
             AssetAction.Trim(MetadataService.GetInstance().GetLogicalAsset(uris[0]),
                 new TemporalPoint(markIn, TemporalSampleRate.SR_25Hz), new TemporalPoint(markOut, TemporalSampleRate.SR_25Hz));
             m_statusLabel.Text = "Trimmed to " + markIn + " - " + markOut;
-        }
-
-        /// <summary>
-        /// Shows what a call did; a failed call's error, from GetLastError, also in a message box.
-        /// </summary>
-        private bool Check(bool succeeded, string done)
-        {
-            m_statusLabel.Text = succeeded ? done : "Failed: " + m_player.GetLastError().Split('\n')[0];
-            if (!succeeded)
-                MessageBox.Show(this, m_player.GetLastError(), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            return succeeded;
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using AuroraCoreMetadataView;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared;
 
 namespace MAMUIHost
 {
@@ -13,33 +12,21 @@ namespace MAMUIHost
     /// control's calls from the Asset menu. The host has no player, so it answers the control's
     /// position requests with frame 0 at 25 frames per second.
     /// </summary>
-    public class CoreMetadataViewForm : Form
+    public class CoreMetadataViewForm : WrapperForm
     {
         private CoreMetadataView m_view;
         private string m_serverAddress;
         private string m_asset;
-        private ToolStripStatusLabel m_statusLabel;
 
         public CoreMetadataViewForm(string serverAddress, string asset)
+            : base("MAMUI Host - Core Metadata View", new Size(800, 560))
         {
             m_serverAddress = serverAddress;
             m_asset = asset;
-            Text = "MAMUI Host - Core Metadata View";
-            ClientSize = new Size(800, 560);
 
             m_view = new CoreMetadataView();
-            m_view.Dock = DockStyle.Fill;
             m_view.OnPositionRequest += AnswerPositionRequest;
 
-            StatusStrip statusStrip = new StatusStrip();
-            m_statusLabel = new ToolStripStatusLabel();
-            m_statusLabel.Spring = true;
-            m_statusLabel.TextAlign = ContentAlignment.MiddleLeft;
-            statusStrip.Items.Add(m_statusLabel);
-
-            MenuStrip menu = new MenuStrip();
-            ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("E&xit", null, delegate { Close(); });
             ToolStripMenuItem assetMenu = new ToolStripMenuItem("&Asset");
             assetMenu.DropDownItems.Add("&Name...", null, delegate { EditName(); });
             assetMenu.DropDownItems.Add("&Description...", null, delegate { EditDescription(); });
@@ -50,12 +37,8 @@ namespace MAMUIHost
             readOnly.CheckOnClick = true;
             readOnly.Click += delegate { Check(m_view.SetReadOnly(readOnly.Checked), "Read only: " + readOnly.Checked); };
             assetMenu.DropDownItems.Add(readOnly);
-            menu.Items.AddRange(new ToolStripItem[] { file, assetMenu });
 
-            Controls.Add(m_view);
-            Controls.Add(statusStrip);
-            Controls.Add(menu);
-            MainMenuStrip = menu;
+            Host(m_view, assetMenu, m_view.GetLastError);
         }
 
         protected override void OnShown(EventArgs e)
@@ -127,23 +110,6 @@ namespace MAMUIHost
             string name = Edit("Keyframe", "");
             if (!string.IsNullOrEmpty(name))
                 Check(m_view.InsertKeyFrame(name, 0, "00:00:00:00", 25.0f), "Keyframe inserted: " + name);
-        }
-
-        private string Edit(string field, string value)
-        {
-            using (TextEditor editor = new TextEditor(field, value, 0))
-                return editor.ShowDialog(this) == DialogResult.OK ? editor.TextVal : null;
-        }
-
-        /// <summary>
-        /// Shows what a call did; a failed call's error, from GetLastError, also in a message box.
-        /// </summary>
-        private bool Check(bool succeeded, string done)
-        {
-            m_statusLabel.Text = succeeded ? done : "Failed: " + m_view.GetLastError().Split('\n')[0];
-            if (!succeeded)
-                MessageBox.Show(this, m_view.GetLastError(), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            return succeeded;
         }
     }
 }
