@@ -8,6 +8,7 @@ using Minerex.MediaFrame.MAMUIPlugins.AssetList;
 using Minerex.MediaFrame.MAMUIPlugins.Explore;
 using Minerex.MediaFrame.MAMUIPlugins.Group;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer;
@@ -177,6 +178,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
             result &= InitializePlugin(m_groups, Properties.Resources.Error_Text_Group_Plugin);
             result &= InitializePlugin(m_search, Properties.Resources.Plugin_Text_Search);
             result &= InitializePlugin(Details, Properties.Resources.Plugin_Text_AssetDetails);
+            // The asset actions' Synchronize and Details reach Explore and the asset details.
+            AssetActionMenu.OnSynchronize += new SynchronizeHandler(AssetActionMenu_OnSynchronize);
+            AssetActionMenu.OnLogicalAssetDetails += new LogicalAssetDetailsHandler(AssetActionMenu_OnLogicalAssetDetails);
+            AssetActionMenu.OnPhysicalAssetDetails += new PhysicalAssetDetailsHandler(AssetActionMenu_OnPhysicalAssetDetails);
             return result;
         }
 
@@ -212,6 +217,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
         {
             // No pane is active any more: a plug-in cleaning up raises no menu change.
             m_activeControl = null;
+            AssetActionMenu.OnSynchronize -= new SynchronizeHandler(AssetActionMenu_OnSynchronize);
+            AssetActionMenu.OnLogicalAssetDetails -= new LogicalAssetDetailsHandler(AssetActionMenu_OnLogicalAssetDetails);
+            AssetActionMenu.OnPhysicalAssetDetails -= new PhysicalAssetDetailsHandler(AssetActionMenu_OnPhysicalAssetDetails);
             if (Details != null)
                 Details.Cleanup();
             foreach (object plugin in new object[] { m_search, m_groups, m_explore, m_assetList })
@@ -261,8 +269,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
             using (ServerAddressDialog dlg = new ServerAddressDialog())
             {
                 dlg.ServerAddress = m_services.GetServerAddress();
-                if (dlg.ShowDialog() == DialogResult.OK)
-                    SetMediaFrameServerAddress(dlg.ServerAddress);
+                if (dlg.ShowDialog() == DialogResult.OK && !SetMediaFrameServerAddress(dlg.ServerAddress))
+                {
+                    // Refused: the current address stays, and the user is told why.
+                    CheckAddressError error;
+                    ServerAddressService.CheckAddress(dlg.ServerAddress, out error);
+                    ServerAddressService.ShowCheckAddressError(dlg.ServerAddress, error);
+                }
             }
         }
 
@@ -331,12 +344,18 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
                 OnMenuChange();
         }
 
-        /// <summary>Shows the assets in the list of the key, which is added the first time.</summary>
+        /// <summary>
+        /// Shows the assets in the list of the key, which is added the first time. Explore's key
+        /// is the assets' container; a collection's list has none and names its collection.
+        /// </summary>
         private void ShowList(AssetListName name, string key, string text, object[] assets, AssetListType type)
         {
             if (m_assetList.GetList(key) == null)
                 m_assetList.AddList(key, text, type == AssetListType.Physical, type);
-            m_assetList.AddAssets(key, text, assets, key, true);
+            if (name == AssetListName.Collections)
+                m_assetList.AddAssets(key, text, assets, key);
+            else
+                m_assetList.AddAssets(key, text, assets, key, true);
             m_assetList.CurrentList = m_lastLists[(int)name] = key;
         }
 
@@ -412,6 +431,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
             MAMUIShared.List.AssetList list = m_assetList.GetList(listKey);
             if (m_singleClickActivation && list != null && list.SelectedItems.Count == 1)
                 Activate(listKey, new object[] { list.SelectedItems[0].Tag });
+        }
+
+        private void AssetActionMenu_OnSynchronize(AssetInfo asset)
+        {
+            if (m_explore != null)
+                m_explore.SynchronizeAsset(asset);
+        }
+
+        private void AssetActionMenu_OnLogicalAssetDetails(LogicalAsset logicalAsset)
+        {
+            Activate(null, new object[] { logicalAsset });
+        }
+
+        private void AssetActionMenu_OnPhysicalAssetDetails(AssetInfo assetInfo)
+        {
+            Activate(null, new object[] { assetInfo });
         }
 
         /// <summary>The first activated asset loads in the asset details.</summary>

@@ -102,6 +102,8 @@ namespace MAMUIHost
             m_controller.AddAssetDetailViewsController(Details);
             m_controller.OnInitStatusChange += Report;
             m_controller.OnMenuChange += UpdateActions;
+            // Explore synchronized to an asset: its pane comes to the front.
+            m_controller.OnSynchronize += delegate { m_panes.SelectedIndex = 0; };
         }
 
         private void AddPane(AssetListName name, Control pane)

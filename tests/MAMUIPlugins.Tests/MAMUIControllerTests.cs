@@ -62,19 +62,28 @@ namespace MAMUIPlugins.Tests
             h = window.Views;
         }
 
-        private void Search(string text)
+        private TabControl Panes
+        {
+            get { return PluginViewsHost.Part<TabControl>(w.Form, "m_panes"); }
+        }
+
+        /// <summary>Searches the domain (logical assets) or, given its name, a device (physical assets).</summary>
+        private void Search(string text, string device = null)
         {
             SearchView view = PluginViewsHost.Part<SearchView>(w.Form.Search, "searchView1");
-            h.Ui(() => PluginViewsHost.Part<TabControl>(w.Form, "m_panes").SelectedIndex = 2);
+            h.Ui(() => Panes.SelectedIndex = 2);
             // The providers come last in the search's initialization.
             h.WaitFor(() => view.GetCurrentPhysicalAssetProviders().Length > 0);
+            string list = device == null ? "logicalSearch" : "physicalSearch";
             h.Ui(() =>
             {
+                ComboBox provider = PluginViewsHost.Part<ComboBox>(view, "m_comboProvider");
+                provider.SelectedItem = provider.Items.Cast<object>().First(p => p.ToString() == (device ?? "NEWSROOM"));
                 PluginViewsHost.Part<TextBox>(view, "m_textTerms").Text = text;
                 PluginViewsHost.Part<Button>(view, "m_buttonSearch").PerformClick();
             });
-            h.WaitFor(() => h.List.CurrentList == "logicalSearch" && !h.List.GetList("logicalSearch").IsUpdating
-                && h.List.GetList("logicalSearch").Items.Count > 0);
+            h.WaitFor(() => h.List.CurrentList == list && !h.List.GetList(list).IsUpdating
+                && h.List.GetList(list).Items.Count > 0);
         }
 
         [Fact]
@@ -111,6 +120,43 @@ namespace MAMUIPlugins.Tests
         }
 
         [Fact]
+        public void SynchronizeFromTheSearchListBringsExploreToTheAssetsFolder()
+        {
+            h.Open("2024");
+            Search("Cup", "MEDIA1");
+            h.Ui(() =>
+            {
+                h.Current.Items.Cast<ListViewItem>().Single(i => i.Text == "CupFinal").Selected = true;
+                h.List.GetMenuItems(h.List.GetAvailableMenuGroups()).Single(i => i.Text == "Synchronize").PerformClick();
+            });
+            Assert.Equal("sport", h.Ui(() => h.Tree.SelectedNode.Text));
+            Assert.Equal(0, h.Ui(() => Panes.SelectedIndex));
+            h.WaitFor(() => h.List.CurrentList.Contains("/sport") && h.Current.Items.Cast<ListViewItem>().Any(i => i.Text == "CupFinal"));
+        }
+
+        [Fact]
+        public void TheDetailsActionOfAnAssociatedLogicalAssetLoadsItInTheDetails()
+        {
+            AssetList folder = h.Open("sport");
+            h.Ui(() =>
+            {
+                folder.Items.Cast<ListViewItem>().Single(i => i.Text == "CupFinal").Selected = true;
+                PluginViewsHost.Raise(folder, typeof(ListView), "OnItemActivate", EventArgs.Empty);
+            });
+            TabControl components = (TabControl)w.Form.Details.Controls.Find("tabControl1", true)[0];
+            h.WaitFor(() => components.TabPages.ContainsKey("Associations"));
+            h.Ui(() => components.SelectedTab = components.TabPages["Associations"]);
+            ListView shared = (ListView)w.Form.Details.Controls.Find("assetListSharedLogicalAssets", true)[0];
+            h.WaitFor(() => shared.Items.Count == 1);
+            h.Ui(() =>
+            {
+                shared.Items[0].Selected = true;
+                PluginViewsHost.Raise(shared, typeof(Control), "OnDoubleClick", EventArgs.Empty);
+            });
+            h.WaitFor(() => w.Form.Details.Controls.Find("ultraMaskedEditAssetName", true)[0].Text == "Cup final highlights");
+        }
+
+        [Fact]
         public void ACollectionsAssetsShowInTheAssetListWhenItIsSelected()
         {
             AssetList folder = h.Open("2024");
@@ -122,6 +168,9 @@ namespace MAMUIPlugins.Tests
             });
             h.WaitFor(() => h.List.CurrentList == "Rundown");
             Assert.Equal(new[] { "MarketFire" }, h.Names(h.Current));
+            // The list names its collection: its assets can be removed from it.
+            h.Ui(() => h.Current.Items[0].Selected = true);
+            Assert.Contains("Remove From Collection", h.Ui(() => h.List.GetMenuItems(h.List.GetAvailableMenuGroups()).Select(i => i.Text).ToArray()));
             h.Ui(() => GroupsManager.GetInstance().RemoveGroup(GroupsManager.GetInstance().FindGroup("Rundown")));
         }
 

@@ -65,7 +65,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Could not load asset. Reason: {0}.
+        ///   Looks up a localized string similar to Could not load asset..
         /// </summary>
         internal static string ErrorLoadingAsset {
             get {
@@ -74,7 +74,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails.Properties {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Error loading MOSID : {0}.
+        ///   Looks up a localized string similar to Error loading MOSID :.
         /// </summary>
         internal static string ErrorLoadingMosID
         {

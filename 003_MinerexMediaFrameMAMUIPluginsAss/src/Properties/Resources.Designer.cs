@@ -67,7 +67,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} Assets.
+        ///   Looks up a localized string similar to Assets.
         /// </summary>
         internal static string AssetMultiple {
             get {
@@ -85,7 +85,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 1 Asset.
+        ///   Looks up a localized string similar to Asset.
         /// </summary>
         internal static string AssetSingle {
             get {
@@ -130,7 +130,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} Logical Assets.
+        ///   Looks up a localized string similar to Logical Assets.
         /// </summary>
         internal static string LogicalAssetMultiple {
             get {
@@ -139,7 +139,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 1 Logical Asset.
+        ///   Looks up a localized string similar to Logical Asset.
         /// </summary>
         internal static string LogicalAssetSingle {
             get {
@@ -148,7 +148,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} Physical Assets.
+        ///   Looks up a localized string similar to Physical Assets.
         /// </summary>
         internal static string PhysicalAssetMultiple {
             get {
@@ -157,7 +157,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to 1 Physical Asset.
+        ///   Looks up a localized string similar to Physical Asset.
         /// </summary>
         internal static string PhysicalAssetSingle {
             get {

@@ -75,8 +75,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unable to rename collection {0} to {1}
-        ///{2}.
+        ///   Looks up a localized string similar to Unable to rename collection to {0}.
         /// </summary>
         internal static string Error_Text_Unable_To_Rename {
             get {

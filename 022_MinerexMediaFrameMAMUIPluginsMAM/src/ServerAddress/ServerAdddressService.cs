@@ -230,19 +230,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress
             // already returned above.
             if (!CheckAddress(serverAddress, out error))
             {
-                switch (error)
-                {
-                    case CheckAddressError.NoPing:
-                        MessageBox.Show(string.Format(Properties.Resources.ServerAddressError_Address_Unreachable, serverAddress),
-                                       Properties.Resources.ServerAddressError_Address_Unreachable_Title,
-                                       MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        break;
-                    case CheckAddressError.NoAsk:
-                        MessageBox.Show(string.Format(Properties.Resources.ServerAddressError_Unable_To_Contact_ASK, serverAddress),
-                                       Properties.Resources.ServerAddressError_Unable_To_Contact_ASK_Title,
-                                       MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        break;
-                }
+                ShowCheckAddressError(serverAddress, error);
             }
 
             // Update the server address
@@ -252,6 +240,27 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress
             if (storeAddress)
             {
                 StoreServerAddress();
+            }
+        }
+
+        /// <summary>
+        /// Tells the user why the check of an address failed (no ping, or no ASK answering);
+        /// other errors are not shown.
+        /// </summary>
+        public static void ShowCheckAddressError(string serverAddress, CheckAddressError error)
+        {
+            switch (error)
+            {
+                case CheckAddressError.NoPing:
+                    MessageBox.Show(string.Format(Properties.Resources.ServerAddressError_Address_Unreachable, serverAddress),
+                                   Properties.Resources.ServerAddressError_Address_Unreachable_Title,
+                                   MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    break;
+                case CheckAddressError.NoAsk:
+                    MessageBox.Show(string.Format(Properties.Resources.ServerAddressError_Unable_To_Contact_ASK, serverAddress),
+                                   Properties.Resources.ServerAddressError_Unable_To_Contact_ASK_Title,
+                                   MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    break;
             }
         }
         #endregion
