@@ -170,7 +170,7 @@ namespace MAMUIPlugins.Tests
             Assert.Equal(new[] { "MarketFire" }, h.Names(h.Current));
             // The list names its collection: its assets can be removed from it.
             h.Ui(() => h.Current.Items[0].Selected = true);
-            Assert.Contains("Remove From Collection", h.Ui(() => h.List.GetMenuItems(h.List.GetAvailableMenuGroups()).Select(i => i.Text).ToArray()));
+            Assert.Contains("Remove From Collection", MenuOf(h.List));
             h.Ui(() => GroupsManager.GetInstance().RemoveGroup(GroupsManager.GetInstance().FindGroup("Rundown")));
         }
 
