@@ -346,13 +346,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
 
         /// <summary>
         /// Shows the assets in the list of the key, which is added the first time. Explore's key
-        /// is the assets' container; a collection's list has none and names its collection.
+        /// is the assets' container; a collection's list and Explore's own list (a root's
+        /// children) have none, and a collection's names its collection.
         /// </summary>
         private void ShowList(AssetListName name, string key, string text, object[] assets, AssetListType type)
         {
             if (m_assetList.GetList(key) == null)
                 m_assetList.AddList(key, text, type == AssetListType.Physical, type);
-            if (name == AssetListName.Collections)
+            if (name == AssetListName.Collections || key == ExploreList)
                 m_assetList.AddAssets(key, text, assets, key);
             else
                 m_assetList.AddAssets(key, text, assets, key, true);
@@ -361,7 +362,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIController
 
         private void m_explore_SelectionChanged(object sender, SelectionChangedEventArgs args)
         {
-            ShowList(AssetListName.Explore, args.Parent ?? ExploreList, args.DisplayText, args.Children, AssetListType.Physical);
+            ShowList(AssetListName.Explore, string.IsNullOrEmpty(args.Parent) ? ExploreList : args.Parent, args.DisplayText, args.Children, AssetListType.Physical);
         }
 
         private void m_explore_BeginGetChildren(object sender, BeginGetChildrenEventArgs args)

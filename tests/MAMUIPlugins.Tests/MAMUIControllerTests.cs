@@ -94,6 +94,16 @@ namespace MAMUIPlugins.Tests
         }
 
         [Fact]
+        public void SelectingTheLocalRootListsItsDevicesInExploresList()
+        {
+            h.Open("2024");
+            h.Select("Location Local");
+            h.WaitFor(() => h.List.CurrentList == "Explore" && h.Current.Items.Count > 0);
+            Assert.Equal(new[] { "MEDIA1" }, h.Names(h.Current));
+            Assert.Equal("Explore - Location Local - 1 Physical Asset", h.Ui(() => PluginViewsHost.Part<ToolStripLabel>(h.List, "m_captionLabel").Text));
+        }
+
+        [Fact]
         public void ASearchShowsItsResultsAndEachPaneKeepsItsList()
         {
             AssetList folder = h.Open("2024");
