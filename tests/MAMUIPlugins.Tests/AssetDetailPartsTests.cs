@@ -38,12 +38,12 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>
-        /// On an STA thread: the services, the logical asset, the view initialized in a shown form.
+        /// On the run's UI thread: the services, the logical asset, the view initialized in a shown form.
         /// </summary>
         private static void WithView<T>(T view, Action<T, LogicalAsset> body) where T : Control, IMAMUIAssetDetailsControl
         {
             Exception error = null;
-            Thread t = new Thread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 SharedServicesHost.Start(StandInServer.Address);
                 try
@@ -73,9 +73,6 @@ namespace MAMUIPlugins.Tests
                     SharedServicesHost.Stop();
                 }
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
             if (error != null)
                 throw new Exception(error.Message, error);
         }

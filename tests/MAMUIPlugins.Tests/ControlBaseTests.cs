@@ -49,14 +49,11 @@ namespace MAMUIPlugins.Tests
             }
         }
 
-        /// <summary>WinForms work runs on its own STA thread, as in a host.</summary>
+        /// <summary>WinForms work runs on the run's one UI thread, as in a host.</summary>
         private static void RunSta(Action body)
         {
             Exception error = null;
-            Thread t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
+            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
             if (error != null)
                 throw new Exception(error.Message, error);
         }

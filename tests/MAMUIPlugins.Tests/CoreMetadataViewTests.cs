@@ -10,6 +10,7 @@ using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
+using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Xunit;
 using CoreFields = Minerex.MediaFrame.Metadata.CoreMetadata;
@@ -52,7 +53,8 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>
-        /// On an STA thread as in a host: the services on the stand-in server, the view on
+        /// On the run's one UI thread as in a host (a view on a thread of its own that ends leaves
+        /// the thumbnail's load and the metadata events invoking on it for good): the services on the stand-in server, the view on
         /// "Flood in the valley" in a shown form. Any other window that opens (a message box) is
         /// closed and named in Dialogs; the test fails unless it took it out.
         /// </summary>
@@ -67,7 +69,7 @@ namespace MAMUIPlugins.Tests
                     File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
             }
             Exception error = null;
-            Thread t = new Thread(() =>
+            EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
             {
                 Host host = new Host();
                 SharedServicesHost.Start(StandInServer.Address);
@@ -122,9 +124,6 @@ namespace MAMUIPlugins.Tests
                     SharedServicesHost.Stop();
                 }
             });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
             if (error != null)
                 throw new Exception(error.Message, error);
         }
@@ -318,8 +317,7 @@ namespace MAMUIPlugins.Tests
                     h.View.SetThumbnail(new ImageVideoTimeReference(proxy, new TemporalPoint(100, h.Asset.Keywords[0].StartPoint.SampleRate), "10:00:04:00", frame, true));
                     string path = h.Server().ThumbnailURL;
                     Assert.True(File.Exists(path), path);
-                    // The box loads it asynchronously; under Mono the completion is posted to the
-                    // first UI thread of the process, which in a test run may be gone.
+                    // The box loads it asynchronously.
                     Assert.Equal(path, h.Find<PictureBox>("ultraPictureBoxMetadataThumbnail").ImageLocation);
                 }
                 finally

@@ -53,10 +53,7 @@ namespace MAMUIPlugins.Tests
         private static void RunSta(Action body)
         {
             Exception error = null;
-            Thread t = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
+            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
             if (error != null)
                 throw new Exception(error.Message, error);
         }

@@ -16,18 +16,14 @@ namespace MAMUIPlugins.Tests
     [Collection("StandInServer")]
     public class ServicesControllerTests : IClassFixture<SharedServicesHost>
     {
-        /// <summary>Runs the calls on an STA thread with a Windows Forms synchronization context, as in the host.</summary>
+        /// <summary>Runs the calls on the run's UI thread, with its Windows Forms synchronization context, as in the host.</summary>
         private static void OnUiThread(Action calls)
         {
             Exception error = null;
-            Thread ui = new Thread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 try { calls(); } catch (Exception e) { error = e; }
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ui.Join();
             if (error != null)
                 throw new Exception("On the UI thread: " + error.Message, error);
         }

@@ -51,6 +51,25 @@ namespace MAMUIPlugins.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the steps on the UI thread (STA, with its message loop) that owns the event log, as
+        /// the host runs the plug-ins, and rethrows what they throw. Every test's windows live there:
+        /// under Mono, a UI thread of a test's own can take the X events that this one waits for,
+        /// and once it ends, what invokes on its windows waits for good.
+        /// </summary>
+        public static void OnUiThread(Action steps)
+        {
+            new SharedServicesHost();
+            Exception error = null;
+            EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
+            {
+                try { steps(); }
+                catch (Exception e) { error = e; }
+            });
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
         /// <summary>Starts the services on the address; returns the services whose Initialize threw.</summary>
         public static List<string> Start(string address)
         {

@@ -38,22 +38,6 @@ namespace MAMUIPlugins.Tests
             SharedServicesHost.Stop();
         }
 
-        /// <summary>
-        /// Runs the steps on the UI thread (STA, with its message loop) that owns the event log, as
-        /// the host runs the plug-ins, and rethrows what they throw.
-        /// </summary>
-        private static void OnUiThread(Action steps)
-        {
-            Exception error = null;
-            EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
-            {
-                try { steps(); }
-                catch (Exception e) { error = e; }
-            });
-            if (error != null)
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
         /// <summary>Pumps this thread's messages until the condition holds (at most 10 s).</summary>
         private static bool Pump(Func<bool> condition)
         {
@@ -127,7 +111,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void TheExploreTreeLoadsDomainsDevicesAndFolders()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (ExploreTree tree = new ExploreTree())
                 {
@@ -151,7 +135,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void TheAssetListShowsAFoldersAssetsWithColumnsSortingAndTheColumnChooser()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (ExploreTree tree = new ExploreTree())
                 using (AssetList list = ExploreFolder(tree, "MEDIA1", "news", "2024"))
@@ -189,7 +173,7 @@ namespace MAMUIPlugins.Tests
         {
             GroupsManager groups = GroupsManager.GetInstance();
             string name = "SharedUiTests " + Guid.NewGuid().ToString("N");
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 groups.Deserialize();
                 AnswerNext<NewGroupDialog>(dialog => { dialog.GroupName = name; dialog.Level = Group.GroupLevel.Local; dialog.DialogResult = DialogResult.OK; });
@@ -203,7 +187,7 @@ namespace MAMUIPlugins.Tests
             // the services start again and read the groups back from the settings server
             SharedServicesHost.Stop();
             SharedServicesHost.Start(StandInServer.Address);
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 groups.Deserialize();
                 Assert.Null(groups.FindGroup(name));
@@ -216,7 +200,7 @@ namespace MAMUIPlugins.Tests
             });
             SharedServicesHost.Stop();
             SharedServicesHost.Start(StandInServer.Address);
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 groups.Deserialize();
                 Assert.Null(groups.FindGroup(name + " renamed"));
@@ -227,7 +211,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void TheAssetContextMenusOfferTheirActionsWithLicenceGatedOnesDisabled()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 PhysicalAssetActionMenu physical = new PhysicalAssetActionMenu(true, true, false);
                 physical.SetAssets(new[] { AssetManagerService.GetInstance().GetAssetInfo(Flood) });
@@ -265,7 +249,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void SelectedAssetsAreCopiedToTheClipboard()
         {
-            OnUiThread(CopyToTheClipboard);
+            SharedServicesHost.OnUiThread(CopyToTheClipboard);
         }
 
         private static void CopyToTheClipboard()
@@ -288,7 +272,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void RenameIsBehindTheLicenceCheckAndNewFolderAndRenameReachTheListAndTheCollections()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 // The refusing licence server leaves the user without the Editor role.
                 AssetInfo marathon = AssetManagerService.GetInstance().GetAssetInfo(new URI("NEWSROOM", "MEDIA1", "sport", "MarathonStart", NewsAssets.MasterClipRegisteredType));

@@ -26,16 +26,15 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>
-        /// Creates the control and shows it in a form on an STA thread with a Windows Forms
-        /// synchronization context, then runs the host's calls; a message box or other window that
-        /// opens fails the test.
+        /// Creates the control and shows it in a form on the run's UI thread, with its Windows
+        /// Forms synchronization context, then runs the host's calls; a message box or other
+        /// window that opens fails the test.
         /// </summary>
         private static void InHostWindow<T>(Func<T> create, Action<T> calls) where T : Control
         {
             Exception error = null;
-            Thread ui = new Thread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 List<string> dialogs = new List<string>();
                 try
                 {
@@ -67,9 +66,6 @@ namespace MAMUIPlugins.Tests
                     error = e;
                 }
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ui.Join();
             if (error != null)
                 throw new Exception("On the UI thread: " + error.Message, error);
         }
