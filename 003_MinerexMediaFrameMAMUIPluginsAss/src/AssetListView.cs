@@ -1430,9 +1430,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
         private void m_assetsSelectedTimer_Tick(object sender, EventArgs e)
         {
             // Stopping first makes the timer one-shot; only the next selection change starts it
-            // again.
+            // again. With the default list back (no current list) there is no selection to report.
             this.m_assetsSelectedTimer.Stop();
-            if (m_assetsSelectedAsXMLHandlers != null)
+            if (m_assetsSelectedAsXMLHandlers != null && m_currentList != null)
             {
                 string[] selections = m_currentList.GetSelectedAssetsAsXML();
                 m_assetsSelectedAsXMLHandlers(this.m_currentList.Name, selections);

@@ -103,6 +103,23 @@ namespace MAMUIPlugins.Tests
             Assert.Equal("Explore - Location Local - 1 Physical Asset", h.Ui(() => PluginViewsHost.Part<ToolStripLabel>(h.List, "m_captionLabel").Text));
         }
 
+        /// <summary>
+        /// The controller takes the selection 30 ms after it changes; a list that gave way to the
+        /// default one meanwhile (as on the host's Cleanup) leaves nothing to report.
+        /// </summary>
+        [Fact]
+        public void ASelectionStillPendingWhenTheDefaultListReturnsIsDropped()
+        {
+            AssetList folder = h.Open("2024");
+            h.Ui(() =>
+            {
+                folder.Items[0].Selected = true;
+                h.List.CurrentList = "";
+                for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                    Application.DoEvents();
+            });
+        }
+
         [Fact]
         public void ASearchShowsItsResultsAndEachPaneKeepsItsList()
         {
