@@ -13,14 +13,6 @@ namespace MAMUIPlugins.Tests
     /// </summary>
     public class BasicClipPlayerTests
     {
-        private static void RunSta(Action body)
-        {
-            Exception error = null;
-            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
-            if (error != null)
-                throw new Exception(error.Message, error);
-        }
-
         private static void PumpUntil(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddSeconds(5);
@@ -42,7 +34,7 @@ namespace MAMUIPlugins.Tests
 
         private static void WithPlayer(string file, Action<BasicClipPlayer, List<PlayState>, List<string>> body)
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 List<PlayState> states = new List<PlayState>();
                 List<string> errors = new List<string>();

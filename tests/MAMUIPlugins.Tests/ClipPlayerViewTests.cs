@@ -70,7 +70,7 @@ namespace MAMUIPlugins.Tests
                 TemporalURI proxy = Array.Find(uris, u => helper.IsProxy(u) && u.IsLocal && u.RegisteredType == ProxyAssets.AnyProxyVideo);
                 TemporalURI primary = Array.Find(uris, u => u.RegisteredType == NewsAssets.MasterClipRegisteredType);
 
-                RunSta(() =>
+                SharedServicesHost.OnUiThread(() =>
                 {
                     using (Form form = new Form())
                     {
@@ -92,14 +92,6 @@ namespace MAMUIPlugins.Tests
             {
                 SharedServicesHost.Stop();
             }
-        }
-
-        private static void RunSta(Action body)
-        {
-            Exception error = null;
-            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
-            if (error != null)
-                throw new Exception(error.Message, error);
         }
 
         [Fact]

@@ -49,15 +49,6 @@ namespace MAMUIPlugins.Tests
             }
         }
 
-        /// <summary>WinForms work runs on the run's one UI thread, as in a host.</summary>
-        private static void RunSta(Action body)
-        {
-            Exception error = null;
-            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
-            if (error != null)
-                throw new Exception(error.Message, error);
-        }
-
         private static void PumpUntil(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddSeconds(5);
@@ -67,7 +58,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void FocusAndMenuChangesAreReportedWithTheControlAsSender()
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 List<string> events = new List<string>();
                 using (Form form = new Form())
@@ -105,7 +96,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void ErrorPanelCoversTheViewUntilHidden()
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (TestView view = new TestView())
                 {
@@ -139,7 +130,7 @@ namespace MAMUIPlugins.Tests
             MAMUIAssetDetailsControl.OnGotAssetDrop += handler;
             try
             {
-                RunSta(() =>
+                SharedServicesHost.OnUiThread(() =>
                 {
                     using (TestView view = new TestView())
                     {

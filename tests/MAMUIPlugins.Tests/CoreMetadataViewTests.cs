@@ -10,7 +10,6 @@ using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Xunit;
 using CoreFields = Minerex.MediaFrame.Metadata.CoreMetadata;
@@ -53,8 +52,7 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>
-        /// On the run's one UI thread as in a host (a view on a thread of its own that ends leaves
-        /// the thumbnail's load and the metadata events invoking on it for good): the services on the stand-in server, the view on
+        /// On the run's one UI thread as in a host: the services on the stand-in server, the view on
         /// "Flood in the valley" in a shown form. Any other window that opens (a message box) is
         /// closed and named in Dialogs; the test fails unless it took it out.
         /// </summary>
@@ -69,7 +67,7 @@ namespace MAMUIPlugins.Tests
                     File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
             }
             Exception error = null;
-            EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
+            SharedServicesHost.OnUiThread(delegate
             {
                 Host host = new Host();
                 SharedServicesHost.Start(StandInServer.Address);

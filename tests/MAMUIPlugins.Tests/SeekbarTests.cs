@@ -50,18 +50,10 @@ namespace MAMUIPlugins.Tests
             }
         }
 
-        private static void RunSta(Action body)
-        {
-            Exception error = null;
-            SharedServicesHost.OnUiThread(() => { try { body(); } catch (Exception e) { error = e; } });
-            if (error != null)
-                throw new Exception(error.Message, error);
-        }
-
         [Fact]
         public void ValueStaysInTheSeekSpanOrBetweenTheMarks()
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (TestSeekbar bar = new TestSeekbar())
                 {
@@ -91,7 +83,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void MarksStayInTheSeekSpanAndDraggingKeepsThemInOrder()
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (Form form = new Form())
                 using (TestSeekbar bar = new TestSeekbar())
@@ -126,7 +118,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void KeywordMarksRequestMovesTheMarksAndReportsThem()
         {
-            RunSta(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 using (TestSeekbar bar = new TestSeekbar())
                 {

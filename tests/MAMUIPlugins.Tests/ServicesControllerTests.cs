@@ -16,22 +16,10 @@ namespace MAMUIPlugins.Tests
     [Collection("StandInServer")]
     public class ServicesControllerTests : IClassFixture<SharedServicesHost>
     {
-        /// <summary>Runs the calls on the run's UI thread, with its Windows Forms synchronization context, as in the host.</summary>
-        private static void OnUiThread(Action calls)
-        {
-            Exception error = null;
-            SharedServicesHost.OnUiThread(() =>
-            {
-                try { calls(); } catch (Exception e) { error = e; }
-            });
-            if (error != null)
-                throw new Exception("On the UI thread: " + error.Message, error);
-        }
-
         [Fact]
         public void TheHostConnectsThroughTheControllerAndTheTransferPluginCountsNoJobs()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 MediaFrameServicesController controller = new MediaFrameServicesController();
                 List<string> statuses = new List<string>(), errors = new List<string>();
@@ -73,7 +61,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void AnAddressWithoutServerOrHostIsRefused()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 MediaFrameServicesController controller = new MediaFrameServicesController();
                 string down = SharedServicesHost.DownAddress();
@@ -89,7 +77,7 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void UnderTheRefusingLicenceServerNoRoleIsLicensed()
         {
-            OnUiThread(() =>
+            SharedServicesHost.OnUiThread(() =>
             {
                 MediaFrameServicesController controller = new MediaFrameServicesController();
                 try
