@@ -25,8 +25,8 @@ namespace MAMUIPlugins.Tests
 {
     /// <summary>
     /// The search (029) joined to the asset list (003) by SearchAndAssetListView (028), in a shown
-    /// window, against the stand-in server: the view is driven as a user would, the results read
-    /// from the asset list.
+    /// window on the run's one UI thread, against the stand-in server: the view is driven as a user
+    /// would, the results read from the asset list.
     /// </summary>
     [Collection("StandInServer")]
     public class SearchTests : IClassFixture<SharedServicesHost>, IDisposable
@@ -131,48 +131,57 @@ namespace MAMUIPlugins.Tests
         [Fact]
         public void ATextSearchFillsTheSearchListWithTheMatchingAssets()
         {
-            using (Joined joined = new Joined())
+            SharedServicesHost.OnUiThread(() =>
             {
-                joined.Run("flood");
-                Assert.Equal(new[] { "Flood in the valley", "Interview with the mayor" }, joined.Names("logicalSearch"));
-                Assert.Equal("logicalSearch", joined.List.CurrentList);
-            }
+                using (Joined joined = new Joined())
+                {
+                    joined.Run("flood");
+                    Assert.Equal(new[] { "Flood in the valley", "Interview with the mayor" }, joined.Names("logicalSearch"));
+                    Assert.Equal("logicalSearch", joined.List.CurrentList);
+                }
+            });
         }
 
         [Fact]
         public void AnAdvancedCriterionOnAMetadataFieldNarrowsTheSearch()
         {
-            using (Joined joined = new Joined())
+            SharedServicesHost.OnUiThread(() =>
             {
-                joined.AddCriterion("Reporter", "equal to", () => joined.Get<TextBox>("m_textValue").Text = "Jonas Lind");
-                Assert.Equal(1, joined.Get<ListBox>("m_listFilters").Items.Count);
-                joined.Run("");
-                Assert.Equal(new[] { "Council votes on the new bridge", "Fire chief on the market fire" }, joined.Names("logicalSearch"));
-                joined.Run("fire");
-                Assert.Equal(new[] { "Fire chief on the market fire" }, joined.Names("logicalSearch"));
-            }
+                using (Joined joined = new Joined())
+                {
+                    joined.AddCriterion("Reporter", "equal to", () => joined.Get<TextBox>("m_textValue").Text = "Jonas Lind");
+                    Assert.Equal(1, joined.Get<ListBox>("m_listFilters").Items.Count);
+                    joined.Run("");
+                    Assert.Equal(new[] { "Council votes on the new bridge", "Fire chief on the market fire" }, joined.Names("logicalSearch"));
+                    joined.Run("fire");
+                    Assert.Equal(new[] { "Fire chief on the market fire" }, joined.Names("logicalSearch"));
+                }
+            });
         }
 
         [Fact]
         public void ADateSpecificationFindsTheAssetsOfTheRelativeRangeOrOfTheDay()
         {
-            using (Joined joined = new Joined())
+            SharedServicesHost.OnUiThread(() =>
             {
-                DateTimeSpecification past = new DateTimeSpecification();
-                past.Type = DateTimeSpecificationType.PastRelativeRange;
-                past.RelativeTimeAmount = (int)(DateTime.Now - new DateTime(2025, 1, 1)).TotalDays;
-                past.RelativeTimeUnits = DateTimeUnits.Day;
-                DateSpecifierControl date = joined.Get<DateSpecifierControl>("m_dateValue");
-                joined.AddCriterion("Created", "equal to", () => date.Value = past);
-                joined.Run("");
-                Assert.Equal(new[] { "Budget day", "Election night" }, joined.Names("logicalSearch"));
+                using (Joined joined = new Joined())
+                {
+                    DateTimeSpecification past = new DateTimeSpecification();
+                    past.Type = DateTimeSpecificationType.PastRelativeRange;
+                    past.RelativeTimeAmount = (int)(DateTime.Now - new DateTime(2025, 1, 1)).TotalDays;
+                    past.RelativeTimeUnits = DateTimeUnits.Day;
+                    DateSpecifierControl date = joined.Get<DateSpecifierControl>("m_dateValue");
+                    joined.AddCriterion("Created", "equal to", () => date.Value = past);
+                    joined.Run("");
+                    Assert.Equal(new[] { "Budget day", "Election night" }, joined.Names("logicalSearch"));
 
-                joined.Get<ListBox>("m_listFilters").SelectedIndex = 0;
-                joined.Click("m_buttonRemoveFilter");
-                joined.AddCriterion("Created", "equal to", () => date.Value = new DateTimeSpecification(new DateTime(2024, 6, 21)));
-                joined.Run("");
-                Assert.Equal(new[] { "Fire at the old market", "Fire chief on the market fire" }, joined.Names("logicalSearch"));
-            }
+                    joined.Get<ListBox>("m_listFilters").SelectedIndex = 0;
+                    joined.Click("m_buttonRemoveFilter");
+                    joined.AddCriterion("Created", "equal to", () => date.Value = new DateTimeSpecification(new DateTime(2024, 6, 21)));
+                    joined.Run("");
+                    Assert.Equal(new[] { "Fire at the old market", "Fire chief on the market fire" }, joined.Names("logicalSearch"));
+                }
+            });
         }
 
         /// <summary>
@@ -221,18 +230,21 @@ namespace MAMUIPlugins.Tests
             {
                 Assert.True(ready.WaitOne(60000));
                 SharedServicesHost.Start("localhost:" + port);
-                using (Joined joined = new Joined())
+                SharedServicesHost.OnUiThread(() =>
                 {
-                    ComboBox provider = joined.Get<ComboBox>("m_comboProvider");
-                    provider.SelectedItem = provider.Items.Cast<object>().First(p => p.ToString() == "MEDIA1");
-                    joined.Get<NumericUpDown>("m_numericMaxResults").Value = 1000;
-                    joined.Run("Wire", 60);
-                    // The first page clears the list, the next one is added to it.
-                    Assert.Equal(new[] { -100, 20 }, joined.Pages);
-                    Assert.Equal(120, joined.Names("physicalSearch").Length);
-                    Assert.Equal("Wire001", joined.Names("physicalSearch")[0]);
-                    Assert.Equal("physicalSearch", joined.List.CurrentList);
-                }
+                    using (Joined joined = new Joined())
+                    {
+                        ComboBox provider = joined.Get<ComboBox>("m_comboProvider");
+                        provider.SelectedItem = provider.Items.Cast<object>().First(p => p.ToString() == "MEDIA1");
+                        joined.Get<NumericUpDown>("m_numericMaxResults").Value = 1000;
+                        joined.Run("Wire", 60);
+                        // The first page clears the list, the next one is added to it.
+                        Assert.Equal(new[] { -100, 20 }, joined.Pages);
+                        Assert.Equal(120, joined.Names("physicalSearch").Length);
+                        Assert.Equal("Wire001", joined.Names("physicalSearch")[0]);
+                        Assert.Equal("physicalSearch", joined.List.CurrentList);
+                    }
+                });
             }
             finally
             {
@@ -255,42 +267,48 @@ namespace MAMUIPlugins.Tests
                 server.RetrieveUserSettings(ref user);
                 return user.GetValue(Key) != null;
             };
-            using (Joined joined = new Joined())
+            SharedServicesHost.OnUiThread(() =>
             {
-                // The built-in searches are listed first.
-                Assert.Equal(new[] { "Created today", "Created in the past week" }, joined.SearchView.GetSavedSearchCriteria(false).Select(s => s.SavedSearchName));
-                joined.Run("bridge");
-                joined.Get<ComboBox>("m_comboSaved").Text = "Bridge stories";
-                joined.Click("m_buttonSave");
-                Assert.True(Pump(stored));
-            }
-            using (Joined joined = new Joined())
-            {
-                ComboBox saved = joined.Get<ComboBox>("m_comboSaved");
-                saved.SelectedItem = saved.Items.Cast<SavedSearchCriteriaDisplayHelper>().Single(s => s.SavedSearchName == "Bridge stories");
-                joined.SearchView.GetType().GetMethod("m_comboSaved_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(joined.SearchView, new object[] { saved, EventArgs.Empty });
-                Assert.Equal("bridge", joined.Get<TextBox>("m_textTerms").Text);
-                joined.Run("bridge");
-                Assert.Equal(new[] { "Budget day", "Council votes on the new bridge", "Interview with the mayor" }, joined.Names("logicalSearch"));
+                using (Joined joined = new Joined())
+                {
+                    // The built-in searches are listed first.
+                    Assert.Equal(new[] { "Created today", "Created in the past week" }, joined.SearchView.GetSavedSearchCriteria(false).Select(s => s.SavedSearchName));
+                    joined.Run("bridge");
+                    joined.Get<ComboBox>("m_comboSaved").Text = "Bridge stories";
+                    joined.Click("m_buttonSave");
+                    Assert.True(Pump(stored));
+                }
+                using (Joined joined = new Joined())
+                {
+                    ComboBox saved = joined.Get<ComboBox>("m_comboSaved");
+                    saved.SelectedItem = saved.Items.Cast<SavedSearchCriteriaDisplayHelper>().Single(s => s.SavedSearchName == "Bridge stories");
+                    joined.SearchView.GetType().GetMethod("m_comboSaved_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(joined.SearchView, new object[] { saved, EventArgs.Empty });
+                    Assert.Equal("bridge", joined.Get<TextBox>("m_textTerms").Text);
+                    joined.Run("bridge");
+                    Assert.Equal(new[] { "Budget day", "Council votes on the new bridge", "Interview with the mayor" }, joined.Names("logicalSearch"));
 
-                joined.Click("m_buttonDelete");
-                Assert.DoesNotContain(saved.Items.Cast<object>(), s => s.ToString() == "Bridge stories");
-                Assert.True(Pump(() => !stored()));
-                Assert.Null(SettingsService.GetInstance().GetSetting(Key, false));
-            }
+                    joined.Click("m_buttonDelete");
+                    Assert.DoesNotContain(saved.Items.Cast<object>(), s => s.ToString() == "Bridge stories");
+                    Assert.True(Pump(() => !stored()));
+                    Assert.Null(SettingsService.GetInstance().GetSetting(Key, false));
+                }
+            });
         }
 
         [Fact]
         public void AnEmptySearchListsTheAssetsUpToTheResultLimit()
         {
-            using (Joined joined = new Joined())
+            SharedServicesHost.OnUiThread(() =>
             {
-                joined.Run("");
-                int all = new MetadataWebInterface(StandInServer.Address).FindAssets(new SearchCriteria(), URI.CreateDomainUri("NEWSROOM")).Length;
-                Assert.True(all > 10);
-                Assert.Equal(all, joined.Names("logicalSearch").Length);
-            }
+                using (Joined joined = new Joined())
+                {
+                    joined.Run("");
+                    int all = new MetadataWebInterface(StandInServer.Address).FindAssets(new SearchCriteria(), URI.CreateDomainUri("NEWSROOM")).Length;
+                    Assert.True(all > 10);
+                    Assert.Equal(all, joined.Names("logicalSearch").Length);
+                }
+            });
         }
     }
 
