@@ -42,7 +42,6 @@ namespace MAMUIPlugins.Tests
         /// </summary>
         private static void WithView<T>(T view, Action<T, LogicalAsset> body) where T : Control, IMAMUIAssetDetailsControl
         {
-            Exception error = null;
             SharedServicesHost.OnUiThread(() =>
             {
                 SharedServicesHost.Start(StandInServer.Address);
@@ -64,17 +63,11 @@ namespace MAMUIPlugins.Tests
                         view.Cleanup();
                     }
                 }
-                catch (Exception e)
-                {
-                    error = e;
-                }
                 finally
                 {
                     SharedServicesHost.Stop();
                 }
             });
-            if (error != null)
-                throw new Exception(error.Message, error);
         }
 
         private static URI Component(LogicalAsset asset, Predicate<URI> match)

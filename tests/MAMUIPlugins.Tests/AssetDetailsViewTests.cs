@@ -14,7 +14,6 @@ using Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Associations;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices;
-using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Related;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time;
 using Minerex.MediaFrame.MAMUIPlugins.MDIMetadata;
@@ -47,8 +46,7 @@ namespace MAMUIPlugins.Tests
         /// </summary>
         private static void InHost(Action<AssetDetailsView> calls)
         {
-            Exception error = null;
-            EventLoggingService.GetInstance().Invoke((MethodInvoker)delegate
+            SharedServicesHost.OnUiThread(delegate
             {
                 MediaFrameServicesController services = new MediaFrameServicesController();
                 List<string> dialogs = new List<string>();
@@ -80,17 +78,11 @@ namespace MAMUIPlugins.Tests
                     }
                     Assert.Empty(dialogs);
                 }
-                catch (Exception e)
-                {
-                    error = e;
-                }
                 finally
                 {
                     services.Cleanup();
                 }
             });
-            if (error != null)
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 
         private static T Part<T>(Control parent) where T : Control

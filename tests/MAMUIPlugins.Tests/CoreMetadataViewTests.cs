@@ -66,7 +66,6 @@ namespace MAMUIPlugins.Tests
                 if (!File.Exists(Path.Combine(shadow, win32)))
                     File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath), win32), Path.Combine(shadow, win32));
             }
-            Exception error = null;
             SharedServicesHost.OnUiThread(delegate
             {
                 Host host = new Host();
@@ -113,17 +112,11 @@ namespace MAMUIPlugins.Tests
                     }
                     Assert.Empty(host.Dialogs);
                 }
-                catch (Exception e)
-                {
-                    error = e;
-                }
                 finally
                 {
                     SharedServicesHost.Stop();
                 }
             });
-            if (error != null)
-                throw new Exception(error.Message, error);
         }
 
         [Fact]

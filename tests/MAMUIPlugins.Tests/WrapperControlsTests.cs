@@ -32,42 +32,32 @@ namespace MAMUIPlugins.Tests
         /// </summary>
         private static void InHostWindow<T>(Func<T> create, Action<T> calls) where T : Control
         {
-            Exception error = null;
             SharedServicesHost.OnUiThread(() =>
             {
                 List<string> dialogs = new List<string>();
-                try
+                using (Form form = new Form())
+                using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
                 {
-                    using (Form form = new Form())
-                    using (System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer())
+                    watch.Interval = 200;
+                    watch.Tick += delegate
                     {
-                        watch.Interval = 200;
-                        watch.Tick += delegate
-                        {
-                            foreach (Form open in new List<Form>(System.Linq.Enumerable.OfType<Form>(Application.OpenForms)))
-                                if (open != form)
-                                {
-                                    dialogs.Add(open.Text);
-                                    open.Close();
-                                }
-                        };
-                        watch.Start();
-                        form.Size = new Size(800, 560);
-                        T control = create();
-                        control.Dock = DockStyle.Fill;
-                        form.Controls.Add(control);
-                        form.Show();
-                        calls(control);
-                    }
-                    Assert.Empty(dialogs);
+                        foreach (Form open in new List<Form>(System.Linq.Enumerable.OfType<Form>(Application.OpenForms)))
+                            if (open != form)
+                            {
+                                dialogs.Add(open.Text);
+                                open.Close();
+                            }
+                    };
+                    watch.Start();
+                    form.Size = new Size(800, 560);
+                    T control = create();
+                    control.Dock = DockStyle.Fill;
+                    form.Controls.Add(control);
+                    form.Show();
+                    calls(control);
                 }
-                catch (Exception e)
-                {
-                    error = e;
-                }
+                Assert.Empty(dialogs);
             });
-            if (error != null)
-                throw new Exception("On the UI thread: " + error.Message, error);
         }
 
         /// <summary>
