@@ -240,9 +240,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
 		{
 			// The drop event is static: a disposed view must not stay subscribed to it.
 			MAMUIAssetDetailsControl.OnGotAssetDrop -= new MAMUIAssetDetailsControl.GotAssetDrop(View_OnGotAssetDrop);
-			if( disposing && components != null )
+			if( disposing )
 			{
-				components.Dispose();
+				SubscriptionService.GetInstance().MetadataEvent -= new MetadataEventDelegate(m_assetDetailsViewsController_MetadataEvent);
+				SubscriptionService.GetInstance().AssetEvent -= new AssetEventDelegate(m_assetDetailsViewsController_AssetEvent);
+				AssetAction.OnTrimmed -= new AssetAction.Trimmed(AssetAction_OnTrimmed);
+				if( components != null )
+					components.Dispose();
 			}
 			base.Dispose( disposing );
 		}
