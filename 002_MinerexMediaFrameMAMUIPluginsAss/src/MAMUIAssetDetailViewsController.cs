@@ -159,7 +159,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                     // mainMaterial is null when no logical asset is loaded. NormalizeSampleRate
                     // then returns null, newTemporalUri is null, and the proxy keeps its own
                     // segment.
-                    URI normalizedUri = NormalizeSampleRate(mainMaterial, temporalUri.TemporalSegment.MaterialStart.SampleRate);
+                    URI normalizedUri = (temporalUri != null) ? NormalizeSampleRate(mainMaterial, temporalUri.TemporalSegment.MaterialStart.SampleRate) : null;
                     TemporalURI newTemporalUri = normalizedUri as TemporalURI;
                     if (newTemporalUri != null && newTemporalUri.TemporalSegment != null)
                     {
@@ -174,7 +174,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                     else if (temporalUri == null && assetInfo != null)
                     {
                         TemporalSpan assetTemporalSpan = assetInfo.AssetProperties["Duration"] as TemporalSpan;
-                        if (assetTemporalSpan != null && assetTemporalSpan.Samples < temporalUri.TemporalSegment.MaterialDuration.Samples)
+                        if (assetTemporalSpan != null)
                         {
                             TemporalPoint materialStart = new TemporalPoint(0, assetTemporalSpan.SampleRate);
                             TemporalSpan materialOffset = new TemporalSpan(0, assetTemporalSpan.SampleRate);
