@@ -791,9 +791,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                     // Swallow any exceptions in this region to allow last-minute clean up at app. term.
                 }
 
+                AssetList removedList = m_lists[listKey];
                 bSuccess = m_lists.Remove(listKey);
-                if (m_lists.Count == 0)
-                    m_currentList = null;
+                if ((m_lists.Count == 0) || (m_currentList == removedList))
+                    this.CurrentList = string.Empty;
+
+                removedList.OnColumnChooserColumnSelected -= new ColumnChooserColumnSelectedHandler(list_OnColumnChooserColumnSelected);
+                this.Controls.Remove(removedList);
+                removedList.Dispose();
             }
             return bSuccess;
         }
@@ -1028,21 +1033,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
         /// </summary>
         public void SetThumbnailMode(string listKey, ViewMode mode)
         {
-            if (m_currentList != null)
+            AssetList list = GetList(listKey);
+            if (list != null)
             {
                 // Each mode is assigned only when it differs, so an unchanged mode is not set
                 // again.
-                if ((mode == ViewMode.Details) && (m_currentList.ThumbnailMode != AssetList.ViewMode.Details))
+                if ((mode == ViewMode.Details) && (list.ThumbnailMode != AssetList.ViewMode.Details))
                 {
-                    m_currentList.ThumbnailMode = AssetList.ViewMode.Details;
+                    list.ThumbnailMode = AssetList.ViewMode.Details;
                 }
-                else if ((mode == ViewMode.Thumbnail) && (m_currentList.ThumbnailMode != AssetList.ViewMode.Thumbnail))
+                else if ((mode == ViewMode.Thumbnail) && (list.ThumbnailMode != AssetList.ViewMode.Thumbnail))
                 {
-                    m_currentList.ThumbnailMode = AssetList.ViewMode.Thumbnail;
+                    list.ThumbnailMode = AssetList.ViewMode.Thumbnail;
                 }
-                else if ((mode == ViewMode.TiledThumbnail) && (m_currentList.ThumbnailMode != AssetList.ViewMode.TiledThumbnail))
+                else if ((mode == ViewMode.TiledThumbnail) && (list.ThumbnailMode != AssetList.ViewMode.TiledThumbnail))
                 {
-                    m_currentList.ThumbnailMode = AssetList.ViewMode.TiledThumbnail;
+                    list.ThumbnailMode = AssetList.ViewMode.TiledThumbnail;
                 }
             }
         }
@@ -1559,6 +1565,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
 
         public override ToolStripItem[] GetMenuItems(MenuGroups groups)
         {
+            if (m_currentList == null)
+            {
+                return new ToolStripItem[0];
+            }
+
             return m_currentList.GetApplicationMenuItems(groups);
         }
 
