@@ -223,6 +223,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             {
             }
 
+            m_bMediaLoaded = false;
+
             if(!String.IsNullOrEmpty(fileName))
             {
                 // This must be set before Load, so that a Ready raised by the player during or
@@ -310,6 +312,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             m_fileName = string.Empty;
             m_absoluteStart = 0;
             m_bHaveTimeCodes = false;
+            m_bMediaLoaded = false;
         }
 
         public void Play()
