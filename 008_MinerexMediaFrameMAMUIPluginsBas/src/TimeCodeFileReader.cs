@@ -80,6 +80,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
         /// <param name="absoluteStart">The starting time code frame.</param>
         public void BeginLoad(string timeCodeURL, long absoluteStart)
         {
+            if (m_bLoaded)
+            {
+                this.Reset();
+            }
             m_timecodeURL = timeCodeURL;
             this.m_absoluteStart = absoluteStart;
             this.m_state = TimeCodeReaderState.Loading;
@@ -260,10 +264,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             // Time codes are over; assume sequential.
             if (i >= m_timeCodeInfo.Count)
             {
-                // Past the last run, the last run's StartFrame is used. startFrame = 0 makes the
-                // whole frameNumber the offset.
+                // Past the last run, the last run's StartFrame is used. startFrame is moved back
+                // to the sequential frame at which that run begins.
                 i = m_timeCodeInfo.Count - 1;
-                startFrame = 0;
+                startFrame -= m_timeCodeInfo[i].FrameCount;
             }
 
             // We're in the middle of the range just display the existing frames.
@@ -321,7 +325,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
 
             // Convert the time code to a frame number.
             int iFields = t.GetFields() / 2; // Convert fields to frames.
-            frameNumber = (int)this.FindTimecode(iFields);
+            frameNumber = (int)this.FindTimecode(iFields - m_absoluteStart);
             return true;
         }
 
@@ -336,13 +340,6 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
         /// <returns>True if the load succeeded or false if not.</returns>
         private bool LoadFile(string timeCodeURL, out string resultMessage)
         {
-            // If there is time code data loaded, reset and start using the new file.
-            if (m_bLoaded)
-            {
-                // This only runs when m_bLoaded is true at the time the load thread reaches here.
-                this.Reset();
-            }
-
             if (String.IsNullOrEmpty(timeCodeURL))
             {
                 const string cemptyMsg = "Supplied time code file name is empty.";
@@ -406,6 +403,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
 
                 // Get the time code blocks.
                 XmlNodeList tcRunNodeList = timeCodeNodeList[0].SelectNodes("TC_RUNTYPE");
+                try
+                {
                 foreach (XmlNode tcNode in tcRunNodeList)
                 {
                     // Get the time code type.
@@ -421,7 +420,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
                         !String.IsNullOrEmpty(sibling.InnerText))
                     {
                         // Int64.Parse throws on text that is not a whole number or is outside the
-                        // Int64 range. It is outside the try above.
+                        // Int64 range. It is caught below.
                         tci.FrameCount = Int64.Parse(sibling.InnerText);
                         // This adds to any total already held. Only Reset sets it back to zero.
                         m_totalFrames += tci.FrameCount;
@@ -435,6 +434,18 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
 
                     m_timeCodeInfo.Add(tci);
                 } // foreach (XmlNode tcNode in tcRunNodeList)
+                }
+                catch (Exception e)
+                {
+                    if (!(e is FormatException || e is OverflowException))
+                    {
+                        throw;
+                    }
+                    this.Reset();
+                    resultMessage = "Could not load or parse time code file.";
+                    this.HandleError(resultMessage);
+                    return false;
+                }
             } // if (timeCodeNodeList.Count > 0)
 
             resultMessage = "Ok";
