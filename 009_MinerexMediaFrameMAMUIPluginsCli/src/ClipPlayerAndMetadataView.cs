@@ -705,9 +705,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
                         // The primary physical is brought into the proxy's sample units so that
                         // its duration can be compared directly with the proxy's at the check
                         // below.
-                        URI primaryPhysicalAdjusted = NormalizeSampleRate( primaryPhysical, tuTmp.TemporalSegment.MaterialStart.SampleRate );
+                        URI primaryPhysicalAdjusted = (tuTmp == null) ? primaryPhysical : NormalizeSampleRate( primaryPhysical, tuTmp.TemporalSegment.MaterialStart.SampleRate );
 
-                        if (primaryPhysicalAdjusted != null
+                        if (tuTmp != null && primaryPhysicalAdjusted != null
                             && primaryPhysicalAdjusted is TemporalURI
                             && (primaryPhysicalAdjusted as TemporalURI).TemporalSegment != null)
                         {
@@ -729,9 +729,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayerAndMetadata
                             {
                                 Minerex.MediaFrame.TemporalSpan duration = assetInfo.AssetProperties["Duration"] as Minerex.MediaFrame.TemporalSpan;
                                 // The fallback duration comes from the asset's "Duration"
-                                // property. It is used only when it is present and shorter than
-                                // the proxy's duration.
-                                if ( duration != null && duration.Samples < tuTmp.TemporalSegment.MaterialDuration.Samples )
+                                // property. It is used only when it is present and, if the proxy
+                                // has a duration, shorter than it.
+                                if ( duration != null && (tuTmp == null || duration.Samples < tuTmp.TemporalSegment.MaterialDuration.Samples) )
                                 {
                                     // The built segment starts at sample zero in the duration's
                                     // own sample rate, not the proxy's.
