@@ -259,7 +259,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
                     {
                         if (!string.IsNullOrEmpty(node1.InnerText))
                         {
-                            newTCInfo.FrameCount = Int64.Parse(node1.InnerText);
+                            long frameCount;
+                            if (!Int64.TryParse(node1.InnerText, out frameCount))
+                            {
+                                m_timeCodeInfo.Clear();
+                                resultMessage = "Failed to parse time code document - it was not properly formed.";
+                                return false;
+                            }
+                            newTCInfo.FrameCount = frameCount;
                         }
                     }
                     
@@ -268,7 +275,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
                     {
                         if (!string.IsNullOrEmpty(node2.InnerText))
                         {
-                            newTCInfo.StartFrame = Int64.Parse(node2.InnerText);
+                            long startFrame;
+                            if (!Int64.TryParse(node2.InnerText, out startFrame))
+                            {
+                                m_timeCodeInfo.Clear();
+                                resultMessage = "Failed to parse time code document - it was not properly formed.";
+                                return false;
+                            }
+                            newTCInfo.StartFrame = startFrame;
                         }
                     }
 
