@@ -376,7 +376,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ComponentSelector
         {
             // position the image away from the drop-down arrow
             Rectangle dropRect = CalcDropDownArrow(index, tabRect);
-            if (VisualStyleRenderer.IsSupported && Application.RenderWithVisualStyles)
+            if (dropRect.IsEmpty)
+            {
+                // No arrow: the LED takes the right edge of the tab instead.
+                dropRect.X = tabRect.Right;
+            }
+            else if (VisualStyleRenderer.IsSupported && Application.RenderWithVisualStyles)
             {
                 // With visual styles the arrow area is widened to the left by Padding.X - 1, as in
                 // DrawDropDownArrow. This keeps the LED clear of the etched separator line drawn
