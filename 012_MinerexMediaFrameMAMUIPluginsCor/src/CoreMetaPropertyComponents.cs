@@ -402,7 +402,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             {
                 // Skips the refresh when the grid's selected row is this property, so an edit in
                 // progress survives.
-                if (m_pg.SelectedGridItem != null)
+                if (m_pg.SelectedGridItem != null && m_pg.SelectedGridItem.PropertyDescriptor != null)
                 {
                     if (m_pg.SelectedGridItem.PropertyDescriptor.Name == m_ps.Name)
                         return;
