@@ -243,10 +243,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     renameMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.RenameFolder);
                     KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Rename, renameMenuItem);
 
-                    // Editing entries need the browse-logging role and a local asset URI;
-                    // m_CurrLogicalAsset is dereferenced here before the null check further down,
-                    // so this path expects an asset to be loaded.
-                    renameMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
+                    // Editing entries need the browse-logging role, a loaded asset and a local
+                    // asset URI.
+                    renameMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset != null && m_CurrLogicalAsset.uri.IsLocal;
                     items.Add(renameMenuItem);
 
                     ToolStripMenuItem reassignMarksMenuItem = new ToolStripMenuItem(Properties.Resources.ContextMenu_Text_Reassign_Marks);
@@ -254,7 +253,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     reassignMarksMenuItem.Image = MAMUISharedResourceManager.GetInstance().SharedToolbarItemImageList.GetImage(MAMUISharedResourceManager.SharedToolbarItem.ResetMarks);
 
                     reassignMarksMenuItem.Click += reassignMarksMenuItem_Click;
-                    reassignMarksMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
+                    reassignMarksMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset != null && m_CurrLogicalAsset.uri.IsLocal;
                     items.Add(reassignMarksMenuItem);
                 }
 
@@ -265,7 +264,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Delete, deleteMenuItem);
 
 
-                deleteMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
+                deleteMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset != null && m_CurrLogicalAsset.uri.IsLocal;
 
                 items.Add(deleteMenuItem);
 
@@ -276,7 +275,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 subClipToolStripMenuItem.Click += subClipToolStripMenuItem_Click;
                 KeyboardShortcutManager.GetInstance().AssignShortcutToMenu(KeyboardShortcutManager.Command.Subclip, subClipToolStripMenuItem);
 
-                subClipToolStripMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset.uri.IsLocal;
+                subClipToolStripMenuItem.Enabled = UserHasBrowseLoggingRole && m_CurrLogicalAsset != null && m_CurrLogicalAsset.uri.IsLocal;
                 items.Add(subClipToolStripMenuItem);
 
 
