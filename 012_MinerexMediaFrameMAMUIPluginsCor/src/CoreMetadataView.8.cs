@@ -416,10 +416,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                                 {
                                     // Item found.
                                     if (lviKeywordNew.SubItems[i].Text != lviKeywordExisting.SubItems[lviKeywordNew.SubItems[i].Name].Text)
-                                        lviKeywordNew.SubItems[i].Text = lviKeywordExisting.SubItems[lviKeywordNew.SubItems[i].Name].Text;
+                                        lviKeywordExisting.SubItems[lviKeywordNew.SubItems[i].Name].Text = lviKeywordNew.SubItems[i].Text;
 
                                     // Update Tag field.
-                                    lviKeywordNew.SubItems[i].Tag = lviKeywordExisting.SubItems[lviKeywordNew.SubItems[i].Name].Tag;
+                                    lviKeywordExisting.SubItems[lviKeywordNew.SubItems[i].Name].Tag = lviKeywordNew.SubItems[i].Tag;
                                 }
                             }
 
@@ -429,9 +429,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                             // lookups by reference, as in RemoveKeyword, find the row.
                             lviKeywordExisting.Tag = lviKeywordNew.Tag;
 
-                            // By this point the Tag was already set to this KeywordImage, so the
-                            // two paths compared here are the same object's.
-                            if ((lviKeywordExisting.Tag as KeywordImage).Keyword.ImagePath != ki.Keyword.ImagePath)
+                            // The row's image index is compared with the one built from the
+                            // current model object.
+                            if (lviKeywordExisting.ImageIndex != lviKeywordNew.ImageIndex)
                                 lviKeywordExisting.ImageIndex = lviKeywordNew.ImageIndex;
 
                             if (lviKeywordExisting.Name != lviKeywordNew.Name)
