@@ -352,10 +352,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         {
             e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Inch;
 
-            float left      = e.MarginBounds.Left  / 100;
-            float top       = e.MarginBounds.Top    / 100;
-            float width     = e.MarginBounds.Width  / 100;
-            float height    = e.MarginBounds.Height / 100;
+            float left      = e.MarginBounds.Left  / 100.0f;
+            float top       = e.MarginBounds.Top    / 100.0f;
+            float width     = e.MarginBounds.Width  / 100.0f;
+            float height    = e.MarginBounds.Height / 100.0f;
 
             System.Drawing.RectangleF rect  = new System.Drawing.RectangleF(left, top, width, height);
             m_printState.WorkingRectangle   = rect;
