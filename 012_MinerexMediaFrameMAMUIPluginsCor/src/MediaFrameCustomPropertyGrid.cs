@@ -104,14 +104,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 GridItem old = this.SelectedGridItem;
                 GridItem root = old;
                 // Walking up to the root gives the whole visible list of fields, not just the
-                // current category. This assumes an item is selected.
-                while (root.Parent != null)
+                // current category. With no selected item the list stays empty.
+                while (root != null && root.Parent != null)
                 {
                     root = root.Parent;
                 }
 
                 ArrayList items = new ArrayList();
-                AddExpandedItems(root, items);
+                if (root != null)
+                    AddExpandedItems(root, items);
 
                 if (old != null)
                 {
@@ -209,7 +210,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 }
             }
 
-            if (m_textBox != null)
+            // A category row has no property descriptor and gets no edit handlers.
+            if (m_textBox != null && griditem != null && griditem.PropertyDescriptor != null)
             {
                 m_textBox.TextChanged += new EventHandler(m_textBox_TextChanged);
                 m_textBox.KeyPress += new KeyPressEventHandler(m_textBox_KeyPress);
@@ -298,7 +300,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                 string textContents = m_textBox.Text; // Uses the text box itself and not the property
 
                 // Key filtering uses the current culture's separators, while paste filtering in
-                // TextChanged keeps only '.', '-' and ASCII digits.
+                // TextChanged keeps only '.', '-', the culture's decimal separator and ASCII digits.
                 NumberFormatInfo numberInfo = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
                 string decimalSeperaterValue = numberInfo.NumberDecimalSeparator;
                 string thousandsSeperatorValue = numberInfo.NumberGroupSeparator;
@@ -431,12 +433,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
                     string ss = m_textBox.Text;
                     textContents = "";
 
-                    // This strips everything but ASCII digits, '.' and '-' and does not limit how
-                    // many separators or signs remain. Example: "1,234.5x" becomes "1234.5".
+                    // This strips everything but ASCII digits, '.', '-' and the culture's decimal
+                    // separator and does not limit how many separators or signs remain.
+                    // Example: with '.' as decimal separator, "1,234.5x" becomes "1234.5".
                     foreach (char c in ss)
                     {
                         // Check for numbers, also make sure that the '.' and '-' are added
-                        if (c >= '0' && c <= '9' || c == '.' || c == '-')
+                        if (c >= '0' && c <= '9' || c == '.' || c == '-'
+                            || c.ToString() == CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)
                         {
 
                             textContents += c;
