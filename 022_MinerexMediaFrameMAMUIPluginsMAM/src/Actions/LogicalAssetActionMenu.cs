@@ -126,24 +126,29 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
 				}
 
                 // A URI that is both archive and online sets both flags.
+                bool bIsArchive = false;
+                bool bIsOnline = false;
                 foreach (TemporalURI uri in logicalAsset.AssociatedUris)
                 {
                     if (m_classificationHelper.IsArchive(uri))
-                        bRelatedArchive = true;
+                        bIsArchive = true;
                     if (m_classificationHelper.IsOnlineMaterial(uri))
-                        bRelatedOnline = true;
+                        bIsOnline = true;
                 }
+                if (bIsArchive)
+                    bRelatedArchive = true;
+                if (bIsOnline)
+                    bRelatedOnline = true;
 
-				// bRelatedArchive stays true once any earlier asset set it. So "only archive"
-				// turns false only while no archive URI has been seen yet. Example: assets
-				// [non-archive, archive] give false; assets [archive, non-archive] give true.
-				if (bOnlyRelatedArchive && !bRelatedArchive)
+				// "Only archive" and "only online" are judged per logical asset, so any asset
+				// without such a URI turns them false whatever its position in the selection.
+				if (bOnlyRelatedArchive && !bIsArchive)
 				{
-					bOnlyRelatedArchive = bRelatedArchive;
+					bOnlyRelatedArchive = false;
 				}
-				if (bOnlyRelatedOnline && !bRelatedOnline)
+				if (bOnlyRelatedOnline && !bIsOnline)
 				{
-					bOnlyRelatedOnline = bRelatedOnline;
+					bOnlyRelatedOnline = false;
 				}
 
                 // Only the first associated URI decides locality. An asset with no URIs leaves
