@@ -302,8 +302,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
 
 		/// <summary>
 		/// With no subscriber, the clipboard gets the typed array and then the URIs, one per line,
-		/// as plain text. The second SetData call replaces the clipboard contents, so the typed
-		/// array does not stay alongside the text.
+		/// as plain text. Both are placed in one data object, so the typed array stays alongside
+		/// the text.
 		/// </summary>
 		protected override void Copy_Click(object sender, EventArgs e)
 		{
@@ -313,13 +313,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
             }
             else
             {
-                Clipboard.SetData(typeof(AssetInfo[]).ToString(), m_assets);
+                DataObject dataObject = new DataObject();
+                dataObject.SetData(typeof(AssetInfo[]).ToString(), m_assets);
                 System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
                 foreach (AssetInfo assetInfo in m_assets)
                 {
                     stringBuilder.AppendLine(assetInfo.URI.ToString());
                 }
-                Clipboard.SetData(DataFormats.StringFormat, stringBuilder.ToString());
+                dataObject.SetData(DataFormats.StringFormat, stringBuilder.ToString());
+                Clipboard.SetDataObject(dataObject, true);
             }
 
 		}
@@ -457,15 +459,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
                     bRelatedOnline = true;
                 }
 
-                // The flags accumulate as in the logical menu. An earlier match keeps the "only"
-                // flags true even after later non-matching assets.
-                if (bOnlyRelatedArchive && !(bRelatedArchive))
+                // As in the logical menu, any asset that does not match turns the "only" flags
+                // false, whatever its position in the selection.
+                if (bOnlyRelatedArchive && !m_classificationHelper.IsArchive(asset.URI))
                 {
-                    bOnlyRelatedArchive = bRelatedArchive;
+                    bOnlyRelatedArchive = false;
                 }
-                if (bOnlyRelatedOnline && !(bRelatedOnline))
+                if (bOnlyRelatedOnline && !m_classificationHelper.IsOnlineMaterial(asset.URI))
                 {
-                    bOnlyRelatedOnline = bRelatedOnline;
+                    bOnlyRelatedOnline = false;
                 }
 
             }
