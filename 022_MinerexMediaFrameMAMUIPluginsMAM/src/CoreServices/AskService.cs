@@ -111,8 +111,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             }
 
             // Clearing the cache under the lock before the thread starts means no reader can see
-            // the previous cache once Initialize has run, but between this point and InitThread
-            // taking the lock a reader would find it null.
+            // the previous cache once Initialize has run, and Initialize waits until InitThread
+            // holds the lock, so a reader waits for the new cache instead of finding it null.
             lock (m_initSerialization)
             {
                 m_registeredTypeDescriptorCache = null;
@@ -121,8 +121,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             // The descriptor cache is built on a separate thread so startup does not wait on the
             // server; readers that take m_initSerialization block until that thread has filled the
             // cache and the icons.
+            m_initLockTaken.Reset();
             Thread initThread = new Thread(new ThreadStart(InitThread));
             initThread.Start();
+            m_initLockTaken.WaitOne();
 
             base.Initialize();
         }
@@ -134,6 +136,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             // both the cache and the icon list to be complete.
             lock (m_initSerialization)
             {
+                m_initLockTaken.Set();
                 m_registeredTypeDescriptorCache = RegisteredTypeDescriptorCache.CreateInstance(m_askSvc);
                 // Icons are keyed by name, so the default icons are added first and the server
                 // descriptors after them, one per asset or device registered type.
@@ -605,6 +608,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
         // Initialize method and the InitThread method to asynchronously
         // get the registered types.
         private object m_initSerialization;
+
+        // Signalled by InitThread once it holds m_initSerialization.
+        private ManualResetEvent m_initLockTaken = new ManualResetEvent(false);
 
         #endregion
     }
