@@ -345,13 +345,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 {
                     m_deleteProgress.Shown += new System.EventHandler(this.DeleteProgress_Shown);
                     m_deleteProgress.ShowDialog(Globals.GetTopLevelWindow());
+                    m_workerThread.Join();
                 }
                 else
                 {
-                    m_workerThread.Start();
+                    DeleteWorker();
                 }
 
-                m_workerThread.Join();
                 return m_success;
             }
 
