@@ -679,8 +679,19 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
         /// <param name="e"></param>
         void ExploreTree_AskEvent(AskEvent e)
         {
-            // Each case marshals only the final state update to the UI thread. The node lookups
-            // and the Identity.State writes run on the event thread.
+            // The whole handler, including the node lookups and the Identity.State writes, runs
+            // on the UI thread. Calls from the event thread are marshalled there first.
+            if (InvokeRequired)
+            {
+                try
+                {
+                    Invoke(new MethodInvoker(() => ExploreTree_AskEvent(e)));
+                }
+                catch
+                {
+                }
+                return;
+            }
             TreeNode tn = null;
             try
             {
@@ -864,9 +875,25 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             }
 
             bool success = false;
-            // Only a node whose whole Name equals the old URL in length is a candidate.
-            // Descendants have longer names and are left as they are, so in effect only the
-            // renamed node itself is updated.
+            // A descendant's location goes on from the old location after a separator. The URL
+            // string escapes separators, so its Name does not start with the old URL: it is
+            // matched on the locations, gets the new location in front and keeps its text.
+            AssetInfo oldNode = node.Tag as AssetInfo;
+            if ((node.Name != oldLeft) && (oldNode != null)
+                && (oldNode.URI.Domain == oldLeftUri.Domain) && (oldNode.URI.Device == oldLeftUri.Device)
+                && (oldNode.URI.Location.StartsWith(oldLeftUri.Location + "/")
+                    || oldNode.URI.Location.StartsWith(oldLeftUri.Location + "\\")))
+            {
+                URI nodeUri = new URI(newLeftUri.Domain, newLeftUri.Device,
+                                      newLeftUri.Location + oldNode.URI.Location.Substring(oldLeftUri.Location.Length),
+                                      oldNode.URI.AssetID, oldNode.URI.RegisteredType);
+                node.Name = nodeUri.URL.ToString();
+                node.Tag = new AssetInfo(nodeUri);
+                return true;
+            }
+
+            // Otherwise only the renamed node itself, whose whole Name is the old URL, is a
+            // candidate.
             if (node.Name.Length != oldLeft.Length)
             {
                 return success;
@@ -2640,6 +2667,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 }
                 else if (m_selectedNodeChanged != null) // ContainerSelector
                 {
+                    assetURI = GetNodeURI(node);
+                    if (assetURI != null)
+                    {
+                        strListTitle = Resources.AssetListTitle_Explore;
+                        strListTitle += node.Text;
+                        strListKey = assetURI.ToString();
+                    }
+                    assets.Add(node.Tag);
                     m_selectedNodeChanged(strListTitle, assets.ToArray(), strListKey);
                 }
             }
@@ -2769,9 +2804,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
                 return;
             }
 
-            IAsyncResult iar2 = BeginInvoke(
-                FinishedGettingChildrenDelegate, new object[] { o[1] as TreeNode});
-            EndInvoke(iar2);
+            try
+            {
+                IAsyncResult iar2 = BeginInvoke(
+                    FinishedGettingChildrenDelegate, new object[] { o[1] as TreeNode});
+                EndInvoke(iar2);
+            }
+            catch { }
         }
 
         /// <summary>
@@ -3925,7 +3964,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             base.OnItemDrag(e);
 
             TreeNode tn = e.Item as TreeNode;
-            if ((tn != null) && (CanDrag(tn)))
+            if ((tn != null) && m_bAllowDrag && (CanDrag(tn)))
             {
                 // The dragged node becomes the selection, and the drag image is built from it.
                 m_dragNode = tn;
