@@ -203,7 +203,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
 			{
 				// marked is the index taken from the symbolic list, so removing the same index
 				// keeps both lists aligned.
-				m_decodedContents.RemoveAt(marked);
+				if (marked < m_decodedContents.Count)
+					m_decodedContents.RemoveAt(marked);
 			}
             m_modified = true;
 
@@ -237,7 +238,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
 
 			lock (this.m_decodedContents)
 			{
-				m_decodedContents[marked] = DecodeSymbolic(newURI);
+				if (marked < m_decodedContents.Count)
+					m_decodedContents[marked] = DecodeSymbolic(newURI);
 			}
             m_modified = true;
 		}
