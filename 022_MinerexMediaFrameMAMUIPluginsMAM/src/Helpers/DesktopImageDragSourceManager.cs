@@ -72,7 +72,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Helpers
                 // The image position is offset from the start point; for example, (300,200) minus
                 // a start of (100,50) gives (200,150).
                 Point posImageScreenNew =
-                    m_DragSourceWindow.PointToScreen(Control.MousePosition);
+                    Control.MousePosition;
                 posImageScreenNew.X -= m_DragImageStartPoint.X;
                 posImageScreenNew.Y -= m_DragImageStartPoint.Y;
 
