@@ -540,7 +540,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Hilighting
         {
             base.OnKeyPress(e);
             // Valid characters pass unchanged.
-            if (IsValidChar(e.KeyChar))
+            if (IsValidChar(e.KeyChar) && e.KeyChar != 22)
             {
                 return;
             }
