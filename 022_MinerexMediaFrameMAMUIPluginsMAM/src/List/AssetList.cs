@@ -631,7 +631,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
             {
                 case AssetListType.Physical:
                     i = AddPhysicalAssetColumns(columns);
-                    i = AddURIAssetColumns(columns);
+                    i += AddURIAssetColumns(columns);
                     break;
 
                 case AssetListType.Logical:
