@@ -119,7 +119,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 {
                     // add new item
                     ListViewItem.ListViewSubItem subitem = new ListViewItem.ListViewSubItem(
-                        item, GetSubitemText(column.Name, item.Tag));
+                        item, string.Empty);
+                    SetSubItem(column, subitem, item.Tag);
                     item.SubItems.Insert(column.Index, subitem);
                 }
             }
