@@ -48,8 +48,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 		{
 			m_dispMode = dispMode;
 			m_columns = columns;
-			m_sortColumn = sortColumn = -1;
-			m_sortOrder = sortOrder = SortOrder.Ascending;
+			m_sortColumn = sortColumn;
+			m_sortOrder = sortOrder;
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
 		public AssetListSettings()
 		{
 			// Here the sort column stays 0 and the sort order SortOrder.None, the field defaults.
-			// The other constructor stores -1 and Ascending instead.
+			// The other constructor stores the given values instead.
 			m_dispMode = AssetListDisplayMode.Unknown;
 			m_columns = null;
 		}
