@@ -96,8 +96,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.MiscControls
                 // page too; they are rebuilt only when the texture is null.
                 if (m_backBrush != null)
                     m_backBrush.Dispose();
+                m_backBrush = null;
                 if (m_brushTexture != null)
                     m_brushTexture.Dispose();
+                m_brushTexture = null;
             }
             base.Dispose(disposing);
         }
