@@ -106,9 +106,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.ServerAddress
         /// </summary>
         ~ServerAddressService()
         {
-            // Clearing the static reference lets the next GetInstance call create a fresh
-            // instance.
-            instance = null;
+            // Clearing the static reference, when it points to this instance, lets the next
+            // GetInstance call create a fresh instance.
+            if (ReferenceEquals(instance, this))
+            {
+                instance = null;
+            }
         }
         #endregion
 
