@@ -40,6 +40,10 @@ namespace Minerex.NewsBrowse.SettingsManager.Proxy {
                         settings}, callback, asyncState);
         }
         
+        public void EndStoreUserSettings(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
+        }
+        
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://minerex.net/SettingsManager/StoreGlobalSettings", RequestNamespace="http://minerex.net/SettingsManager", ResponseNamespace="http://minerex.net/SettingsManager", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void StoreGlobalSettings(Setting settings) {
             this.Invoke("StoreGlobalSettings", new object[] {
@@ -49,6 +53,10 @@ namespace Minerex.NewsBrowse.SettingsManager.Proxy {
         public System.IAsyncResult BeginStoreGlobalSettings(Setting settings, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("StoreGlobalSettings", new object[] {
                         settings}, callback, asyncState);
+        }
+        
+        public void EndStoreGlobalSettings(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
 
 		public SettingsManagerWebInterface(string url)

@@ -18,8 +18,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 	public class SettingsService : SharedObjectsBase, ISettingsService
 	{
 		/// <summary>
-		/// Null when no server address is set or a connect or load attempt failed; loads and saves
-		/// are then skipped.
+		/// Null when no server address is set or a connect or the first load attempt failed; loads
+		/// and saves are then skipped.
 		/// </summary>
 		SettingsManagerWebInterface m_settingsMgrSvc;
 		string m_serverAddress;
@@ -47,6 +47,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 		/// </summary>
 		bool m_userSettingsDirty;
 		bool m_globalSettingsDirty;
+		int m_userSettingsVersion;
+		int m_globalSettingsVersion;
+		IAsyncResult m_userStoreResult;
+		IAsyncResult m_globalStoreResult;
+		bool m_settingsLoaded;
 
 		/// <summary>
 		/// Volatile so the double-checked lock in GetInstance never sees a half-built instance.
@@ -116,6 +121,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 
 			// The first load runs synchronously so callers see server values as soon as Initialize
 			// returns.
+			m_settingsLoaded = false;
 			LoadSettings();
 			
 			m_reloadThreadKiller.Reset();
@@ -144,8 +150,16 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 			m_saveThread.Join();
 
 			SaveSettings();
+			WaitForStore(m_userStoreResult);
+			WaitForStore(m_globalStoreResult);
 
 			base.Cleanup();
+		}
+
+		private static void WaitForStore(IAsyncResult result)
+		{
+			if (result != null)
+				result.AsyncWaitHandle.WaitOne(ServerAddressService.GetInstance().Timeout, false);
 		}
 
 		private void LoadSettingsLoop()
@@ -243,12 +257,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 						}
 					}
 					LogSuccessfulCommunication();
+					m_settingsLoaded = true;
 				}
 				catch (Exception e)
 				{
-					// Any failure drops the proxy, which disables all further loads and saves
-					// until Initialize runs again.
-					m_settingsMgrSvc = null;
+					// A failure before any load has succeeded drops the proxy, which disables all
+					// further loads and saves until Initialize runs again.
+					if (!m_settingsLoaded)
+						m_settingsMgrSvc = null;
 
 					LogEvent(this, EventType.User, EventSeverity.Warning,
 						"Failed to retrieve settings: " + e.Message);
@@ -257,16 +273,45 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 		}
 
 		/// <summary>
-		/// Runs on completion whether or not the store succeeded, and takes no lock.
+		/// Runs on completion; clears the dirty flag under the lock only if the store succeeded and
+		/// no edit followed it.
 		/// </summary>
 		private void AsyncUserStoredCallback(IAsyncResult result)
 		{
-			m_userSettingsDirty = false;
+			try
+			{
+				m_settingsMgrSvc.EndStoreUserSettings(result);
+			}
+			catch (Exception e)
+			{
+				LogEvent(this, EventType.User, EventSeverity.Warning,
+					"Failed to store settings: " + e.Message);
+				return;
+			}
+			lock (m_userSettingsSync)
+			{
+				if (m_userSettingsVersion == (int)result.AsyncState)
+					m_userSettingsDirty = false;
+			}
 		}
 
 		private void AsyncGlobalStoredCallback(IAsyncResult result)
 		{
-			m_globalSettingsDirty = false;
+			try
+			{
+				m_settingsMgrSvc.EndStoreGlobalSettings(result);
+			}
+			catch (Exception e)
+			{
+				LogEvent(this, EventType.User, EventSeverity.Warning,
+					"Failed to store settings: " + e.Message);
+				return;
+			}
+			lock (m_globalSettingsSync)
+			{
+				if (m_globalSettingsVersion == (int)result.AsyncState)
+					m_globalSettingsDirty = false;
+			}
 		}
 
 
@@ -280,14 +325,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 					{
 						// Begin returns once the call is queued; the dirty flag clears only in the
 						// callback.
-						m_settingsMgrSvc.BeginStoreUserSettings(
-							m_userSettings, AsyncUserStoredCallback, null
+						m_userStoreResult = m_settingsMgrSvc.BeginStoreUserSettings(
+							m_userSettings, AsyncUserStoredCallback, m_userSettingsVersion
 					);
 					}
 					lock(m_globalSettingsSync)
 					{
-						m_settingsMgrSvc.BeginStoreGlobalSettings(
-							m_globalSettings, AsyncGlobalStoredCallback, null
+						m_globalStoreResult = m_settingsMgrSvc.BeginStoreGlobalSettings(
+							m_globalSettings, AsyncGlobalStoredCallback, m_globalSettingsVersion
 						);
 					}
 					LogSuccessfulCommunication();
@@ -469,6 +514,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 					{
 						m_globalSettings.SetValue(tagPath, value);
 						m_globalSettingsDirty = true;
+						m_globalSettingsVersion++;
 					}
 				}
 				else
@@ -477,6 +523,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 					{
 						m_userSettings.SetValue(tagPath, value);
 						m_userSettingsDirty = true;
+						m_userSettingsVersion++;
 					}
 				}
 				// The save runs on the save thread, so this call returns without waiting for the
@@ -505,6 +552,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 				{
 					m_globalSettings.RemoveChild(tagPath);
 					m_globalSettingsDirty = true;
+					m_globalSettingsVersion++;
 				}
 			}
 			else
@@ -513,6 +561,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Settings
 				{
 					m_userSettings.RemoveChild(tagPath);
 					m_userSettingsDirty = true;
+					m_userSettingsVersion++;
 				}
 			}
 			QueueSave();
