@@ -186,6 +186,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time
 			set
 			{
 				m_SrcImage = value;
+				m_CachedThumbnailImage = null;
 			}
 		}
 
