@@ -113,8 +113,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer
         /// <param name="transferAction">Action to take when transfering (copy/move/partial)</param>
         static public void TransferAssets(URI destinationUri, object[] assets, TransferType transferAction)
         {
-            // Null in and out points suit Copy and Move; in the logical path a PartialCopy with
-            // nulls dereferences tpIn and tpOut.
+            // Null in and out points suit Copy and Move; for a PartialCopy they leave the region
+            // unspecified.
             TransferAssets(destinationUri, assets, transferAction, null, null);
         }
 
@@ -240,8 +240,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer
                         // Converts the out point into a length measured from the in point, at the
                         // in point's sample rate. For example, tpIn 1000 and tpOut 4000 samples
                         // give a span of 3000. This assumes both points use the same sample rate.
-                        long duration = tpOut.Samples - tpIn.Samples;
-                        TemporalSpan tSpan = new TemporalSpan(duration, tpIn.SampleRate);
+                        TemporalSpan tSpan = null;
+                        if (tpIn != null && tpOut != null)
+                        {
+                            long duration = tpOut.Samples - tpIn.Samples;
+                            tSpan = new TemporalSpan(duration, tpIn.SampleRate);
+                        }
                         // Unlike the physical path, the whole URI array is sent with an in point
                         // and a span, not with two points.
                         tmc.PartialCopy(physicalUris, uriActions, tpIn, tSpan);
