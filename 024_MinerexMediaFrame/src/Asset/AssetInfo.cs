@@ -112,8 +112,8 @@ namespace Minerex.MediaFrame.Asset
                 return false;
             }
 
-            // URIs are compared by string form and throw when either URI is null.
-            if (this.URI.ToString() != otherAssetInfo.URI.ToString())
+            // URIs are compared by string form; a null URI matches only another null URI.
+            if ((this.URI == null ? null : this.URI.ToString()) != (otherAssetInfo.URI == null ? null : otherAssetInfo.URI.ToString()))
             {
                 return false;
             }
@@ -135,11 +135,11 @@ namespace Minerex.MediaFrame.Asset
         }
 
         /// <summary>
-        /// Reference-based hash; equal asset infos can hash differently.
+        /// Hash based on the URI's string form, consistent with Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.uri == null ? 0 : this.uri.ToString().GetHashCode();
         }
         #endregion
 
