@@ -552,7 +552,7 @@ namespace Minerex.MediaFrame.Definition
     public class Metadata
     {
         public static RegisteredType MediaFrameRegisteredType = new RegisteredType("metadata", "MediaFrame");
-        public static RegisteredType MediaFrameMetadataExchangeFormatRegisteredType = new RegisteredType("metadata", "MediaFrame");
+        public static RegisteredType MediaFrameMetadataExchangeFormatRegisteredType = new RegisteredType(Category, MediaFrameMetadataExchangeFormat);
         [Obsolete]
         public static RegisteredType NewsBrowsePre_2_0_RegisteredType = new RegisteredType("MinerexAM", "metadata");
         #region Private Fields
