@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace Minerex.MediaFrame.Definition
 {
@@ -48,10 +49,10 @@ namespace Minerex.MediaFrame.Definition
         /// </summary>
         public static Dictionary<RegisteredType, TypeMapping> Mapping
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
-                // No lock; two threads reading first at once may each build and assign a
-                // dictionary.
+                // Synchronized, so the dictionary is built once and only read once filled.
                 if (mapping == null)
                 {
                     mapping = new Dictionary<RegisteredType, TypeMapping>();
