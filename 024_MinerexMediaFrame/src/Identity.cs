@@ -178,12 +178,12 @@ namespace Minerex.MediaFrame
         }
 
         /// <summary>
-        /// Uses the reference hash, so two equal identities usually hash differently; keep that in
-        /// mind before using them as dictionary keys.
+        /// Hashes the URI string form, the same value Equals compares, so equal identities hash
+        /// alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.uri == null ? 0 : this.uri.ToString().GetHashCode();
         }
 
         public override string ToString()
@@ -232,11 +232,18 @@ namespace Minerex.MediaFrame
             set { webAddress = value; }
         }
 
-        [XmlElement("ComponentVersion")]
+        [XmlIgnore]
         public Version ComponentVersion
         {
             get { return componentVersion; }
             set { componentVersion = value; }
+        }
+
+        [XmlElement("ComponentVersion")]
+        public string ComponentVersionString
+        {
+            get { return componentVersion == null ? null : componentVersion.ToString(); }
+            set { componentVersion = string.IsNullOrEmpty(value) ? new Version() : new Version(value); }
         }
         #endregion
 
