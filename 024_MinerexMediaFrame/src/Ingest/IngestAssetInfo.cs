@@ -4,8 +4,8 @@ using System.Xml.Serialization;
 namespace Minerex.MediaFrame.Ingest
 {
 	/// <summary>
-	/// Equality compares URI text, status and status info, but GetHashCode stays reference-based,
-	/// so equal instances can hash differently in a dictionary or set.
+	/// Equality compares URI text, status and status info, and GetHashCode uses the same values,
+	/// so equal instances hash alike in a dictionary or set.
 	/// </summary>
 	[Serializable]
 	[XmlInclude( typeof( URI ) )]
@@ -54,8 +54,8 @@ namespace Minerex.MediaFrame.Ingest
 			IngestAssetInfo ai = obj as IngestAssetInfo;
 			if ( ai == null ) return false;
 
-			// Throws when either side's URI is null, because ToString is called on both.
-			if ( this.uri.ToString() != ai.uri.ToString() ) return false;
+			// URIs are compared by their text; a null URI matches only another null URI.
+			if ( ( this.uri == null ? null : this.uri.ToString() ) != ( ai.uri == null ? null : ai.uri.ToString() ) ) return false;
 			if ( this.status != ai.status ) return false;
 			if ( this.statusInfo != ai.statusInfo ) return false;
 
@@ -64,7 +64,8 @@ namespace Minerex.MediaFrame.Ingest
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			string u = this.uri == null ? null : this.uri.ToString();
+			return ( u == null ? 0 : u.GetHashCode() ) ^ this.status.GetHashCode() ^ ( this.statusInfo == null ? 0 : this.statusInfo.GetHashCode() );
 		}
 	}
 }
