@@ -948,8 +948,20 @@ namespace Minerex.MediaFrame
 		protected TransferCancelException(SerializationInfo info, StreamingContext context) : 
 			base(info, context)
 		{
+			tokens = (Transfer.TransferToken[])info.GetValue("FailedTokens",typeof(Transfer.TransferToken[]));
 		}
     #endregion //Constructors
+		/// <summary>
+		/// Writes the failed tokens along with the base exception data.
+		/// </summary>
+		/// <param name="info">Serialization Info</param>
+		/// <param name="context">Serialization Context</param>
+		[SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("FailedTokens",tokens);
+		}
 	}
 	/// <summary>
 	/// Exception to throw when attempting an illigal smartbin operation
