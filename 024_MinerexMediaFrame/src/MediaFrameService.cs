@@ -47,7 +47,7 @@ namespace Minerex.MediaFrame
         [XmlAttribute("Service")]
         public virtual string ServiceName
         {
-            get { return service.AssemblyQualifiedName; }
+            get { return service == null ? null : service.AssemblyQualifiedName; }
             // Type.GetType returns null for a name it cannot resolve, so deserialising an unknown
             // name leaves Service null rather than throwing.
             set { service = Type.GetType(value); }
@@ -83,14 +83,15 @@ namespace Minerex.MediaFrame
             MediaFrameService other = obj as MediaFrameService;
             if (other == null)
                 return false;
-            if (!ServiceName.Equals(other.ServiceName))
+            if (!string.Equals(ServiceName, other.ServiceName))
                 return false;
             return true;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            string name = ServiceName;
+            return name == null ? 0 : name.GetHashCode();
         }
     }
 
@@ -99,7 +100,7 @@ namespace Minerex.MediaFrame
     /// </summary>
     [Serializable]
     [XmlInclude(typeof(MediaFrameService))]
-    [XmlType("MediaFrameService")]
+    [XmlType("ProxyMediaFrameService")]
     public class ProxyMediaFrameService : MediaFrameService
     {
         /// <summary>

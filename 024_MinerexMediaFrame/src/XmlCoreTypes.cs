@@ -317,13 +317,9 @@ namespace Minerex.MediaFrame
             public const string State = "State";
         }
 
-        /// <summary>
-        /// This shares the "MediaFrameService" local name with MediaFrameService, so the element
-        /// name alone cannot tell the two apart.
-        /// </summary>
         public static class ProxyMediaFrameService
         {
-            public const string LocalName = "MediaFrameService";
+            public const string LocalName = "ProxyMediaFrameService";
         }
 
         public static class ProxySubscriptionFilter
