@@ -271,8 +271,9 @@ namespace Minerex.MediaFrame.Metadata
             }
             else
             {
-                // Throws when this description has options and the other has null.
-                if (this.options.Length != otherDescription.options.Length)
+                // Unequal when the other has no options or a different number of them.
+                if (otherDescription.options == null
+                    || this.options.Length != otherDescription.options.Length)
                 {
                     return false;
                 }
@@ -306,11 +307,11 @@ namespace Minerex.MediaFrame.Metadata
         }
 
         /// <summary>
-        /// Reference-based hash; equal descriptions can hash differently.
+        /// Value-based hash over type and properties; equal descriptions hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.type.GetHashCode() ^ this.properties.GetHashCode();
         }
 
         /// <summary>
