@@ -120,7 +120,7 @@ namespace Minerex.MediaFrame.Metadata
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return (keywords == null ? 0 : keywords.Count) * 31 + (associatedUris == null ? 0 : associatedUris.Count);
 		}
 	}
 }
