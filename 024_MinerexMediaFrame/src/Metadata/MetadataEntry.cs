@@ -280,7 +280,7 @@ namespace Minerex.MediaFrame.Metadata
         {
             MetadataEntry p = obj as MetadataEntry;
             if (p == null) { return false; }
-            if (this.uri.ToString() != p.uri.ToString()) { return false; }
+            if ((this.uri == null ? null : this.uri.ToString()) != (p.uri == null ? null : p.uri.ToString())) { return false; }
             if (this.fields == null)
             {
                 if (p.fields != null) { return false; }
@@ -333,7 +333,7 @@ namespace Minerex.MediaFrame.Metadata
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.uri != null ? this.uri.ToString().GetHashCode() : 0;
         }
     }
 }
