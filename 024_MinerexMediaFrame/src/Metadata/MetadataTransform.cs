@@ -113,9 +113,9 @@ namespace Minerex.MediaFrame.Metadata
 
 		public override int GetHashCode()
 		{
-			// This is the identity hash, which stays consistent with Equals only for
-			// reference-equal instances.
-			return base.GetHashCode();
+			// Based on the transform text, which Equals compares exactly, so equal instances
+			// get equal hash codes.
+			return transform == null ? 0 : transform.GetHashCode();
 		}
 	}
 }
