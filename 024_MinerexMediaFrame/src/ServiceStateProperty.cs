@@ -50,19 +50,23 @@ namespace Minerex.MediaFrame
         }
 
         /// <summary>
-        /// Throws when Value is null.
+        /// A null Value is shown as empty text.
         /// </summary>
         public override string ToString()
         {
-            return String.Format("{0}: {1}", this.name, this.value.ToString());
+            return String.Format("{0}: {1}", this.name, this.value);
         }
 
         /// <summary>
-        /// Reference-based hash; equal properties can hash differently.
+        /// Hash built from name and value, matching Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = (this.name == null) ? 0 : this.name.GetHashCode();
+                return hash * 31 + ((this.value == null) ? 0 : this.value.GetHashCode());
+            }
         }
 
         public override bool Equals(object obj)
