@@ -209,12 +209,12 @@ namespace Minerex.MediaFrame.Subscriptions
         #region --CODE NOT VALID FOR GENERIC EVENTS--
         public override bool Equals( object obj )
         {
-            MetadataEvent metadataEvent = obj as MetadataEvent;
+            GenericEvent genericEvent = obj as GenericEvent;
 
-            if ( metadataEvent == null )
+            if ( genericEvent == null )
                 return false;
 
-            return true;
+            return ReferenceEquals( this, genericEvent );
         }
 
         public override int GetHashCode()
