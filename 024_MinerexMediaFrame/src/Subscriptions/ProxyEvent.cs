@@ -92,7 +92,7 @@ namespace Minerex.MediaFrame.Subscriptions
          }
       }
 
-       [XmlElement("Id", IsNullable=true)]
+       [XmlElement("Id")]
        public Guid Id
        {
            get
