@@ -606,9 +606,9 @@ namespace Minerex.MediaFrame
 					if ( HH >= FPSSHIFT )
 						HH %= FPSSHIFT;
 
-					// In drop frame, frames 0 and 1 do not exist except in minutes divisible by
-					// 10, so they move up to frame 2.
-					if ( fps == FPS_5994 && (MM % 10) != 0 )
+					// In drop frame, frames 0 and 1 of second 0 do not exist except in minutes
+					// divisible by 10, so they move up to frame 2.
+					if ( fps == FPS_5994 && (MM % 10) != 0 && SS == 0 )
 					{
 						if ( FL == 0 || FL == 1 )
 							FL = 2;
@@ -828,9 +828,8 @@ namespace Minerex.MediaFrame
 		/// that have passed since the beginning of the current day</returns>
 		private int GetTicks( int tc )
 		{
-			// This checks the instance's own value, not the argument. An invalid instance returns
-			// 0 for any tc.
-			if ( this.m_tc >= 0 )  
+			// This checks the argument, not the instance's own value. An invalid tc returns 0.
+			if ( tc >= 0 )  
 			{
 				Timecode timecodeTemp = new Timecode( this.FieldsPerFrame );
 				timecodeTemp.Tc = tc;
