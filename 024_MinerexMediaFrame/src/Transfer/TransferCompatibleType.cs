@@ -295,12 +295,36 @@ namespace Minerex.MediaFrame.Transfer
         } // Equals()
 
         /// <summary>
-        /// Reference-based hash despite content-based Equals; equal instances are not guaranteed
-        /// the same hash.
+        /// Content-based hash over the fields Equals compares; destination patterns contribute only
+        /// their count because they match regardless of order.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = (int)this.compatibleTypeFlags;
+            if (this.sourcePattern != null)
+            {
+                string source = this.sourcePattern.ToString();
+                hash = unchecked(hash * 31 + (source == null ? 0 : source.GetHashCode()));
+            }
+            if (this.destinationPatterns != null)
+            {
+                hash = unchecked(hash * 31 + this.destinationPatterns.Length);
+            }
+            if (this.transferProtocols != null)
+            {
+                foreach (TRANSFER_PROTOCOL protocol in this.transferProtocols)
+                {
+                    hash = unchecked(hash * 31 + (int)protocol);
+                }
+            }
+            if (this.networkTypes != null)
+            {
+                foreach (NETWORK_TYPE networkType in this.networkTypes)
+                {
+                    hash = unchecked(hash * 31 + (int)networkType);
+                }
+            }
+            return hash;
         }
         #endregion
 
