@@ -198,7 +198,15 @@ namespace Minerex.MediaFrame.Transfer
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (this.sourceURI == null ? 0 : this.sourceURI.ToString().GetHashCode());
+                hash = hash * 31 + (this.destinationURI == null ? 0 : this.destinationURI.ToString().GetHashCode());
+                hash = hash * 31 + this.protocol.GetHashCode();
+                hash = hash * 31 + this.networkType.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
