@@ -265,7 +265,7 @@ namespace Minerex.MediaFrame.Transfer
 
             /// Here's the core stuff - if transfer goals, options, and the user are all the same,
             /// we simply won't do it again
-            if (!this.transferGoal.Equals(otherTransferItem.transferGoal)
+            if (!Object.Equals(this.transferGoal, otherTransferItem.transferGoal)
                 || this.submittingUser  != otherTransferItem.submittingUser
                 || this.submittingHost  != otherTransferItem.submittingHost
                 || this.submittingDateTime.Ticks != otherTransferItem.submittingDateTime.Ticks
@@ -297,7 +297,8 @@ namespace Minerex.MediaFrame.Transfer
                     return false;
                 }
             }
-            else if (this.potentialTransferServers.Length == otherTransferItem.potentialTransferServers.Length)
+            else if (otherTransferItem.potentialTransferServers != null
+                     && this.potentialTransferServers.Length == otherTransferItem.potentialTransferServers.Length)
             {
                 // With equal lengths, duplicates can still make unequal lists compare equal, e.g.
                 // {A, A} against {A, B}.
@@ -324,7 +325,8 @@ namespace Minerex.MediaFrame.Transfer
                     return false;
                 }
             }
-            else if (this.transferOptions.Length == otherTransferItem.transferOptions.Length)
+            else if (otherTransferItem.transferOptions != null
+                     && this.transferOptions.Length == otherTransferItem.transferOptions.Length)
             {
                 List<TransferOption> theirOptions = new List<TransferOption>( this.transferOptions.Length );
                 theirOptions.AddRange(otherTransferItem.transferOptions);
@@ -346,12 +348,16 @@ namespace Minerex.MediaFrame.Transfer
         } // Equals()
 
         /// <summary>
-        /// Hash code stays reference-based while Equals compares content, so equal items can land
-        /// in different hash buckets.
+        /// Hash code is built from the submitter, host, time and application, which Equals
+        /// also compares, so equal items land in the same hash bucket.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = this.submittingDateTime.Ticks.GetHashCode();
+            hash ^= (this.submittingUser == null) ? 0 : this.submittingUser.GetHashCode();
+            hash ^= (this.submittingHost == null) ? 0 : this.submittingHost.GetHashCode();
+            hash ^= (this.applicationName == null) ? 0 : this.applicationName.GetHashCode();
+            return hash;
         }
 
         /// <summary>
