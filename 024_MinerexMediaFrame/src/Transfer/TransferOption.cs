@@ -135,14 +135,14 @@ namespace Minerex.MediaFrame.Transfer
                     return false;
                 }
             }
-            else if( this.mdi.ToString() != otheroption.mdi.ToString())
+            else if( otheroption.mdi == null || this.mdi.ToString() != otheroption.mdi.ToString())
             {
                 return false;
             }
 
-            // Option value is not null-checked, so a null value here throws.
+            // A null option value equals only another null option value.
             if (this.optionName != otheroption.optionName 
-                || !this.optionValue.Equals(otheroption.optionValue))
+                || !object.Equals(this.optionValue, otheroption.optionValue))
             {
                 return false;
             }
@@ -151,11 +151,11 @@ namespace Minerex.MediaFrame.Transfer
         } // Equals()
 
         /// <summary>
-        /// Reference-based hash; equal options can hash differently.
+        /// Hash of the option name, which Equals compares, so equal options hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.optionName == null ? 0 : this.optionName.GetHashCode();
         }
         #endregion
 
