@@ -103,12 +103,21 @@ namespace Minerex.MediaFrame.Transfer
         }
 
         /// <summary>
-        /// This returns the reference-based hash, so two filters that Equals calls equal can still
-        /// hash differently when used as dictionary or set keys.
+        /// This combines the fields that Equals compares; the states contribute only their count,
+        /// since Equals ignores their order.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (m_mdiName == null ? 0 : m_mdiName.GetHashCode());
+                hash = hash * 31 + (m_initiator == null ? 0 : m_initiator.GetHashCode());
+                hash = hash * 31 + m_startDateRange.Ticks.GetHashCode();
+                hash = hash * 31 + m_endDateRange.Ticks.GetHashCode();
+                hash = hash * 31 + (m_states == null ? -1 : m_states.Length);
+                return hash;
+            }
         }
     }
 }
