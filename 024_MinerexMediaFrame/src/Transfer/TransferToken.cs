@@ -71,7 +71,7 @@ namespace Minerex.MediaFrame.Transfer
 
         public override string ToString()
         {
-            return mdi.ToString() + ":" + token.ToString();
+            return (mdi == (URI)null ? string.Empty : mdi.ToString()) + ":" + token.ToString();
         }
 
         /// <summary>
