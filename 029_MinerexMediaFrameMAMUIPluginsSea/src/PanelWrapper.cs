@@ -162,9 +162,17 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
             }
             Hide();
             Owner = null;
-            // Cancelling keeps the form alive; it is only hidden, so it can be shown again.
-            e.Cancel = true;
             base.OnClosing(e);
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            // Cancelling a user close keeps the form alive; it is only hidden, so it can be shown again.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+            }
+            base.OnFormClosing(e);
         }
         #endregion Event Handlers
     }
