@@ -597,18 +597,23 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
             this.searchView1.OnStoreDefaultSearch -= new SearchView.StoreSettingsHandler(this.searchView1_OnStoreDefaultSearch);
             this.searchView1.OnStoreFavoritesFilter -= new SearchView.StoreSettingsHandler(this.searchView1_OnStoreFavoritesFilter);
             this.searchView1.OnStoreSavedSearch -= new SearchView.StoreOrRemoveSavedSearchToSettingsHandler(this.searchView1_OnStoreSavedSearch);
+            this.searchView1.InitiateSearch -= new SearchView.InitiateSearchHandler(this.InitiateSearch);
+            this.searchView1.CancelSearch -= new SearchView.CancelSearchHandler(this.CancelSearch);
+            this.searchView1.NewDefaultSavedSearch -= new SearchView.NewDefaultSavedSearchHandler(this.NewDefaultSavedSearch);
+            this.searchView1.SavedSearchAdded -= new SearchView.SavedSearchAddedHandler(this.SavedSearchAdded);
+            this.searchView1.SavedSearchDeleted -= new SearchView.SavedSearchDeletedHandler(this.SavedSearchDeleted);
 
             CustomMetadataEditorDlg.OnCustomMetadataUpdated -= new CustomMetadataEditorDlg.CustomMetadataUpdated(CustomMetadataEditorDlg_OnCustomMetadataUpdated);
         }
 
         private void searchView1_OnStoreSavedSearch(SavedSearchCriteriaDisplayHelper ssch, bool bGlobal)
         {
-            // Waits with no timeout for initialization to finish, so a store cannot interleave
-            // with loading the same settings. m_InitializeThread must already exist, which means
-            // Initialize has to have run first.
-            if (m_InitializeThread.IsAlive)
+            // Waits for initialization to finish, so a store cannot interleave with loading the
+            // same settings. Messages are pumped meanwhile, as the init thread Invokes onto this
+            // thread; a Cleanup run from that pump ends the wait.
+            while (m_InitializeThread != null && m_InitializeThread.IsAlive)
             {
-                m_InitializeThread.Join();
+                Application.DoEvents();
             }
             // Built-in searches come from resources and are never written to settings.
             if (ssch.Canned)
@@ -631,9 +636,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
         private void searchView1_OnRemoveSavedSearch(SavedSearchCriteriaDisplayHelper ssch, bool bGlobal)
         {
-            if (m_InitializeThread.IsAlive)
+            while (m_InitializeThread != null && m_InitializeThread.IsAlive)
             {
-                m_InitializeThread.Join();
+                Application.DoEvents();
             }
             SettingsService settingsService = SettingsService.GetInstance();
 
@@ -644,9 +649,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
         private void searchView1_OnStoreFavoritesFilter()
         {
-            if (m_InitializeThread.IsAlive)
+            while (m_InitializeThread != null && m_InitializeThread.IsAlive)
             {
-                m_InitializeThread.Join();
+                Application.DoEvents();
             }
 
             SearchFilterDescriptor[] descriptors = this.searchView1.GetSavedSearchFilters();
@@ -667,9 +672,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
         private void searchView1_OnStoreDefaultSearch()
         {
-            if (m_InitializeThread.IsAlive)
+            while (m_InitializeThread != null && m_InitializeThread.IsAlive)
             {
-                m_InitializeThread.Join();
+                Application.DoEvents();
             }
             SettingsService ss = SettingsService.GetInstance();
 
