@@ -61,7 +61,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 // With r at 0,0 and the child at (10,20) in the parent, p becomes (-10,-20). The
                 // viewport origin then shifts the parent's drawing so its point (10,20) falls on
                 // the DC origin.
-                MapWindowPoints(hrParent, hrChild, ref p, 2);
+                MapWindowPoints(hrParent, hrChild, ref p, 1);
 
                 POINT oldOrg = new POINT();
                 SetViewportOrgEx(hdc, p.X, p.Y, ref oldOrg);
