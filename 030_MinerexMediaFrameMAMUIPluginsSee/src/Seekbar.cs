@@ -337,10 +337,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
             // the seek end, selecting the whole playable range.
             if (bResetMarkers)
             {
-                // The Value setter runs while mark-in and mark-out still hold their old values, so
-                // if LimitCurValToMiMo is set the new position is clipped against the old marks.
-                Value = m_markInValue = m_seekSpan.Start;
+                // The marks are set before the Value setter runs, so if LimitCurValToMiMo is set
+                // the new position is clipped against the new marks.
+                m_markInValue = m_seekSpan.Start;
                 m_markOutValue = m_seekSpan.End;
+                Value = m_markInValue;
                 m_selectedKeyword = Guid.Empty;
             }
 
@@ -782,7 +783,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
             m_proxySpan = Span.Empty;
             m_bSpansSet = false;
             m_sbDictionary.Clear();
+            m_sbPixelToFrameNumber.Clear();
             m_keywords.Clear();
+            if (m_kwRegionPixels != null)
+            {
+                m_kwRegionPixels.Clear();
+            }
+            m_kwHotPixelSpans.Clear();
             Refresh();
         }
 
@@ -1434,7 +1441,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
             float selectedStart = 0f;
             float selectedWidth = 0f;
 
-            if ((m_markerMode & MarkerMode.Keyword) != 0)
+            if ((m_markerMode & MarkerMode.Keyword) != 0 && m_keywords != null)
             {
                 // Draw background highlight
                 DrawKWRegions(g, !(bHotKeyAndStoryboard && bSBHot) && !bKWHot,
@@ -1501,7 +1508,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
         {
             Point pt = PointToClient(Control.MousePosition);
             int hitTestResult = HitTest(pt);
-            if (hitTestResult == HTMARKERS)
+            if (hitTestResult == HTMARKERS && m_keywords != null)
             {
                 for (int kwIndex = 0; kwIndex < m_keywords.Count; kwIndex++)
                 {
