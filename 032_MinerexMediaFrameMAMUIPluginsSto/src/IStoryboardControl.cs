@@ -28,8 +28,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Storyboard
     /// </summary>
     [ComVisible(true)]
     public delegate void LoadStoryboardCompleteEventHandler_com(
-        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]int[] frameNumbers, 
-        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]string[] timeCodes, 
+        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)]int[] frameNumbers, 
+        [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)]string[] timeCodes, 
         int itemCount);
 
     [ComVisible(true)]
@@ -108,13 +108,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Storyboard
         [DispId(3)]
         void OnSetMarkOut_com(int frameNumber, string timeCode);
         /// <summary>
-        /// Size index 2 is itemCount; index 1 points at timeCodes, so these declarations differ
-        /// from the delegate form.
+        /// Size index 2 is itemCount, so these declarations match the delegate form.
         /// </summary>
         [DispId(4)]
         void OnLoadComplete_com(
-            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]int[] frameNumbers, 
-            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]string[] timeCodes, 
+            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)]int[] frameNumbers, 
+            [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)]string[] timeCodes, 
             int itemCount);
         [DispId(5)]
         void OnElementAdded_com(int frameNumber, string timeCodes);
