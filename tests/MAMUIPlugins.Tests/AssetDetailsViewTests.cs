@@ -10,6 +10,7 @@ using Minerex.MediaFrame;
 using Minerex.MediaFrame.Asset;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.AssetDetails;
+using Minerex.MediaFrame.MAMUIPlugins.ClipPlayer;
 using Minerex.MediaFrame.MAMUIPlugins.ForeignMetadata;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIControlBase;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Associations;
@@ -149,6 +150,11 @@ namespace MAMUIPlugins.Tests
                 Assert.Equal(new[] { "FloodValley", "Associations", "Related" }, TabTexts(view));
                 MDIMetadataView mdi = Assert.IsType<MDIMetadataView>(Select(view, tab => tab.Text.Trim() == "FloodValley"));
                 Assert.Equal("FloodValley", ((ListView)mdi.Controls.Find("m_propertyList", true)[0]).Items["Name"].SubItems[1].Text);
+
+                // The proxy video's own URI has no temporal segment; its duration gives the player one.
+                URI proxy = Asset(Flood).AssociatedUris.First(u => u.RegisteredType == Minerex.MediaFrame.Definition.ProxyAssets.MPEGRegisteredType);
+                view.LoadPhysicalAssetByURI(new URI(proxy.URL, proxy.RegisteredType).ToString());
+                Assert.True(Part<ClipPlayerView>(view).MediaLoaded);
             });
         }
         [Fact]

@@ -75,6 +75,12 @@ namespace MAMUIPlugins.Tests
                 player.Pause();
                 Assert.Equal(PlayState.Paused, states[states.Count - 1]);
                 Assert.Empty(errors);
+
+                // A clip loaded again reads its new time codes instead of adding them to the old.
+                string tcFile = Path.ChangeExtension(file, ".tc");
+                File.WriteAllText(tcFile, File.ReadAllText(tcFile).Replace("90000", "180000"));
+                Assert.True(player.LoadFile(file));
+                Assert.Equal("02:00:00:00", player.GetTimeCode(0));
             });
         }
 

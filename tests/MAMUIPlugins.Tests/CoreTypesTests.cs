@@ -76,5 +76,17 @@ namespace MAMUIPlugins.Tests
             Assert.False(URI.TryParse(null, out uri));
             Assert.Null(uri);
         }
+
+        [Fact]
+        public void DropFrameTimecodesSkipFramesZeroAndOneOnlyAtTheMinute()
+        {
+            Timecode tc = new Timecode();
+            tc.FromString("00:01:05;00", Timecode.FPS_5994);
+            Assert.Equal("00:01:05;00", tc.ToString());
+            tc.FromString("00:01:00;00", Timecode.FPS_5994);
+            Assert.Equal("00:01:00;02", tc.ToString());
+            tc.FromString("00:10:00;00", Timecode.FPS_5994);
+            Assert.Equal("00:10:00;00", tc.ToString());
+        }
     }
 }

@@ -262,7 +262,12 @@ namespace MAMUIPlugins.Tests
                 {
                     view.Initialize();
                     Assert.Equal("", view.CurrentList);
+                    Assert.Empty(view.GetMenuItems(MenuGroups.Actions));
                     view.AddList("Bin", "Bin", false, AssetListType.Physical);
+                    view.AddList("Old", "Old", false, AssetListType.Physical);
+                    view.CurrentList = "Old";
+                    Assert.True(view.RemoveList("Old"));
+                    Assert.Equal("", view.CurrentList);
                     view.CurrentList = "Bin";
                     Assert.Equal("Bin", view.CurrentList);
                     view.Cleanup();

@@ -76,6 +76,11 @@ namespace MAMUIPlugins.Tests
                     bar.Key(Keys.Home);
                     // Setting the marks by code raises no mark events.
                     Assert.Equal(new[] { "value:599", "value:399", "value:200", "value:399", "value:400", "value:100" }, bar.Events);
+
+                    // New spans put the position at their start, past the old marks.
+                    bar.LimitCurValToMiMo = true;
+                    bar.SetSpans(0, 0, 2000, 1000, true);
+                    Assert.Equal(new long[] { 2000, 2000, 3000 }, new[] { bar.Value, bar.MarkIn, bar.MarkOut });
                 }
             });
         }

@@ -127,6 +127,20 @@ namespace MAMUIPlugins.Tests
                     TreeNode year = FindNode(news.Nodes, "2024");
                     Assert.NotNull(year);
                     Assert.Equal("news/2024", ((AssetInfo)year.Tag).URI.Location);
+
+                    // A renamed folder's explored subfolders move with it.
+                    URI newsUri = ((AssetInfo)news.Tag).URI;
+                    URI renamed = new URI(newsUri.Domain, newsUri.Device, "newsRenamed", newsUri.AssetID, newsUri.RegisteredType);
+                    AssetManagerService.GetInstance().Rename(newsUri, renamed);
+                    try
+                    {
+                        Assert.Equal("newsRenamed/2024", ((AssetInfo)year.Tag).URI.Location);
+                        Assert.Equal(((AssetInfo)year.Tag).URI.URL.ToString(), year.Name);
+                    }
+                    finally
+                    {
+                        AssetManagerService.GetInstance().Rename(renamed, newsUri);
+                    }
                     tree.Cleanup();
                 }
             });
@@ -173,6 +187,10 @@ namespace MAMUIPlugins.Tests
         {
             GroupsManager groups = GroupsManager.GetInstance();
             string name = "SharedUiTests " + Guid.NewGuid().ToString("N");
+            // A stored group's member can go before its contents have been decoded.
+            PhysicalGroup stored = new PhysicalGroup("stored", Group.GroupLevel.Transient, new List<URI> { Flood }, Guid.NewGuid());
+            stored.Remove(Flood);
+            Assert.Empty(stored.GetSymbolicContents());
             SharedServicesHost.OnUiThread(() =>
             {
                 groups.Deserialize();
