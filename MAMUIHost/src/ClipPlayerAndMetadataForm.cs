@@ -10,9 +10,9 @@ using Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController;
 namespace MAMUIHost
 {
     /// <summary>
-    /// The window for "clipplayerandmetadata &lt;asset urn&gt;": hosts ClipPlayerAndMetadataView (009)
+    /// The window for "clipplayerandmetadata &lt;asset urn&gt;": hosts ClipPlayerAndMetadataView
     /// on its own, as an outside host does. The view takes no server address, so the host checks
-    /// and sets it on the services controller (031) and starts the services, then calls
+    /// and sets it on the services controller and starts the services, then calls
     /// Initialize(), LoadLogicalAsset(asset) and the view's calls from the Asset menu. The view's
     /// keyword and metadata events are shown in the status bar.
     /// </summary>

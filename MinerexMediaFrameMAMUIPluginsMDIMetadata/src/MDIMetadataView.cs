@@ -58,7 +58,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MDIMetadata
         #region IMDIMetadataControl Members
 
         /// <summary>
-        /// Shows the properties of an AssetInfo. Hides UserControl.Load: the hosts (002, 005) call
+        /// Shows the properties of an AssetInfo. Hides UserControl.Load: the hosts (the asset details controller, AuroraClipPlayerMetadata) call
         /// it with the asset.
         /// </summary>
         public new void Load(object assetInfo)

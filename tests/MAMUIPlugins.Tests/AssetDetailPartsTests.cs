@@ -23,7 +23,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The asset detail views 011, 018, 032 and MDIMetadata as the details controller (002) drives
+    /// The asset detail views (component selector, foreign metadata, storyboard and MDIMetadata) as the details controller drives
     /// them: created, Initialize, HideErrorPanel, then loaded with what it loads them with, on the
     /// services started against the stand-in server ("Flood in the valley": news material, proxy,
     /// storyboard and an agency record).

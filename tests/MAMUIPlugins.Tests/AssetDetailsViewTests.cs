@@ -26,8 +26,8 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The asset details control (001, with its views controller 002) as a host joins it: on the
-    /// shared UI thread the services started through 031's controller, then new AssetDetailsView(),
+    /// The asset details control (with its views controller) as a host joins it: on the
+    /// shared UI thread the services started through the services controller, then new AssetDetailsView(),
     /// Initialize(), loads, and the user's tab switches, in a shown window.
     /// </summary>
     [Collection("StandInServer")]

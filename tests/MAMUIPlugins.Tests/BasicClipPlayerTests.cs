@@ -9,7 +9,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// 008 BasicClipPlayer on the stand-in player: a local clip with its .tc time code file.
+    /// BasicClipPlayer on the stand-in player: a local clip with its .tc time code file.
     /// </summary>
     public class BasicClipPlayerTests
     {

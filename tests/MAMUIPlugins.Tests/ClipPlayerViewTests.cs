@@ -17,7 +17,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// 010 ClipPlayerView in a window, loaded as 004 loads it: the proxy and primary temporal
+    /// ClipPlayerView in a window, loaded as AuroraClipPlayer loads it: the proxy and primary temporal
     /// URIs of FloodValley (750 frames from 10:00:00:00) from the stand-in server's resolver,
     /// then LoadMedia; driven through its buttons, time boxes and keys.
     /// </summary>

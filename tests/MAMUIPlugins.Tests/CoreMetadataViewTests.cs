@@ -17,7 +17,7 @@ using CoreFields = Minerex.MediaFrame.Metadata.CoreMetadata;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The core metadata view (012) as the asset details views (001/002) join it: created,
+    /// The core metadata view as the asset details views join it: created,
     /// Initialize, Load(LogicalAsset), the host's calls and the view's own controls, on the
     /// services started against the stand-in server. Its licence server leases no role, so the
     /// edits the BrowseLogging and MediaManager roles gate are refused; the tests check that and
@@ -59,7 +59,7 @@ namespace MAMUIPlugins.Tests
         private static void WithView(Action<Host> body)
         {
             // The runner shadow-copies each assembly to a folder of its own, without the stubs/win32
-            // library that the imports of 022 and 012 are mapped to.
+            // library that the imports of the shared and core metadata parts are mapped to.
             foreach (System.Reflection.Assembly assembly in new[] { typeof(CoreMetadataView).Assembly, typeof(MetadataService).Assembly })
             {
                 string shadow = Path.GetDirectoryName(assembly.Location), win32 = "libmamuiwin32.so";

@@ -20,7 +20,7 @@ using ListViewMode = Minerex.MediaFrame.MAMUIPlugins.AssetList.ViewMode;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// A window with the Explore (015), asset list (003) and Collections (019) plug-ins on a UI
+    /// A window with the Explore, asset list and Collections plug-ins on a UI
     /// thread, after the services controller started the services, each plug-in initialized and
     /// joined as a host joins them: Explore's selection and children fill a list keyed by the
     /// location, the selected collection fills a list keyed by its name.

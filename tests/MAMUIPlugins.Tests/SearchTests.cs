@@ -24,7 +24,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The search (029) joined to the asset list (003) by SearchAndAssetListView (028), in a shown
+    /// The search joined to the asset list by SearchAndAssetListView, in a shown
     /// window on the run's one UI thread, against the stand-in server: the view is driven as a user
     /// would, the results read from the asset list.
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The services controller (031) as MAMUIHost calls it: on a UI thread, the address set
+    /// The services controller as MAMUIHost calls it: on a UI thread, the address set
     /// (checked), the unlicensed roles given, the services initialized, then Cleanup.
     /// </summary>
     [Collection("StandInServer")]

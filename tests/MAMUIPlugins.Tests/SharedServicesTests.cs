@@ -24,7 +24,7 @@ using LogType = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The shared services (022) as 031's MediaFrameServicesHelper sets them going: a UI thread
+    /// The shared services as the services controller's MediaFrameServicesHelper sets them going: a UI thread
     /// owning the event log, the address set, AskService initialized on the calling thread and
     /// every other service on its own thread, then Cleanup.
     /// </summary>

@@ -20,7 +20,7 @@ using SortOrder = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.SortOrder;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The shared UI classes (022) as the explore (015), asset list (003) and collections (019)
+    /// The shared UI classes as the explore, asset list and collections
     /// plug-ins use them, on the services started against the stand-in server.
     /// </summary>
     [Collection("StandInServer")]
@@ -79,7 +79,7 @@ namespace MAMUIPlugins.Tests
         }
 
         /// <summary>
-        /// The explore tree with a physical asset list fed by it, as 015 and 003 are joined: a
+        /// The explore tree with a physical asset list fed by it, as the explore and asset list plug-ins join them: a
         /// folder's listing starts (cleared, with its container) and its children follow.
         /// </summary>
         private static AssetList ExploreFolder(ExploreTree tree, params string[] path)
@@ -349,7 +349,7 @@ namespace MAMUIPlugins.Tests
             return new ExtendedSearchCriteria(criteria, QueryProviderType.LocalDatabase, URI.LocalDomain, null, "");
         }
 
-        /// <summary>The shared resource string (the resources class is internal to 022).</summary>
+        /// <summary>The shared resource string (the resources class is internal to the shared part).</summary>
         private static string Resources(string name)
         {
             return new System.Resources.ResourceManager("Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Properties.Resources",

@@ -10,7 +10,7 @@ using Xunit;
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
-    /// The controls a host embeds on their own (004, 005, 006, 009), each through its public calls
+    /// The controls a host embeds on their own (the Aurora* controls and ClipPlayerAndMetadataView), each through its public calls
     /// as MAMUIHost makes them: in a shown form on a UI thread, Initialize(server), load an asset,
     /// then the control's own calls, Cleanup.
     /// </summary>

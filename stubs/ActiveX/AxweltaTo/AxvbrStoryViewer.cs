@@ -1,7 +1,7 @@
 // Stand-in for AxweltaTo.AxvbrStoryViewer, the Windows Forms ActiveX wrapper of the native story
-// viewer control (coclass 99182323-11DD-4CA4-ACE3-500B6C37688A, interop in 017_weltaTo). Mono can't
-// create AxHost windows, so this is a plain Control with the members that 027 calls. It is built
-// into 007's assembly (AxweltaTo), whose event multicaster raises its events, as the real wrapper's
+// viewer control (coclass 99182323-11DD-4CA4-ACE3-500B6C37688A, interop in weltaTo). Mono can't
+// create AxHost windows, so this is a plain Control with the members that the script view calls. It is built
+// into AxweltaTo's assembly, whose event multicaster raises its events, as the real wrapper's
 // did.
 //
 // It shows the MOS story given to SetMOSScript on the viewer's three tabs (weltaTo.tagScriptTab):

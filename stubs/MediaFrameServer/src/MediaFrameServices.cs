@@ -1,5 +1,5 @@
 // Stand-in for the MediaFrame Web API services (Ask, Asset, Metadata, Proxy, Resolver, Transfer):
-// the operations the client code calls, by the names and signatures of the 026 client classes,
+// the operations the client code calls, by the names and signatures of the web API client classes,
 // over the in-memory Store.
 using System;
 using System.Collections;

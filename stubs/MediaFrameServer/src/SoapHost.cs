@@ -1,6 +1,6 @@
 // Stand-in for the web servers of the MediaFrame Web API, the licence manager and the settings
 // manager: answers their SOAP 1.1 document/literal calls on loopback. The wire format is taken
-// from the project's own client classes (026, 020, settings proxy) by reflection, so requests
+// from the project's own client classes (web API, licence and settings proxies) by reflection, so requests
 // and answers are exactly what those clients write and read.
 using System;
 using System.Collections.Generic;

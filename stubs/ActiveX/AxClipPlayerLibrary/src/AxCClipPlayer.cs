@@ -1,6 +1,6 @@
 // Stand-in for AxClipPlayerLibrary.AxCClipPlayer, the Windows Forms ActiveX wrapper of the native
-// clip player control (coclass 60CD6DAB-7AA9-4FD7-8AAA-02DB20E1B7D3, see 016_ClipPlayerLibrary).
-// Mono can't create AxHost windows, so this is a plain Control with the members that 008 and 010
+// clip player control (coclass 60CD6DAB-7AA9-4FD7-8AAA-02DB20E1B7D3, see ClipPlayerLibrary).
+// Mono can't create AxHost windows, so this is a plain Control with the members that the basic clip player and the clip player
 // call. It shows no picture (its frames are blank with the frame number): it keeps the file, its
 // duration, the position, the play state and the playable area, and raises the control's events as
 // the real one does.
@@ -12,9 +12,9 @@
 // file means it is still being recorded (IsUnderConstruction = 1). Backslashes in the path are
 // taken as separators (Mono 6.8 ignores MONO_IOMAP), so \\host\dir\x.mpg opens //host/dir/x.mpg.
 //
-// Play states. The PlayState property is the graph state as 010 reads it: 0 stopped, 1 paused
+// Play states. The PlayState property is the graph state as the clip player reads it: 0 stopped, 1 paused
 // (also while scanning, when frames are stepped rather than played), 2 playing. PlaystateChanged
-// e.state uses the other numbering 010 reads it with (PLAY_STATE): 1 stopped, 2 paused,
+// e.state uses the other numbering the clip player reads it with (PLAY_STATE): 1 stopped, 2 paused,
 // 3 playing, 4 scanning forward, 5 scanning in reverse, 10 ready (media loaded).
 using System;
 using System.ComponentModel;

@@ -1,7 +1,7 @@
 // Stand-in for the event delegates and event-argument classes of AxClipPlayerLibrary, the ActiveX
 // wrapper of the native clip player (see AxCClipPlayer.cs): one class per event of the source
-// interface 016 ClipPlayerLibrary._IClipPlayerEvents that has arguments, with the fields that 008
-// and 010 read. MediaComplete and the two Reached*Bound events are plain System.EventHandler.
+// interface ClipPlayerLibrary._IClipPlayerEvents that has arguments, with the fields that the
+// basic clip player and the clip player read. MediaComplete and the two Reached*Bound events are plain System.EventHandler.
 namespace AxClipPlayerLibrary
 {
 	public delegate void _IClipPlayerEvents_PlaystateChangedEventHandler(object sender, _IClipPlayerEvents_PlaystateChangedEvent e);
