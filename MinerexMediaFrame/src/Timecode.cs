@@ -452,23 +452,23 @@ namespace Minerex.MediaFrame
 			}
 			else
 			{
-				int cj;
+				int fieldsPerSecond;
 				switch (fps)
 				{
 					// A numeric 2 is FPS_5994, which never reaches this branch. The branch
 					// therefore uses 50 fields per second for 25 fps and 60 for everything else.
 					case 2:
-						cj = 60;
+						fieldsPerSecond = 60;
 						break;
 					case 1:
-						cj = 50;
+						fieldsPerSecond = 50;
 						break;
 					default:
-						cj = 60;
+						fieldsPerSecond = 60;
 						break;
 				}
-				timecodeFrames   = tc % cj;
-				tc              /= cj;
+				timecodeFrames   = tc % fieldsPerSecond;
+				tc              /= fieldsPerSecond;
 
 				timecodeSeconds  = tc % 60;
 				tc              /= 60;
@@ -841,24 +841,24 @@ namespace Minerex.MediaFrame
 				FL  = timecodeTemp.FLD;
 				FPS = timecodeTemp.FPS;
 
-				int cj;
+				int fieldsPerSecond;
 				switch ( FPS )
 				{
 					case FPS_50:
-						cj = 50;
+						fieldsPerSecond = 50;
 						break;
 					case FPS_5994:
-						cj = 60;
+						fieldsPerSecond = 60;
 						break;
 					case FPS_60:
-						cj = 60;
+						fieldsPerSecond = 60;
 						break;
 					default:
-						cj = 60;
+						fieldsPerSecond = 60;
 						break;
 				}
 				// At 25 fps, 50 fields make a second. Every other rate uses 60.
-				nTicks = ( (HH * 60 + MM) * 60 + SS) * cj + FL;
+				nTicks = ( (HH * 60 + MM) * 60 + SS) * fieldsPerSecond + FL;
 
 				if ( FPS == FPS_5994 )
 				{

@@ -255,12 +255,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 }
 
                 LocalizedLogicalAssetSchema llass;
-                AddLogicalAssetSearchableSchemaCallback d0;
+                AddLogicalAssetSearchableSchemaCallback addLogicalSchema;
 
                 foreach (DomainDescription dd in domains)
                 {
                     llass = m_MetadataSvc.GetLogicalAssetSearchableSchema(dd);
-                    d0 = new AddLogicalAssetSearchableSchemaCallback(this.searchView1.AddLogicalAssetSearchableSchema);
+                    addLogicalSchema = new AddLogicalAssetSearchableSchemaCallback(this.searchView1.AddLogicalAssetSearchableSchema);
                     if (evKiller.WaitOne(0, false) == true)
                     {
                         return;
@@ -269,7 +269,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                     // Invoke blocks until the UI thread runs the call. If the UI thread is itself
                     // waiting in Join for this thread, the wait can end only through the join
                     // timeout.
-                    this.searchView1.Invoke(d0, new object[] { llass });
+                    this.searchView1.Invoke(addLogicalSchema, new object[] { llass });
                 }
 
                 DefaultSavedSearch defSS = null;
@@ -358,16 +358,16 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 SavedSearchCriteriaDisplayHelper[] localGlobalSavedSearches =
                     (globalSavedSearches == null) ? new SavedSearchCriteriaDisplayHelper [0] : globalSavedSearches;
 
-                SetSavedSearchFiltersCallback d3 = new SetSavedSearchFiltersCallback(this.searchView1.SetSavedSearchFilters);
+                SetSavedSearchFiltersCallback setSavedFilters = new SetSavedSearchFiltersCallback(this.searchView1.SetSavedSearchFilters);
                 if (evKiller.WaitOne(0, false) == true)
                 {
                     return;
                 }
 
-                this.searchView1.Invoke(d3, new object[] { descriptors.ToArray() });
+                this.searchView1.Invoke(setSavedFilters, new object[] { descriptors.ToArray() });
 
                 // Insert the canned searches
-                AddSavedSearchCriteriaCallback d4 = new AddSavedSearchCriteriaCallback(this.searchView1.AddSavedSearchCriteriaOnInit);
+                AddSavedSearchCriteriaCallback addSavedSearch = new AddSavedSearchCriteriaCallback(this.searchView1.AddSavedSearchCriteriaOnInit);
 				bool bDefaultFound = false;
                 List<SavedSearchCriteriaDisplayHelper> cannedSearches = GetCannedSearches();
                 // Built-in searches go first and take precedence. Any user or global search with
@@ -390,7 +390,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
                     // The arguments are global, criteria, isDefault, canned, and selectIt. The
                     // default entry is also the one selected.
-                    this.searchView1.Invoke(d4, new object[] { false, ssc, bIsDefault, true, bIsDefault });
+                    this.searchView1.Invoke(addSavedSearch, new object[] { false, ssc, bIsDefault, true, bIsDefault });
                 }
 
                 foreach (SavedSearchCriteria ssc in localUserSavedSearches)
@@ -422,7 +422,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                             return;
                         }
 
-                        this.searchView1.Invoke(d4, new object[] { true, ssc, bIsDefault, false, bIsDefault });
+                        this.searchView1.Invoke(addSavedSearch, new object[] { true, ssc, bIsDefault, false, bIsDefault });
                     }
                 }
 
@@ -452,17 +452,17 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                             return;
                         }
 
-                        this.searchView1.Invoke(d4, new object[] { false, ssc, bIsDefault, false, bIsDefault });
+                        this.searchView1.Invoke(addSavedSearch, new object[] { false, ssc, bIsDefault, false, bIsDefault });
                     }
                 }
 
-                SetCurrentSearchCallback d5 = new SetCurrentSearchCallback(this.searchView1.SetCurrentSearch);
+                SetCurrentSearchCallback setCurrentSearch = new SetCurrentSearchCallback(this.searchView1.SetCurrentSearch);
                 if (evKiller.WaitOne(0, false) == true)
                 {
                     return;
                 }
 
-                this.searchView1.Invoke(d5, new object[] { defaultSS.Global, defaultSS.Name });
+                this.searchView1.Invoke(setCurrentSearch, new object[] { defaultSS.Global, defaultSS.Name });
                 // This is set directly from the worker thread, not through Invoke.
                 this.searchView1.AnimationEnabled = true;
 
@@ -476,13 +476,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                         // registered type. A provider with no matching schema is not added.
                         if (schema.DeviceType == pqp.Uri.RegisteredType)
                         {
-                            AddPhysicalAssetSearchableSchemaCallback d6 = new AddPhysicalAssetSearchableSchemaCallback(this.searchView1.AddPhysicalAssetSearchableSchema);
+                            AddPhysicalAssetSearchableSchemaCallback addPhysicalSchema = new AddPhysicalAssetSearchableSchemaCallback(this.searchView1.AddPhysicalAssetSearchableSchema);
                             if (evKiller.WaitOne(0, false) == true)
                             {
                                 return;
                             }
 
-                            this.searchView1.Invoke(d6, new object[] { pqp, schema });
+                            this.searchView1.Invoke(addPhysicalSchema, new object[] { pqp, schema });
                             break;
                         }
                     }
@@ -723,9 +723,9 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
                     bool found = false;
 
-                    foreach (MDI_Identity p0 in providers)
+                    foreach (MDI_Identity currentProvider in providers)
                     {
-                        if (provider.Name == p0.Name)
+                        if (provider.Name == currentProvider.Name)
                         {
                             found = true;
                             break;
@@ -744,10 +744,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                     {
                         if (schema.DeviceType == provider.Uri.RegisteredType)
                         {
-                            AddPhysicalAssetSearchableSchemaCallback d0 =
+                            AddPhysicalAssetSearchableSchemaCallback addPhysicalSchema =
                                 new AddPhysicalAssetSearchableSchemaCallback(
                                     this.searchView1.AddPhysicalAssetSearchableSchema);
-                            this.searchView1.Invoke(d0, new object[] { provider, schema });
+                            this.searchView1.Invoke(addPhysicalSchema, new object[] { provider, schema });
                             break;
                         }
                     }

@@ -1070,8 +1070,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
                 // Uses the live cursor position rather than e.Location for hit testing and
                 // tooltips.
                 Point myPoint = PointToClient(Control.MousePosition);
-                int doIt = HitTest(myPoint);
-                if (doIt == HTMARKERS && m_bShowMarkerTrack)
+                int hitTestResult = HitTest(myPoint);
+                if (hitTestResult == HTMARKERS && m_bShowMarkerTrack)
                 {
                     DoTip(myPoint);
                 }

@@ -654,14 +654,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             // UI thread and blocks the caller until it finishes. Exceptions, including the one
             // thrown once the window handle is destroyed, are swallowed so the service's dispatch
             // is not broken.
-            MethodInvoker iah = null;
+            MethodInvoker invoker = null;
             try
             {
-                if (iah == null)
+                if (invoker == null)
                 {
-                    iah = new MethodInvoker(() => InvokableAssetEventHandler(e));
+                    invoker = new MethodInvoker(() => InvokableAssetEventHandler(e));
                 }
-                Invoke(iah);
+                Invoke(invoker);
             }
             catch
             {

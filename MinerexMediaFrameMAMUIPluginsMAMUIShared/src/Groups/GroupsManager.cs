@@ -321,11 +321,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
         /// <param name="evt">Expecting a ManualResetEvent that can kill the thread</param>
         private void UpdateStateThread( object evt )
         {
-            ManualResetEvent killme = evt as ManualResetEvent;
+            ManualResetEvent stopEvent = evt as ManualResetEvent;
             SettingsService settings = SettingsService.GetInstance();
             // WaitOne returns true once the killer event is set, which ends the loop. Otherwise
             // each pass starts one minute (60000 ms) after the previous one finished.
-            while( !killme.WaitOne( 60000, false ) )
+            while( !stopEvent.WaitOne( 60000, false ) )
             {
                 try
                 {
@@ -473,7 +473,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                         }
 
                     // wait a bit and decode each group again
-                    DoDecode( killme );
+                    DoDecode( stopEvent );
                 }
                 catch
                 {
@@ -698,15 +698,15 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
         /// <param name="o">Expecting a ManualReset event that can kill the thread</param>
         private void DoDecode(Object o)
         {
-            ManualResetEvent killme = null;
+            ManualResetEvent stopEvent = null;
             if (o != null && o is ManualResetEvent)
             {
-                killme = o as ManualResetEvent;
+                stopEvent = o as ManualResetEvent;
             }
             List<Group> localGroupList = new List<Group>();
             // Polls the killer without blocking, and a set event stops the pass before any work is
             // done.
-            if (killme != null && killme.WaitOne(0, false) == true ) 
+            if (stopEvent != null && stopEvent.WaitOne(0, false) == true ) 
             { 
                 return; // jump out - no need to decode if the item is about to die!
             }
@@ -722,7 +722,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
             foreach (Group g in localGroupList)
             {
                 // check before each decode loop if the item is being killed
-                if (killme != null && killme.WaitOne(0, false) == true)
+                if (stopEvent != null && stopEvent.WaitOne(0, false) == true)
                 {
                     break;
                 }
