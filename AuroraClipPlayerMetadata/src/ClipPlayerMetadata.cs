@@ -699,17 +699,17 @@ namespace AuroraClipPlayerMetadata
 
 		/// <summary>
 		/// Only 25, 29.97 and 30 Hz are mapped. Every other rate, including 50 and 59.94 Hz, gives
-		/// TestFPS_Aurora_Unknown (0).
+		/// Timecode.FPS_UNDEF (0).
 		/// </summary>
 		private int SampleRateToFps(TemporalSampleRate sampleRate)
 		{
 			if (sampleRate.Equals(TemporalSampleRate.SR_25Hz))
-				return TestFPS_Aurora_25;
+				return Timecode.FPS_50;
 			if (sampleRate.Equals(TemporalSampleRate.SR_29_97Hz))
-				return TestFPS_Aurora_29_97;
+				return Timecode.FPS_5994;
 			if (sampleRate.Equals(TemporalSampleRate.SR_30Hz))
-				return TestFPS_Aurora_30;
-			return TestFPS_Aurora_Unknown;
+				return Timecode.FPS_60;
+			return Timecode.FPS_UNDEF;
 		}
 
         /// <summary>
@@ -819,11 +819,6 @@ namespace AuroraClipPlayerMetadata
             }
             base.Dispose( disposing );
         }
-
-        private const int TestFPS_Aurora_Unknown = 0;
-        private const int TestFPS_Aurora_25 = 1;
-        private const int TestFPS_Aurora_29_97 = 2;
-        private const int TestFPS_Aurora_30 = 3;
 
         private IContainer components;
         private ClipPlayerAndMetadataView m_playerMetaView;
