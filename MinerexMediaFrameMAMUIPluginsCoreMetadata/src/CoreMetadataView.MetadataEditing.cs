@@ -12,7 +12,6 @@ using System.Threading;
 using System.Drawing.Printing;
 
 
-using SMpte = Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.MAMUIPlugins.CoreMetadata.ListViewEx;
 using Minerex.MediaFrame.Metadata;
 using Minerex.MediaFrame.Subscriptions;
