@@ -455,12 +455,12 @@ namespace Minerex.MediaFrame
 				int fieldsPerSecond;
 				switch (fps)
 				{
-					// A numeric 2 is FPS_5994, which never reaches this branch. The branch
-					// therefore uses 50 fields per second for 25 fps and 60 for everything else.
-					case 2:
+					// FPS_5994 never reaches this branch. The branch therefore uses 50 fields
+					// per second for 25 fps and 60 for everything else.
+					case FPS_5994:
 						fieldsPerSecond = 60;
 						break;
-					case 1:
+					case FPS_50:
 						fieldsPerSecond = 50;
 						break;
 					default:

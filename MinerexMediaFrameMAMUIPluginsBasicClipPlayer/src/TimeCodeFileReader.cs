@@ -305,7 +305,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
             int storedFPS = Timecode.FPSFromFPSString(m_framesPerSecond);
             // FPS is zero before a load, or when the file gave no usable FPS. No conversion is
             // attempted then.
-            if (storedFPS == 0)
+            if (storedFPS == Timecode.FPS_UNDEF)
             {
                 frameNumber = -1;
                 return false;

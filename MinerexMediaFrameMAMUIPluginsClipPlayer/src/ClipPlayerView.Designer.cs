@@ -2399,19 +2399,19 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 		{
 			if (sampleRate.Equals(TemporalSampleRate.SR_25Hz))
 			{
-				return 1;
+				return Timecode.FPS_50;
 			}
 			else if (sampleRate.Equals(TemporalSampleRate.SR_29_97Hz))
 			{
-				return 2;
+				return Timecode.FPS_5994;
 			}
 			else if (sampleRate.Equals(TemporalSampleRate.SR_30Hz))
 			{
-				return 3;
+				return Timecode.FPS_60;
 			}
 			else
 			{
-				return 0;
+				return Timecode.FPS_UNDEF;
 			}
 		}
 

@@ -406,19 +406,19 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
             if (sampleRate.Equals(TemporalSampleRate.SR_25Hz) ||
                 sampleRate.Equals(TemporalSampleRate.SR_50Hz))
             {
-                return 1;
+                return Timecode.FPS_50;
             }
             else if (sampleRate.Equals(TemporalSampleRate.SR_29_97Hz) ||
                      sampleRate.Equals(TemporalSampleRate.SR_59_94Hz))
             {
-                return 2;
+                return Timecode.FPS_5994;
             }
             else if (sampleRate.Equals(TemporalSampleRate.SR_30Hz) ||
                      sampleRate.Equals(TemporalSampleRate.SR_60Hz))
             {
-                return 3;
+                return Timecode.FPS_60;
             }
-            return 0;
+            return Timecode.FPS_UNDEF;
         }
 
         public void AutoMark_WithName(string suppliedName, object ivtr)
