@@ -1423,7 +1423,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
 
                 // The thumb also shows the hot image while the control has focus, unless another
                 // handle is being dragged.
-                int buttonIndex = (bButtonDown || (bIsHot && !bAnyOtherButtonDragged) || (Focused && !bAnyOtherButtonDragged)) ? 1 : 0;
+                int buttonIndex = (bButtonDown || (bIsHot && !bAnyOtherButtonDragged) || (Focused && !bAnyOtherButtonDragged)) ? HOT : NORMAL;
                 m_thumbImageList.Draw(g, m_thumbRect.Location, buttonIndex);
             }
         }
@@ -2156,7 +2156,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
         /// </summary>
         private int HitTest(Point pt)
         {
-            int area = 0;
+            int area = HTNOWHERE;
             if (m_thumbRect.Contains(pt))
             {
                 area = HTCURPOSTHUMB;
