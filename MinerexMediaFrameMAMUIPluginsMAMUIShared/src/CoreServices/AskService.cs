@@ -182,7 +182,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
         private RegisteredTypeDescriptor ManufactureRegTypeDescriptor(RegisteredType rt, Icon ico)
         {
             // The descriptor is created with no capability flags set.
-            RegisteredTypeDescriptor rtd = new RegisteredTypeDescriptor(rt, rt.Format, IconToByteArray(ico), (REGISTERED_TYPE_CAPABILITY_FLAG)0);
+            RegisteredTypeDescriptor rtd = new RegisteredTypeDescriptor(rt, rt.Format, IconToByteArray(ico), REGISTERED_TYPE_CAPABILITY_FLAG.NO_FLAGS);
             return rtd;
         }
         #endregion //Convenience Functions

@@ -1097,7 +1097,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
         {
             // Groups are combined as flags. The view-mode group applies only to logical lists, and
             // the action groups come from the tags on the current shortcut items.
-            MenuGroups groups = (MenuGroups)0;
+            MenuGroups groups = MenuGroups.None;
 
             if (ListType == AssetListType.Logical)
             {
