@@ -289,10 +289,10 @@ namespace AuroraClipPlayer
 					if ((logAsset == null) &&
 						(uri.RegisteredType == Metadata.MediaFrameRegisteredType))
 					{
-						logAsset = MetadataService.GetInstance().GetLogicalAsset(uri as URI);
+						logAsset = MetadataService.GetInstance().GetLogicalAsset(uri);
 					}
 
-					if ((uriProxy == (TemporalURI)null) &&
+					if ((uriProxy == null) &&
 						helper.IsProxy(uri) &&
 						uri.IsLocal &&
 						(uri.RegisteredType == ProxyAssets.AnyProxyVideo))
@@ -301,7 +301,7 @@ namespace AuroraClipPlayer
 					}
 
 					if ((logAsset != null) &&
-						(uriProxy != (TemporalURI)null))
+						(uriProxy != null))
 					{
 						break;
 					}
@@ -313,7 +313,7 @@ namespace AuroraClipPlayer
 					throw ex;
 				}
 
-				if (uriProxy == (TemporalURI)null)
+				if (uriProxy == null)
 				{
 					Exception ex = new Exception("Invalid proxy URI");
 					throw ex;
@@ -428,14 +428,14 @@ namespace AuroraClipPlayer
 				}
 
 				TemporalPoint tpMarkIn = (TemporalPoint)m_player.GetMarkIn();
-				if (tpMarkIn == (TemporalPoint)null)
+				if (tpMarkIn == null)
 				{
 					Exception ex = new Exception("GetMarkIn returned null");
 					throw ex;
 				}
 
 				TemporalPoint tpMarkOut = (TemporalPoint)m_player.GetMarkOut();
-				if (tpMarkOut == (TemporalPoint)null)
+				if (tpMarkOut == null)
 				{
 					Exception ex = new Exception("GetMarkOut returned null");
 					throw ex;
@@ -461,7 +461,7 @@ namespace AuroraClipPlayer
 			try
 			{
 				// Without a loaded asset there is no duration, and the result stays -1.
-				if (m_uriProxy == (TemporalURI)null)
+				if (m_uriProxy == null)
 				{
 					return false;
 				}
@@ -474,7 +474,7 @@ namespace AuroraClipPlayer
 				}
 
 				TemporalSegment ts = ResolverService.GetInstance().GetTemporalSegment(m_uriProxy);
-				if (ts == (TemporalSegment)null)
+				if (ts == null)
 				{
 					Exception ex = new Exception("GetTemporalSegment returned null");
 					throw ex;
@@ -730,7 +730,7 @@ namespace AuroraClipPlayer
 				{
 					uriProxy = auris[0];
 				}
-				if (uriProxy == (URI)null)
+				if (uriProxy == null)
 				{
 					Exception ex = new Exception("Invalid proxy URI");
 					throw ex;
@@ -803,7 +803,7 @@ namespace AuroraClipPlayer
 				}
 
 				TemporalPoint tpCurPos = m_player.GetCurrentPosition() as TemporalPoint;
-				if (tpCurPos == (TemporalPoint)null)
+				if (tpCurPos == null)
 				{
 					Exception ex = new Exception("GetCurrentPosition returned null");
 					throw ex;
@@ -862,7 +862,7 @@ namespace AuroraClipPlayer
 					return false;
 				}
 
-				if (m_uriProxy == (TemporalURI)null)
+				if (m_uriProxy == null)
 				{
 					return false;
 				}
@@ -896,7 +896,7 @@ namespace AuroraClipPlayer
 					return false;
 				}
 
-				if (m_uriProxy == (TemporalURI)null)
+				if (m_uriProxy == null)
 				{
 					return false;
 				}
