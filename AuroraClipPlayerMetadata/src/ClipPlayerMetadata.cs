@@ -154,7 +154,7 @@ namespace AuroraClipPlayerMetadata
                 m_playerMeta.Initialize();
 
                 // Initialize metadata
-                ((MAMUIAssetDetailsControl)m_mdiMeta).Initialize();
+                m_mdiMeta.Initialize();
 
                 // One subscription is added per Initialize. Pair each Initialize with a Cleanup,
                 // or OnReload fires once per extra subscription.
@@ -305,7 +305,7 @@ namespace AuroraClipPlayerMetadata
 
                 // A physical asset loads only the metadata view. m_uriProxy stays null from
                 // UnloadAsset, so keyword, mark and key-frame calls return false for it.
-                m_mdiMeta.Load(assetInfo as object);
+                m_mdiMeta.Load(assetInfo);
             }
             catch (System.Exception ex)
             {
@@ -359,7 +359,7 @@ namespace AuroraClipPlayerMetadata
                 // Both views are unloaded whichever one was loaded. If either throws, the proxy,
                 // status and view visibility below are not reset.
                 if (m_playerMeta != null) m_playerMeta.Unload();
-                if (m_mdiMeta != null) ((MAMUIAssetDetailsControl)m_mdiMeta).Unload();
+                if (m_mdiMeta != null) m_mdiMeta.Unload();
             }
             catch (System.Exception ex)
             {

@@ -290,7 +290,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                                             "Failed to acquire physical asset metadata (" + uri.ToString() + ").  " + exc.Message);
 
                                 // Physical Asset Not Available in AssetManager or the URI requested was not a physical component URI type
-                                ((IMAMUIAssetDetailsControl)m_MDIMetadataView).ShowErrorPanel(Properties.Resources.Error_Text_Physical_Asset_Not_Available);
+                                m_MDIMetadataView.ShowErrorPanel(Properties.Resources.Error_Text_Physical_Asset_Not_Available);
                             }
                         }
                         // This null check also covers the case where neither a logical asset nor
@@ -306,7 +306,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                                 // them later.
                                 if (!hasMDI)
                                 {
-                                    ((IMAMUIAssetDetailsControl)m_MDIMetadataView).HideErrorPanel();
+                                    m_MDIMetadataView.HideErrorPanel();
                                     m_MDIMetadataView.Load(assetInfo);
                                     m_currentMDIURI = assetInfo.URI;
                                     hasMDI = true;
@@ -347,7 +347,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
                         // for the XSLT.
                         string xslt = null;
 
-                        ((IMAMUIAssetDetailsControl)m_ForeignMetadataView).HideErrorPanel();
+                        m_ForeignMetadataView.HideErrorPanel();
                         m_ForeignMetadataView.Load(foreignXml, xslt);
                         m_currentForeignMetadataURI = uri;
 
@@ -376,13 +376,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             // not-available panel and leaves the current foreign metadata URI unchanged.
             if (m_ForeignMetadataByURI.ContainsKey(uri))
             {
-                ((IMAMUIAssetDetailsControl)m_ForeignMetadataView).HideErrorPanel();
+                m_ForeignMetadataView.HideErrorPanel();
                 ForeignMetadataDisplay fmd = m_ForeignMetadataByURI[uri];
                 // A null entry is treated as a deleted item. LoadURIViews never stores null, so
                 // this case only arises if something else puts a null there.
                 if (fmd == null)
                 {
-                    ((IMAMUIAssetDetailsControl)m_ForeignMetadataView).ShowErrorPanel(string.Format(Properties.Resources.Error_Text_Item_Was_Deleted, uri.URL.ToString()));
+                    m_ForeignMetadataView.ShowErrorPanel(string.Format(Properties.Resources.Error_Text_Item_Was_Deleted, uri.URL.ToString()));
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             else
             {
-                ((IMAMUIAssetDetailsControl)m_ForeignMetadataView).ShowErrorPanel(Properties.Resources.Error_Text_Foreign_Metadata_Not_Available);
+                m_ForeignMetadataView.ShowErrorPanel(Properties.Resources.Error_Text_Foreign_Metadata_Not_Available);
             }
         }
 
@@ -402,12 +402,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             // the not-available panel and leaves m_currentMDIURI unchanged.
             if (m_AssetInfoByURI.ContainsKey(uri))
             {
-                ((IMAMUIAssetDetailsControl)m_MDIMetadataView).HideErrorPanel();
+                m_MDIMetadataView.HideErrorPanel();
                 AssetInfo ai = m_AssetInfoByURI[uri];
                 // A null AssetInfo is shown as a deleted item instead of being loaded.
                 if (ai == null)
                 {
-                    ((IMAMUIAssetDetailsControl)m_MDIMetadataView).ShowErrorPanel(string.Format(Properties.Resources.Error_Text_Item_Was_Deleted, uri.URL.ToString()));
+                    m_MDIMetadataView.ShowErrorPanel(string.Format(Properties.Resources.Error_Text_Item_Was_Deleted, uri.URL.ToString()));
                 }
                 else
                 {
@@ -417,7 +417,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             else
             {
-                ((IMAMUIAssetDetailsControl)m_MDIMetadataView).ShowErrorPanel(Properties.Resources.Error_Text_Physical_Asset_Not_Available);
+                m_MDIMetadataView.ShowErrorPanel(Properties.Resources.Error_Text_Physical_Asset_Not_Available);
             }
         }
 
@@ -742,11 +742,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             if (m_ForeignMetadataView != null)
             {
-                (m_ForeignMetadataView as IMAMUIAssetDetailsControl).Initialize();
+                m_ForeignMetadataView.Initialize();
             }
             if (m_MDIMetadataView != null)
             {
-                (m_MDIMetadataView as IMAMUIAssetDetailsControl).Initialize();
+                m_MDIMetadataView.Initialize();
             }
             if (m_ScriptView != null)
             {
@@ -1070,11 +1070,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             if (m_ForeignMetadataView != null)
             {
-                (m_ForeignMetadataView as IMAMUIAssetDetailsControl).Cleanup();
+                m_ForeignMetadataView.Cleanup();
             }
             if (m_MDIMetadataView != null)
             {
-                (m_MDIMetadataView as IMAMUIAssetDetailsControl).Cleanup();
+                m_MDIMetadataView.Cleanup();
             }
             if (m_ScriptView != null)
             {
@@ -1115,7 +1115,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             if (m_MDIMetadataView != null)
             {
-                (m_MDIMetadataView as IMAMUIAssetDetailsControl).Unload();
+                m_MDIMetadataView.Unload();
             }
             if (m_ScriptView != null)
             {
@@ -1123,7 +1123,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetDetails
             }
             if (m_ForeignMetadataView != null)
             {
-                (m_ForeignMetadataView as IMAMUIAssetDetailsControl).Unload();
+                m_ForeignMetadataView.Unload();
             }
             if (m_ComponentSelectorView != null)
             {
