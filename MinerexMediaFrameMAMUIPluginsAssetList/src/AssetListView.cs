@@ -378,7 +378,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                 finally
                 {
                     if (ctrl != null)
-                        ((IDisposable)ctrl).Dispose();
+                        ctrl.Dispose();
                 }
 
                 // Add the typelib subkey and set its value 
@@ -392,7 +392,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                 finally
                 {
                     if (typelibKey != null)
-                        ((IDisposable)typelibKey).Dispose();
+                        typelibKey.Dispose();
                 }
 
                 // Add the Version subkey and set its value
@@ -408,13 +408,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.AssetList
                 finally
                 {
                     if (version != null)
-                        ((IDisposable)version).Dispose();
+                        version.Dispose();
                 }
             }
             finally
             {
                 if (rk != null)
-                    ((IDisposable)rk).Dispose();
+                    rk.Dispose();
             }
         }
 

@@ -369,7 +369,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 }
                 finally
                 {
-                    if (misc != null) ((IDisposable)misc).Dispose();
+                    if (misc != null) misc.Dispose();
                 }
 
                 // Record the control's Typelib id.
@@ -381,7 +381,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 }
                 finally
                 {
-                    if (typelib != null) ((IDisposable)typelib).Dispose();
+                    if (typelib != null) typelib.Dispose();
                 }
 
                 // Record the control's version.
@@ -400,13 +400,13 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Group
                 }
                 finally
                 {
-                    if (version != null) ((IDisposable)version).Dispose();
+                    if (version != null) version.Dispose();
                 }
             }
             finally
             {
                 // Close the CLSID.
-                if (clsid != null) ((IDisposable)clsid).Dispose();
+                if (clsid != null) clsid.Dispose();
             }
         }
 
