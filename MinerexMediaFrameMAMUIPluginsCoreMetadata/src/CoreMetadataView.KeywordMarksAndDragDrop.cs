@@ -150,22 +150,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata {
 					new URI(string.Empty, string.Empty, string.Empty, string.Empty, ProxyAssets.MPEGRegisteredType),
 					new TemporalPoint(1, new TemporalSampleRate(333667.0)),
 					"01:02:03:04",
-					(ultraPictureBoxMetadataThumbnail as PictureBox).Image,
+					ultraPictureBoxMetadataThumbnail.Image,
 					true);
 			
 				ExtendedDataObject dataObj = new ExtendedDataObject();
 				dataObj.SetData(typeof(ImageVideoTimeReference), timeReference);
-				dataObj.SetData(DataFormats.Bitmap, (System.Drawing.Bitmap)(ultraPictureBoxMetadataThumbnail as PictureBox).Image);
+				dataObj.SetData(DataFormats.Bitmap, (System.Drawing.Bitmap)ultraPictureBoxMetadataThumbnail.Image);
 				// dataObj is always non-null here; the drag only starts when the thumbnail has an
 				// image. The Bitmap cast on the line above runs before this check.
-				if (dataObj != null && (ultraPictureBoxMetadataThumbnail as PictureBox).Image != null) {
-					Point pntDragImageOffset = (ultraPictureBoxMetadataThumbnail as PictureBox).PointToClient(Control.MousePosition);
+				if (dataObj != null && ultraPictureBoxMetadataThumbnail.Image != null) {
+					Point pntDragImageOffset = ultraPictureBoxMetadataThumbnail.PointToClient(Control.MousePosition);
 					// This flag makes the thumbnail's own DragEnter, DragOver and DragDrop
 					// handlers refuse the drop, so the thumbnail cannot be dropped onto itself.
 					// DoDragDrop blocks until the drag ends, after which the flag is cleared.
 					m_bDraggingFromThumbnail = true;
 					DragSource.DoDragDrop(dataObj, this, DragDropEffects.All, pntDragImageOffset, 
-						((ultraPictureBoxMetadataThumbnail as PictureBox).Image as Bitmap).GetHbitmap(), Color.Magenta);
+						(ultraPictureBoxMetadataThumbnail.Image as Bitmap).GetHbitmap(), Color.Magenta);
 					m_bDraggingFromThumbnail = false;
 				}
 			}

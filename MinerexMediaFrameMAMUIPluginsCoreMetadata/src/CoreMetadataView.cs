@@ -293,7 +293,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 				// Image.FromHbitmap copies the pixels into a GDI+ bitmap, so the caller's GDI
 				// handle is released right after the copy. The COM caller hands ownership of
 				// hBitmap to this method and must not use or delete it after the call.
-				thumb = (Bitmap)Bitmap.FromHbitmap( (IntPtr)hBitmap );
+				thumb = Bitmap.FromHbitmap( (IntPtr)hBitmap );
 				DeleteObject( (IntPtr)hBitmap );
 			}
 			catch
@@ -918,7 +918,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 					{
 						// As in SetThumbnail_com, the handle is copied and then released here, so
 						// the caller must not reuse hBitmap afterwards.
-						thumb = (Bitmap)System.Drawing.Image.FromHbitmap( (IntPtr)hBitmap );
+						thumb = System.Drawing.Image.FromHbitmap( (IntPtr)hBitmap );
 						DeleteObject( (IntPtr)hBitmap );
 					}
 					catch
