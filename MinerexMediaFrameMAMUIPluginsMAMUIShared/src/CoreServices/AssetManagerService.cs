@@ -953,7 +953,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             {
                 if (d.Name == assetURI.Domain)
                 {
-                    dd = (DomainDescription)d;
+                    dd = d;
                 }
             }
 
@@ -991,7 +991,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
             {
                 if (d.Name == assetURI.Domain)
                 {
-                    dd = (DomainDescription)d;
+                    dd = d;
                 }
             }
 

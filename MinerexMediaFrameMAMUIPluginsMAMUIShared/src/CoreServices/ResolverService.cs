@@ -78,7 +78,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
 
         public TemporalSegment GetTemporalSegment(TemporalURI uri)
         {
-            return Call("GetTemporalSegment", delegate { return m_resolverSvc.GetTemporalSegment(uri); }, (TemporalSegment)null);
+            return Call("GetTemporalSegment", delegate { return m_resolverSvc.GetTemporalSegment(uri); }, null);
         }
 
         public void UpdateTemporalSegment(URI uri, TemporalSegment segment)

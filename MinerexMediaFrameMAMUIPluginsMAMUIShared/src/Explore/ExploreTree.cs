@@ -1749,7 +1749,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore
             tn = parentNode.Nodes.Add(device.Uri.URL.ToString(), device.Name, imageIndex, selectedIndex);
             if (tn != null)
             {
-                tn.Tag = device as Identity;
+                tn.Tag = device;
                 tn.StateImageIndex = ((device.State == ServiceState.Online) ? 1 : 0);
                 SetExplored(tn, false);
             }

@@ -177,11 +177,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
             // the global store. Transient groups match neither branch and are never written.
             if (g.Level == Group.GroupLevel.Local)
             {
-                settings.Serialize(USERGROUPS + ":" + g.Id, (SerializableGroup)(SerializableGroup.FromGroup(g)), false);
+                settings.Serialize(USERGROUPS + ":" + g.Id, SerializableGroup.FromGroup(g), false);
             }
             else if(g.Level == Group.GroupLevel.Global)
             {
-                settings.Serialize(USERGROUPS + ":" + g.Id, (SerializableGroup)(SerializableGroup.FromGroup(g)), true);
+                settings.Serialize(USERGROUPS + ":" + g.Id, SerializableGroup.FromGroup(g), true);
             }
         }
 

@@ -62,7 +62,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
 			{
 				// Placeholder used when the lookup throws or returns null. It has an empty field
 				// list and is named by the asset id from the URI, so the entry can still be shown.
-				decoded = new LogicalAsset(uri, (PropertyList)null);
+				decoded = new LogicalAsset(uri, null);
 				decoded.Fields = new PropertyList();
 				decoded.Name = uri.URL.AssetID;
 			}

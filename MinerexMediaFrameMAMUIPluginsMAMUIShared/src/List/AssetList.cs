@@ -2875,7 +2875,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 {
                     TemporalURI uri = TemporalURI.Parse(key);
                     URI uri2 = new URI(uri.URL, uri.RegisteredType);
-                    keyString = ((object)uri2).ToString();
+                    keyString = uri2.ToString();
                 }
                 catch
                 {
@@ -3093,11 +3093,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
             if (e.Uri is TemporalURI)
             {
                 URI uri = new URI(e.Uri.URL, e.Uri.RegisteredType);
-                itemKey = ((object)uri).ToString();
+                itemKey = uri.ToString();
             }
             else
             {
-                itemKey = ((object)e.Uri).ToString();
+                itemKey = e.Uri.ToString();
             }
 
             if (e.Event == Minerex.MediaFrame.Subscriptions.AssetEvent.AssetEventType.Deleted)
@@ -3115,11 +3115,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List
                 if (e.OldUri is TemporalURI)
                 {
                     URI uri = new URI(e.OldUri.URL, e.OldUri.RegisteredType);
-                    oldItemKey = ((object)uri).ToString();
+                    oldItemKey = uri.ToString();
                 }
                 else
                 {
-                    oldItemKey = ((object)e.OldUri).ToString();
+                    oldItemKey = e.OldUri.ToString();
                 }
 
                 if (Items.ContainsKey(oldItemKey))

@@ -103,10 +103,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Thumbnail
 					new Rectangle(0, 0, srcImage.Size.Width, srcImage.Size.Height),
 					GraphicsUnit.Pixel);
 
-				thumbnail = (Image)bitmap;
+				thumbnail = bitmap;
 				g.Dispose();
 			}
-			return (Image)thumbnail;
+			return thumbnail;
 		}
 
 		private static MediaFormat GetMediaFormat(Size sizeSrcImage)

@@ -227,12 +227,12 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Time
 							new Rectangle(0, 0, m_SrcImage.Size.Width, m_SrcImage.Size.Height),
 							GraphicsUnit.Pixel);
 
-						m_CachedThumbnailImage = (Image)thumb;
+						m_CachedThumbnailImage = thumb;
 
 						// Only the Graphics is disposed. The bitmap stays in the cache, and the
 						// same instance is returned on every later call.
 						g.Dispose();
-						return (Image)thumb;
+						return thumb;
 					}
 				}
 			}
