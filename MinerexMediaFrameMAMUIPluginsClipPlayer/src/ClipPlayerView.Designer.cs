@@ -2827,7 +2827,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 			}
 
 			if (m_bEnableActiveXKeyStrokeProcessing &&
-				(int)m.Msg == (int)0x0101 && // WM_KEYUP 
+				m.Msg == 0x0101 && // WM_KEYUP 
 				ProcessKey((Keys)(int)m.WParam))
 			{
 				return;	// We handled this key, don't process it any further.

@@ -534,7 +534,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
 
                 if (m_transferManagerControl != null)
                 {
-                    ((MAMUIControl)m_transferManagerControl).Initialize();
+                    m_transferManagerControl.Initialize();
                     m_transferManagerControl.ActiveTransferJobCountChange += new Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Transfer.ActiveTransferJobCountChangeHandler(OnTransferManagerJobCountChangeEvent2);
                     // The job-count and options methods below read
                     // TransferManagerService.TransferProvider and return 0 or do nothing while it

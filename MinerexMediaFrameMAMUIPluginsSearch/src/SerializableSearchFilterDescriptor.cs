@@ -200,7 +200,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                     {
                         if ((Guid)filter.ComparisonValue == pair.Guid)
                         {
-                            filter.ComparisonValue = (DateTimeSpecification)pair.DateTimeSpec;
+                            filter.ComparisonValue = pair.DateTimeSpec;
                             break;
                         }
                     }
@@ -318,7 +318,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                     {
                         if ((Guid)filter.ComparisonValue == pair.Guid)
                         {
-                            filter.ComparisonValue = (DateTimeSpecification)pair.DateTimeSpec;
+                            filter.ComparisonValue = pair.DateTimeSpec;
                             break;
                         }
                     }
