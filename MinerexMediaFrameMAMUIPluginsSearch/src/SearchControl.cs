@@ -717,10 +717,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
 
                 List<Identity> missing = new List<Identity>();
 
-                foreach (MDI_Identity provider1 in _providers)
+                foreach (MDI_Identity provider in _providers)
                 {
-                    Identity provider = (Identity)provider1;
-
                     bool found = false;
 
                     foreach (MDI_Identity currentProvider in providers)
