@@ -920,8 +920,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.BasicClipPlayer
 
         public long GetFrameNumerFromTimeCode(string timeCode)
         {
-            long frame = (long)-1;
-            return frame;
+            return -1;
         }
 
         #endregion

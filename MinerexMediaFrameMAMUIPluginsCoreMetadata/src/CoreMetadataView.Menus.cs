@@ -571,8 +571,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
         {
             // Duration is out minus in; an in of 10 s and an out of 25 s give 15 s. The inputs are
             // not checked for order.
-            TemporalSpan duration = outPoint.Subtract(inPoint);
-            return duration;
+            return outPoint.Subtract(inPoint);
         }
     }
 }

@@ -141,8 +141,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.CoreMetadata
 
         public override IMemento Undo()
         {
-            IMemento mem = base.Undo();
-            return mem;
+            return base.Undo();
         }
 
         /// <summary>

@@ -63,8 +63,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
         /// </summary>
         public override string ToString()
         {
-            string text = SavedSearchName;
-            return text;
+            return SavedSearchName;
         }
     }
 }

@@ -1796,8 +1796,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Seekbar
             int pixel = m_channelRect.Width;
             // Like PixelToChannelSpan but takes a client x; the channel's left edge is subtracted
             // here. A zero channel width throws a divide-by-zero.
-            long holder = m_totalSpan.Start + ((value - m_channelRect.Left) * m_totalSpan.Duration) / pixel;
-            return holder;
+            return m_totalSpan.Start + ((value - m_channelRect.Left) * m_totalSpan.Duration) / pixel;
         }
 
         private Bitmap SegmentTypeToBitmap(SegmentType type)

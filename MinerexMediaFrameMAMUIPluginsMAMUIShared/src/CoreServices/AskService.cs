@@ -182,8 +182,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
         private RegisteredTypeDescriptor ManufactureRegTypeDescriptor(RegisteredType rt, Icon ico)
         {
             // The descriptor is created with no capability flags set.
-            RegisteredTypeDescriptor rtd = new RegisteredTypeDescriptor(rt, rt.Format, IconToByteArray(ico), REGISTERED_TYPE_CAPABILITY_FLAG.NO_FLAGS);
-            return rtd;
+            return new RegisteredTypeDescriptor(rt, rt.Format, IconToByteArray(ico), REGISTERED_TYPE_CAPABILITY_FLAG.NO_FLAGS);
         }
         #endregion //Convenience Functions
 
@@ -296,8 +295,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.CoreServices
                 }
             }
 
-            TypeMapping unknownMapping = new TypeMapping(new RegisteredType("unknown", "unknown"), new RegisteredType[0], new RegisteredType[0]);
-            return unknownMapping;
+            return new TypeMapping(new RegisteredType("unknown", "unknown"), new RegisteredType[0], new RegisteredType[0]);
         }
 
         /// <summary>
