@@ -326,8 +326,9 @@ namespace Minerex.MediaFrame
 				return true;
 			}
 
-			// Both times are quantized to the coarser rate (more ticks per sample), so points at
-			// different rates are equal when they fall in the same coarse sample.
+			// Both times are quantized to the finer rate (fewer ticks per sample), as in
+			// TemporalSpan.Equals, so points at different rates are equal when they fall in the
+			// same fine sample.
 			TemporalSampleRate lowerRate = tp1.sampleRate;
 			if (tp2.sampleRate.TicksPerSample < tp1.sampleRate.TicksPerSample)
 				lowerRate = tp2.sampleRate;
