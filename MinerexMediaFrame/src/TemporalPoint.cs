@@ -329,15 +329,15 @@ namespace Minerex.MediaFrame
 			// Both times are quantized to the finer rate (fewer ticks per sample), as in
 			// TemporalSpan.Equals, so points at different rates are equal when they fall in the
 			// same fine sample.
-			TemporalSampleRate lowerRate = tp1.sampleRate;
+			TemporalSampleRate finerRate = tp1.sampleRate;
 			if (tp2.sampleRate.TicksPerSample < tp1.sampleRate.TicksPerSample)
-				lowerRate = tp2.sampleRate;
+				finerRate = tp2.sampleRate;
 
 			// Integer tick count over a double rate; e.g. 1,000,000 ticks at 400,000 ticks per
 			// sample gives 2.5, which Convert.ToInt64 rounds to 2 (banker's rounding), not
 			// truncates.
-			long tp1samples = Convert.ToInt64(tp1.time.Ticks / lowerRate.TicksPerSample);
-			long tp2samples = Convert.ToInt64(tp2.time.Ticks / lowerRate.TicksPerSample);
+			long tp1samples = Convert.ToInt64(tp1.time.Ticks / finerRate.TicksPerSample);
+			long tp2samples = Convert.ToInt64(tp2.time.Ticks / finerRate.TicksPerSample);
 
 			return (tp1samples == tp2samples);
 		}
