@@ -449,23 +449,22 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Actions
 
             foreach (AssetInfo asset in m_assets)
             {
+                // As in the logical menu, any asset that does not match turns the "only" flags
+                // false, whatever its position in the selection.
                 if (m_classificationHelper.IsArchive(asset.URI))
                 {
                     bRelatedArchive = true;
+                }
+                else
+                {
+                    bOnlyRelatedArchive = false;
                 }
 
                 if (m_classificationHelper.IsOnlineMaterial(asset.URI))
                 {
                     bRelatedOnline = true;
                 }
-
-                // As in the logical menu, any asset that does not match turns the "only" flags
-                // false, whatever its position in the selection.
-                if (bOnlyRelatedArchive && !m_classificationHelper.IsArchive(asset.URI))
-                {
-                    bOnlyRelatedArchive = false;
-                }
-                if (bOnlyRelatedOnline && !m_classificationHelper.IsOnlineMaterial(asset.URI))
+                else
                 {
                     bOnlyRelatedOnline = false;
                 }
