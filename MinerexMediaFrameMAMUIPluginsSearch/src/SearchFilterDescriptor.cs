@@ -206,10 +206,10 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
             if (IsDateRange(m_searchFilters))
             {
                 String operand = MAMUISharedResourceManager.GetInstance().GetOperandDescription(SearchFilter.ComparisonOperator.DateRange, typeof(DateTimeSpecification), false, false);
-                // Each bound is shown as a DateTimeSpecification or a plain DateTime, whichever it holds. The operand
+                // Each bound is shown by its own ToString, a DateTimeSpecification or a plain DateTime. The operand
                 // text is looked up for the DateRange operator rather than for either filter's own
                 // operator, so the summary reads as one range, not two comparisons.
-                displayText = displayText + " " + operand + " " + DateBoundText(m_searchFilters[0].ComparisonValue) + " " + Resources.Search_Value_Separator_And + " " + DateBoundText(m_searchFilters[1].ComparisonValue);
+                displayText = displayText + " " + operand + " " + m_searchFilters[0].ComparisonValue.ToString() + " " + Resources.Search_Value_Separator_And + " " + m_searchFilters[1].ComparisonValue.ToString();
             }
             else
             {
@@ -291,16 +291,6 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 }
             }
             return displayText;
-        }
-
-        /// <summary>
-        /// Display text for one bound of a date range.
-        /// </summary>
-        private static string DateBoundText(Object value)
-        {
-            if (value is DateTimeSpecification)
-                return ((DateTimeSpecification)value).ToString();
-            return value.ToString();
         }
 
         /// <summary>
