@@ -71,7 +71,7 @@ namespace Minerex.MediaFrame.Transfer
 
         public override string ToString()
         {
-            return (mdi == (URI)null ? string.Empty : mdi.ToString()) + ":" + token.ToString();
+            return (mdi == null ? string.Empty : mdi.ToString()) + ":" + token.ToString();
         }
 
         /// <summary>
