@@ -581,17 +581,20 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
             // the configured server address.
             DomainDescription[] domainList = m_askService.GetDomainDescriptions();
 
-            if (domainList.Length < 1)
+            lock (m_services)
             {
-                string errorDescription = string.Format(Resources.Error_Text_Communicating_With_ASK, m_serverAddressService.GetServerAddress());
-                m_errors.Add(new InitError(MediaFrame_Service.AskService, errorDescription));
-                return;
-            }
-            else
-            {
-                m_services[MediaFrame_Service.AskService] = true;
-                m_delayedSuccessStatus.Add(Resources.Service_Text_ASK);
-                return;
+                if (domainList.Length < 1)
+                {
+                    string errorDescription = string.Format(Resources.Error_Text_Communicating_With_ASK, m_serverAddressService.GetServerAddress());
+                    m_errors.Add(new InitError(MediaFrame_Service.AskService, errorDescription));
+                    return;
+                }
+                else
+                {
+                    m_services[MediaFrame_Service.AskService] = true;
+                    m_delayedSuccessStatus.Add(Resources.Service_Text_ASK);
+                    return;
+                }
             }
         }
 
@@ -609,45 +612,48 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
             {
                 service.Initialize();
 
-                if (svc is AskService)
+                lock (m_services)
                 {
-                    m_services[MediaFrame_Service.AskService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_ASK);
-                }
-                else if (svc is LicenseManagerService)
-                {
-                    m_services[MediaFrame_Service.LicenseManagerService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_License_Manager);
-                }
-                else if (svc is SubscriptionService)
-                {
-                    m_services[MediaFrame_Service.SubscriptionService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Subscription);
-                }
-                else if (svc is ResolverService)
-                {
-                    m_services[MediaFrame_Service.ResolverService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Resolver);
-                }
-                else if (svc is MetadataService)
-                {
-                    m_services[MediaFrame_Service.MetadataService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Metadata);
-                }
-                else if (svc is TransferManagerService)
-                {
-                    m_services[MediaFrame_Service.TransferManagerService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Transfer);
-                }
-                else if (svc is AssetManagerService)
-                {
-                    m_services[MediaFrame_Service.AssetManagerService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Asset_Manager);
-                }
-                else if (svc is ProxyManagerService)
-                {
-                    m_services[MediaFrame_Service.ProxyManagerService] = true;
-                    m_delayedSuccessStatus.Add(Resources.Service_Text_Proxy_Manager);
+                    if (svc is AskService)
+                    {
+                        m_services[MediaFrame_Service.AskService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_ASK);
+                    }
+                    else if (svc is LicenseManagerService)
+                    {
+                        m_services[MediaFrame_Service.LicenseManagerService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_License_Manager);
+                    }
+                    else if (svc is SubscriptionService)
+                    {
+                        m_services[MediaFrame_Service.SubscriptionService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Subscription);
+                    }
+                    else if (svc is ResolverService)
+                    {
+                        m_services[MediaFrame_Service.ResolverService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Resolver);
+                    }
+                    else if (svc is MetadataService)
+                    {
+                        m_services[MediaFrame_Service.MetadataService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Metadata);
+                    }
+                    else if (svc is TransferManagerService)
+                    {
+                        m_services[MediaFrame_Service.TransferManagerService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Transfer);
+                    }
+                    else if (svc is AssetManagerService)
+                    {
+                        m_services[MediaFrame_Service.AssetManagerService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Asset_Manager);
+                    }
+                    else if (svc is ProxyManagerService)
+                    {
+                        m_services[MediaFrame_Service.ProxyManagerService] = true;
+                        m_delayedSuccessStatus.Add(Resources.Service_Text_Proxy_Manager);
+                    }
                 }
             }
             catch (Exception e)
@@ -655,45 +661,48 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
                 //If there's an error, add it to the error list
                 service.LogEvent(service, Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.EventLog.EventType.User, EventSeverity.Error, "Exception during initialization: " + e.Message);
 
-                if (svc is AskService)
+                lock (m_services)
                 {
-                    m_services[MediaFrame_Service.AskService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.AskService, e.Message));
-                }
-                else if (svc is LicenseManagerService)
-                {
-                    m_services[MediaFrame_Service.LicenseManagerService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.LicenseManagerService, e.Message));
-                }
-                else if (svc is SubscriptionService)
-                {
-                    m_services[MediaFrame_Service.SubscriptionService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.SubscriptionService, e.Message));
-                }
-                else if (svc is ResolverService)
-                {
-                    m_services[MediaFrame_Service.ResolverService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.ResolverService, e.Message));
-                }
-                else if (svc is MetadataService)
-                {
-                    m_services[MediaFrame_Service.MetadataService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.MetadataService, e.Message));
-                }
-                else if (svc is TransferManagerService)
-                {
-                    m_services[MediaFrame_Service.TransferManagerService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.TransferManagerService, e.Message));
-                }
-                else if (svc is AssetManagerService)
-                {
-                    m_services[MediaFrame_Service.AssetManagerService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.AssetManagerService, e.Message));
-                }
-                else if (svc is ProxyManagerService)
-                {
-                    m_services[MediaFrame_Service.ProxyManagerService] = false;
-                    m_errors.Add(new InitError(MediaFrame_Service.ProxyManagerService, e.Message));                    
+                    if (svc is AskService)
+                    {
+                        m_services[MediaFrame_Service.AskService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.AskService, e.Message));
+                    }
+                    else if (svc is LicenseManagerService)
+                    {
+                        m_services[MediaFrame_Service.LicenseManagerService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.LicenseManagerService, e.Message));
+                    }
+                    else if (svc is SubscriptionService)
+                    {
+                        m_services[MediaFrame_Service.SubscriptionService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.SubscriptionService, e.Message));
+                    }
+                    else if (svc is ResolverService)
+                    {
+                        m_services[MediaFrame_Service.ResolverService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.ResolverService, e.Message));
+                    }
+                    else if (svc is MetadataService)
+                    {
+                        m_services[MediaFrame_Service.MetadataService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.MetadataService, e.Message));
+                    }
+                    else if (svc is TransferManagerService)
+                    {
+                        m_services[MediaFrame_Service.TransferManagerService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.TransferManagerService, e.Message));
+                    }
+                    else if (svc is AssetManagerService)
+                    {
+                        m_services[MediaFrame_Service.AssetManagerService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.AssetManagerService, e.Message));
+                    }
+                    else if (svc is ProxyManagerService)
+                    {
+                        m_services[MediaFrame_Service.ProxyManagerService] = false;
+                        m_errors.Add(new InitError(MediaFrame_Service.ProxyManagerService, e.Message));                    
+                    }
                 }
             }
         }
@@ -703,8 +712,11 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MediaFrameServicesController
             // The settings flag is set before the three Deserialize calls, so Cleanup still cleans
             // up settings if one of them throws.
             m_settingsService.Initialize();
-            m_services[MediaFrame_Service.SettingsService] = true;
-            m_delayedSuccessStatus.Add(Resources.Service_Text_Settings);
+            lock (m_services)
+            {
+                m_services[MediaFrame_Service.SettingsService] = true;
+                m_delayedSuccessStatus.Add(Resources.Service_Text_Settings);
+            }
             // Runs only after m_settingsService.Initialize has returned on this thread.
             m_favoriteLocations.Deserialize();
             m_groupsManager.Deserialize();
