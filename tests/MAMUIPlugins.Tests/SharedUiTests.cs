@@ -15,6 +15,7 @@ using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Explore;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups;
 using Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List;
 using Xunit;
+using AssetEvent = Minerex.MediaFrame.Subscriptions.AssetEvent;
 using SortOrder = Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.List.SortOrder;
 
 namespace MAMUIPlugins.Tests
@@ -212,6 +213,19 @@ namespace MAMUIPlugins.Tests
                 Group reloaded = groups.FindGroup(name + " renamed");
                 Assert.NotNull(reloaded);
                 Assert.Equal(Flood.ToString(), Assert.Single(reloaded.GetSymbolicContents()).ToString());
+                // an asset moved, then deleted, on the server is moved and gone in the stored group too, not only in memory
+                URI moved = new URI("NEWSROOM", "MEDIA1", "news", "FloodValley", NewsAssets.MasterClipRegisteredType);
+                groups.GroupsManager_AssetEvent(new AssetEvent(AssetEvent.AssetEventType.Renamed, moved) { OldUri = Flood });
+                groups.LoadState();
+                Assert.Equal(moved.ToString(), Assert.Single(groups.FindGroup(name + " renamed").GetSymbolicContents()).ToString());
+                groups.GroupsManager_AssetEvent(new AssetEvent(AssetEvent.AssetEventType.Deleted, moved));
+                groups.LoadState();
+                reloaded = groups.FindGroup(name + " renamed");
+                Assert.Empty(reloaded.GetSymbolicContents());
+                // Enter at the delete prompt clicks the focused default button, No
+                AnswerNext<Form>(box => ((IButtonControl)box.ActiveControl).PerformClick());
+                groups.RemoveGroup(reloaded);
+                Assert.Same(reloaded, groups.FindGroup(name + " renamed"));
                 AnswerNext<Form>(box => box.DialogResult = DialogResult.Yes);
                 groups.RemoveGroup(reloaded);
                 groups.Serialize();

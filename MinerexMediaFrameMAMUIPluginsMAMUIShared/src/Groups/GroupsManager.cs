@@ -600,13 +600,14 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                 return;
             }
 
-            // Changes made by this handler are kept in memory only. The next sync pass makes the
-            // contents match storage again.
+            // A removed or repointed member is saved at once, so the next sync pass does not
+            // bring back the old URI from storage.
             if (e.Event == AssetEvent.AssetEventType.Deleted)
             {
                 foreach (Group g in groups)
                 {
                     g.Remove(uri);
+                    SaveGroupToStorage(g);
                     GroupChangedEventArgs args = new GroupChangedEventArgs( g );
                     if (OnGroupContentsChanged != null)
                         OnGroupContentsChanged(this, args);
@@ -621,6 +622,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                     if (g is PhysicalGroup)
                     {
                         g.ChangeURI(uri, e.Uri);
+                        SaveGroupToStorage(g);
                     }
 
                     if (g.RefreshSingle(uri))
@@ -670,6 +672,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                 foreach (Group g in groups)
                 {
                     g.Remove(e.Uri);
+                    SaveGroupToStorage(g);
                     GroupChangedEventArgs args = new GroupChangedEventArgs( g );
                     if (OnGroupContentsChanged != null)
                         OnGroupContentsChanged(this, args);
@@ -877,7 +880,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.MAMUIShared.Groups
                         String.Format(Resources.GroupQuestion_Delete_Persistent_Group, grp.Name),
                         Resources.GroupQuestion_Delete_Persistent_Group_Title,
                         MessageBoxButtons.YesNo,
-                        MessageBoxIcon.Question);
+                        MessageBoxIcon.Question,
+                        MessageBoxDefaultButton.Button2);
                     if (result == DialogResult.No)
                         return;
                 }
