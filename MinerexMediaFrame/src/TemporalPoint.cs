@@ -276,12 +276,12 @@ namespace Minerex.MediaFrame
 		}
 
 		/// <summary>
-		/// Hashes raw ticks, while Equals matches by samples, so equal points at different rates
-		/// may hash differently.
+		/// Hashes the sample count (the ticks at a zero rate), as Equals matches points at one rate,
+		/// so equal points at different rates may still hash differently.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return time.GetHashCode();
+			return sampleRate.ticksPerSample == 0 ? time.GetHashCode() : Samples.GetHashCode();
 		}
 
 		public override bool Equals(object obj)

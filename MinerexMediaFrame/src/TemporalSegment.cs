@@ -282,9 +282,12 @@ namespace Minerex.MediaFrame
         /// </summary>
         public override int GetHashCode()
         {
-            // Derived from the text form, so it changes whenever a part is set. A segment must not
-            // be changed while it is a key in a hash table.
-            return this.ToString().GetHashCode();
+            // Derived from the parts' hashes, which agree with the parts' == used by Equals, so it
+            // changes whenever a part is set. A segment must not be changed while it is a key in a
+            // hash table.
+            return (this.absoluteStart == null ? 0 : this.absoluteStart.GetHashCode()) ^
+                (this.materialOffset == null ? 0 : this.materialOffset.GetHashCode()) ^
+                (this.materialDuration == null ? 0 : this.materialDuration.GetHashCode());
         }
 
         /// <summary>

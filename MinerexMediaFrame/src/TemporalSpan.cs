@@ -470,14 +470,13 @@ namespace Minerex.MediaFrame
 
         /// <summary>
         /// Overridden implementation of a hashing code retrieval function. The
-        /// hashing code value is computed from the current time span.
+        /// hashing code value is computed from the sample count (the time span at a zero rate).
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash uses only the ticks, while Equals matches by rounded sample counts. Two
-            // equal spans can therefore land in different hash buckets when their ticks differ
-            // inside one sample.
-            return timeSpan.GetHashCode();
+            // Equals matches by rounded sample counts, so spans whose ticks differ inside one
+            // sample hash alike. Equal spans at different rates may still hash differently.
+            return sampleRate.TicksPerSample == 0 ? timeSpan.GetHashCode() : Samples.GetHashCode();
         }
 
         /// <summary>

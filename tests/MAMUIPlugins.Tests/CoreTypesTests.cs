@@ -1,15 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using Minerex.MediaFrame;
 using Minerex.MediaFrame.Definition;
+using Minerex.MediaFrame.Subscriptions;
 using Xunit;
 
 namespace MAMUIPlugins.Tests
 {
     /// <summary>
     /// The rules of the core address types that every job rests on: string keys round-trip,
-    /// equality is by value, and URIs cross XmlSerializer (SOAP, settings).
+    /// equality is by value, and URIs and events cross XmlSerializer (SOAP, settings).
     /// </summary>
     public class CoreTypesTests
     {
@@ -51,6 +53,15 @@ namespace MAMUIPlugins.Tests
             byType[RegisteredType.Parse("text/file")] = "t";
             Assert.Equal("t", byType[new RegisteredType("text", "file")]);
             Assert.True(new RegisteredType("video", "mpeg") != new RegisteredType("video", "gxf"));
+
+            // points, spans and segments a few ticks apart inside one sample are equal, and hash alike
+            TemporalPoint point = new TemporalPoint(new TimeSpan(10000000), TemporalSampleRate.SR_25Hz);
+            TemporalPoint nudged = new TemporalPoint(new TimeSpan(10000003), TemporalSampleRate.SR_25Hz);
+            TemporalSpan span = new TemporalSpan(new TimeSpan(4000000), TemporalSampleRate.SR_25Hz);
+            TemporalSpan nudgedSpan = new TemporalSpan(new TimeSpan(4000003), TemporalSampleRate.SR_25Hz);
+            Assert.True(new HashSet<TemporalPoint> { point }.Contains(nudged));
+            Assert.True(new HashSet<TemporalSpan> { span }.Contains(nudgedSpan));
+            Assert.True(new HashSet<TemporalSegment> { new TemporalSegment(point, span, span) }.Contains(new TemporalSegment(nudged, nudgedSpan, span)));
         }
 
         [Fact]
@@ -65,6 +76,21 @@ namespace MAMUIPlugins.Tests
             Assert.Equal(uris[0], back[0]);
             Assert.IsType<TemporalURI>(back[1]);
             Assert.Equal(uris[1].ToString(), back[1].ToString());
+        }
+
+        [Fact]
+        public void EventsCrossXmlSerializerThroughTheirBaseType()
+        {
+            GenericEvent sent = new GenericEvent("GenericEvent", "story:1", new[] { "story:1" }, new GenericEvent.KeyValuePair[0]);
+            sent.AddDataItem("slug", "flood");
+            XmlSerializer serializer = new XmlSerializer(typeof(MediaFrameEvent));
+            StringWriter writer = new StringWriter();
+            serializer.Serialize(writer, sent);
+            GenericEvent back = Assert.IsType<GenericEvent>(serializer.Deserialize(new StringReader(writer.ToString())));
+            string slug;
+            Assert.True(back.TryGetDataItem("slug", out slug));
+            Assert.Equal("flood", slug);
+            Assert.Equal(sent.Key, back.Key);
         }
 
         [Fact]

@@ -15,6 +15,7 @@ namespace Minerex.MediaFrame.Subscriptions
    [XmlInclude(typeof(TransferEvent))]
    [XmlInclude(typeof(ResolverEvent))]
    [XmlInclude(typeof(AdminEvent))]
+   [XmlInclude(typeof(GenericEvent))]
    [Serializable]
    /// <summary>
    /// Summary description for MediaFrameEvent.
