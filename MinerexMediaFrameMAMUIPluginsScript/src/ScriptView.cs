@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.IO;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using vbrStoryViewerFinderLib;
@@ -88,7 +89,8 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Script
 
             m_StoryViewer.StoryViewerFinder = m_StoryViewerFinder;
             m_StoryViewer.Activate();
-            m_StoryViewer.RootFolder = @"C:\CCaseViews\devuser_laptop_NewsBrowse_Main\NewsBrowse\MAMUIPluginsSDK\SDK\vbrStoryViewer";
+            // The viewer's folder sits beside this plug-in, as it sat in the SDK folder.
+            m_StoryViewer.RootFolder = Path.Combine(Path.GetDirectoryName(typeof(ScriptView).Assembly.Location), "vbrStoryViewer");
 
             int readRate;
             readRate = m_StoryViewer.ReadRate;
