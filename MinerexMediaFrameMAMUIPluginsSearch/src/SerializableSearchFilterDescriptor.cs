@@ -108,7 +108,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.Search
                 // and then packed into the seriliazable object
 
                 List<SearchFilter> filters = new List<SearchFilter>();
-                List<string> coalescedFieldNames = new List<string>(value.CoalescedFieldNameList);
+                List<string> coalescedFieldNames = new List<string>(value.CoalescedFieldNameList ?? new string[0]);
                 SearchFilter tempFilter;
                 foreach (SearchFilter sf in value.SearchFilters)
                 {

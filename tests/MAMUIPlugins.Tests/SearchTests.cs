@@ -151,6 +151,9 @@ namespace MAMUIPlugins.Tests
                 {
                     joined.AddCriterion("Reporter", "equal to", () => joined.Get<TextBox>("m_textValue").Text = "Jonas Lind");
                     Assert.Equal(1, joined.Get<ListBox>("m_listFilters").Items.Count);
+                    joined.Get<ListBox>("m_listFilters").SelectedIndex = 0;
+                    joined.Click("m_buttonAddFavorite");
+                    Assert.NotNull(SettingsService.GetInstance().GetSetting(SearchControl.SAVED_FILTERS, false));
                     joined.Run("");
                     Assert.Equal(new[] { "Council votes on the new bridge", "Fire chief on the market fire" }, joined.Names("logicalSearch"));
                     joined.Run("fire");
