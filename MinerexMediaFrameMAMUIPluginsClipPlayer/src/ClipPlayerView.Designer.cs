@@ -1085,7 +1085,7 @@ namespace Minerex.MediaFrame.MAMUIPlugins.ClipPlayer
 				m_markoutTime.Text = FrameToTimecode(tp.Samples);
 				m_seekbar.MarkOut = tp.Samples;
 
-				VideoTimeReference vtr = new VideoTimeReference(m_markOutTemporalPoint, this.GetTimecode(m_markoutTime.Text));
+				VideoTimeReference vtr = new VideoTimeReference(m_markOutTemporalPoint, this.GetTimecode(m_markOutTemporalPoint));
 				
 				if (OnMarkOutChanged != null)
 					OnMarkOutChanged(vtr);

@@ -179,6 +179,11 @@ namespace MAMUIPlugins.Tests
                 Assert.Equal(new long[] { 100, 201 }, new[] { p.Bar.MarkIn, p.Bar.MarkOut });
                 Assert.Equal(new[] { "10:00:04:00", "10:00:08:01" }, new[] { p.Shown("m_markinTime"), p.Shown("m_markoutTime") });
                 Assert.Equal(100, ((TemporalPoint)p.View.GetMarkIn()).Samples);
+                // a mark out set by a host reports its timecode
+                string reported = null;
+                p.View.OnMarkOutChanged += markOut => reported = markOut.TimecodeDisplayString;
+                p.View.SetMarkOut(new TemporalPoint(300, TemporalSampleRate.SR_25Hz));
+                Assert.Equal("10:00:12:00", reported);
 
                 // Play from start plays from the mark in.
                 p.Click("m_playFromStartBtn");
